@@ -1,0 +1,61 @@
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+
+using static sync.HOME;
+namespace sync
+{
+    class ACGROUP
+    {
+        public static void get()
+        {
+            var accessConn = Myf.getAccessConnection();
+            var sqlConn = Myf.getSqlConnection();
+            string qry = Myf.getQuery("ACGROUP");
+            qry = (qry != "") ? qry : @"SELECT NAME,gcode,MOBILE FROM ACGROUP";
+
+            DataTable getJson;
+            if (HOME.home.SQL.Contains("SQL_")) { getJson = Myf.dataFromConnStringQry(qry, sqlConn); }
+            else { getJson = Myf.dataFromConnStringQry(qry, accessConn); }
+
+
+            List<Object> Obj = new List<Object>();
+
+            try
+            {
+                foreach (DataRow reader in getJson.Rows)
+                {
+                    Root obj = new Root
+                    {
+                        value = Myf.rEsc(reader["gcode"].ToString().Trim()),
+                        label = Myf.rEsc(reader["NAME"].ToString()),
+                        MO = Myf.rEsc(reader["MOBILE"].ToString())
+                    };
+
+                    Obj.Add(obj);
+                }
+                using (StreamWriter file = File.CreateText(home.localJsonPath + "ACGROUP." + "json"))
+                {
+                    JsonSerializer serializer = new JsonSerializer();
+                    serializer.Serialize(file, Obj);
+                    file.Close();
+                    HOME.home.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
+                }
+            }
+            catch (Exception ex)
+            {
+                Myf.writeError(ex.ToString());
+                HOME.home.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
+            }
+        }
+
+        public class Root
+        {
+            public string value { get; set; }
+            public string label { get; set; }
+            public string MO { get; set; }
+        }
+    }
+}

@@ -1,0 +1,195 @@
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using static System.Math;
+using System.Linq;
+using static sync.HOME;
+namespace sync
+{
+    class BILLREC
+    {
+
+
+        public static void get()
+        {
+            var accessConn = Myf.getAccessConnection();
+            var sqlConn = Myf.getSqlConnection();
+            string qry = Myf.getQuery("BILLREC");
+            qry = (qry != "") ? qry : "select grossamt,TYPE,AMT,RRNO,ACTUALAMT,VATAMT,ADD_VATAMT,TDSAMT,BILLAMT,finalamt,DOC_TYPE,RECTYPE,RECVNO,CNO,VNO,BILL,DATE,LESSADD1RATE,LESSADD1AMT,claims,DISCOUNT,billdis,OTH_LESS,ADD_AMT,add_oth2,PENDAMT from QBILLREC "
+               + "ORDER BY BILLS.CNO & RECPAY.RECTYPE & RECPAY.RECVNO, BILLS.Date, BILLS.VNO";
+
+            DataTable getBills = Myf.dataFromConnStringQry(qry, accessConn);
+            string p = "";
+            List<object> Obj = new List<object>();
+
+            string srno = "1";
+            string yearX = HOME.home.year;
+            try
+            {
+                foreach (DataRow reader in getBills.Rows)
+                {
+                    //Create unuque id by combining CNO RTYPE RVNO
+                    string idX = reader["CNO"].ToString() + reader["RECTYPE"].ToString() + reader["RECVNO"].ToString() + srno + yearX;
+
+                    if (idX != p)
+                    {
+                        var bd = getdetails(reader); //Bills Object, see bottom for details
+                        var bdx = new List<BillDetail>
+                        {
+                            bd
+                        };
+                        Root obj = new Root
+                        {
+                            CNO = Myf.rEsc(reader["CNO"].ToString()),
+                            TYPE = Myf.rEsc(reader["RECTYPE"].ToString()),
+                            VNO = Myf.rEsc(reader["RECVNO"].ToString()),
+                            IDE = idX,
+                            billDetails = bdx
+                        };
+
+                        Obj.Add(obj);
+                        p = idX;
+                    }
+                    else
+                    {
+                        int l = Obj.Count();
+                        Root px = (Root)Obj.Last();
+                        var pxx = px.billDetails;
+                        var bd = getdetails(reader); //Bills Object, see bottom for details
+                        pxx.Add(bd);
+                        px.billDetails = pxx;
+                        Obj[l - 1] = px;
+                    }
+
+                }
+                using (StreamWriter file = File.CreateText(home.localJsonPath + "BILLREC." + "json"))
+                {
+                    JsonSerializer serializer = new JsonSerializer();
+                    serializer.Serialize(file, Obj);
+                    file.Close();
+                    HOME.home.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
+                }
+            }
+            catch (Exception ex)
+            {
+                Myf.writeError(ex.ToString());
+                HOME.home.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
+            }
+        }
+        /// <summary>
+        /// Get Bill Detail
+        /// </summary>
+
+        public static BillDetail getdetails(DataRow reader)
+        {
+            string tn = Myf.rEsc(reader["RECTYPE"].ToString().ToUpper());
+            string ga = Myf.rEsc(reader["grossamt"].ToString()); //gross Amt
+            double aa = Abs(Myf.doubleC(reader["AMT"].ToString()));
+            string aq = Myf.rEsc(reader["RRNO"].ToString());
+            double aaa = Abs(Myf.doubleC(reader["ACTUALAMT"].ToString()));
+            string ty = reader["TYPE"].ToString().ToUpper();
+            double vt = Myf.doubleC(Myf.rEsc(reader["VATAMT"].ToString()));
+            double avt = Myf.doubleC(Myf.rEsc(reader["ADD_VATAMT"].ToString()));
+            double ta = Myf.doubleC(Myf.rEsc(reader["TDSAMT"].ToString()));
+            double rga = Myf.doubleC(reader["claims"].ToString());
+            double ba = Myf.doubleC(reader["BILLAMT"].ToString()); // lx called Bill Amount
+            double fa = Myf.doubleC(reader["finalamt"].ToString()); //Final Amt
+            string ds = reader["DOC_TYPE"].ToString(); // ds called doc_type
+            double fa2 = fa - ta;
+            if (ds.ToUpper().IndexOf("CN") > -1 || ds.ToUpper().IndexOf("DN") > -1)
+            {
+                ba = -1 * ba;
+
+                rga = -1 * rga;
+
+                fa = -1 * fa;
+
+                ga = (-1 * Abs(Myf.doubleC(ga))).ToString();
+
+                aa = -1 * aa;
+
+                fa2 = -1 * fa2;
+
+            }
+            if (ty == "XX" && (tn == "B2" || tn == "C2"))
+            {
+                ga = "0";
+                aa = (-1 * Abs(Myf.doubleC(Myf.rEsc(reader["AMT"].ToString()))));
+                aq = Myf.rEsc(reader["RRNO"].ToString());
+                aaa = Abs(Myf.doubleC(Myf.rEsc(reader["ACTUALAMT"].ToString())));
+            }
+            if (ty == "XX" && (tn == "B1" || tn == "C1"))
+            {
+                ga = "0";
+                aa = (-1 * Abs(Myf.doubleC(Myf.rEsc(reader["AMT"].ToString()))));
+                aq = Myf.rEsc(reader["RRNO"].ToString());
+                 aaa = Abs(Myf.doubleC(Myf.rEsc(reader["ACTUALAMT"].ToString())));
+            }
+            double txa = (ba - vt - avt);
+            double gsta = (vt + avt);
+            string sft = "1";
+            BillDetail obj = new BillDetail
+            {
+                sft = Myf.rEsc(sft),
+                CNO = Myf.rEsc(reader["CNO"].ToString()),
+                TYPE = Myf.rEsc(ty.ToString()),
+                VNO = Myf.rEsc(reader["VNO"].ToString()),
+                BL = Myf.rEsc(reader["BILL"].ToString()),
+                DT = Myf.dtr(reader["DATE"].ToString()),
+                GA = Myf.rEsc(ga.ToString()),
+                L1R = Myf.rEsc(reader["LESSADD1RATE"].ToString()),
+                L1A = Myf.rEsc(reader["LESSADD1AMT"].ToString()),
+                TXA = Myf.rEsc(txa.ToString()),
+                GST = Myf.rEsc(gsta.ToString()),
+                BA = Myf.rEsc(ba.ToString()),
+                RGA = Myf.rEsc(reader["claims"].ToString()),
+                TDA = Myf.rEsc(ta.ToString()),
+                DC = Myf.rEsc(reader["DISCOUNT"].ToString()),
+                DCA = Myf.rEsc(reader["billdis"].ToString()),
+                OLA = Myf.rEsc(reader["OTH_LESS"].ToString()),
+                ADA = Myf.rEsc(reader["ADD_AMT"]?.ToString() + reader["add_oth2"].ToString()),
+                FA = Myf.rEsc(fa2.ToString()),
+                AMT = Myf.rEsc(reader["ACTUALAMT"].ToString()),
+                PA = Myf.rEsc(reader["PENDAMT"].ToString()),
+                DOC = Myf.rEsc(ds.ToString())
+            };
+            return obj;
+        }
+        public class BillDetail
+        {
+            public string sft { get; set; }
+            public string CNO { get; set; }
+            public string TYPE { get; set; }
+            public string VNO { get; set; }
+            public string BL { get; set; }
+            public string DT { get; set; }
+            public string GA { get; set; }
+            public string L1R { get; set; }
+            public string L1A { get; set; }
+            public string TXA { get; set; }
+            public string GST { get; set; }
+            public string BA { get; set; }
+            public string RGA { get; set; }
+            public string TDA { get; set; }
+            public string DC { get; set; }
+            public string DCA { get; set; }
+            public string OLA { get; set; }
+            public string ADA { get; set; }
+            public string FA { get; set; }
+            public string AMT { get; set; }
+            public string PA { get; set; }
+            public string DOC { get; set; }
+        }
+        public class Root
+        {
+            public string CNO { get; set; }
+            public string TYPE { get; set; }
+            public string VNO { get; set; }
+            public string IDE { get; set; }
+            public List<BillDetail> billDetails { get; set; }
+
+        }
+    }
+}

@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Odbc;
+using System.Windows.Forms;
+using Newtonsoft.Json;
+
+namespace sync
+{
+    class EVRARO_LEDGER
+    {
+        public static void get()
+        {
+            string yr = "20" + HOME.home.year.Substring(0, 2);
+            OdbcConnection conn_conn = Myf.getSqlConnection();
+            string qry = Myf.getQuery("LEDGER");
+            qry = qry != "" ? qry : "SELECT AC_CODE, AC_NAME,ENT_NO,FROM_YEAR_INT as FROM_YEAR,CO_PATH,CO_SHORT,BOOK_NAME,NCBILL_NO,REMARK_1,DR_AMOUNT,CR_AMOUNT,    CO_SHORT,ENT_NO,PEND,ENT_DATE,TR_TYPE,ACC_PAY,TR_CODE,CHQ_DD_NO    FROM APP_VW_LEDGER_ACCOUNT WHERE FROM_YEAR_INT =" + yr + " and AC_CODE <> 0 AND(DR_AMOUNT <> 0 OR CR_AMOUNT <> 0)    ORDER BY AC_NAME,ENT_DATE";
+
+            DataTable una = Myf.dataFromConnStringQry(qry, conn_conn);
+
+            string partynamex = "";
+            List<Root> list = new List<Root>();
+            
+            try
+            {
+                foreach (DataRow row in una.Rows)
+                {
+                    string partyname = Myf.rEsc(row["AC_NAME"].ToString());
+                    if (partyname != partynamex)
+                    {
+                        BillDetail entries = getdetails(row);
+                        List<BillDetail> saleentries = new List<BillDetail>();
+                        saleentries.Add(entries);
+
+                        Root v = new Root
+                        {
+                            PARTY = partyname,
+                            billDetails = saleentries
+                        };
+                        list.Add(v);
+                        partynamex = partyname;
+                    }
+                    else
+                    {
+                        int i = list.FindIndex(role => role.PARTY == partynamex);
+                        Root v = list[i];
+                        List<BillDetail> saleentries = v.billDetails;
+                        BillDetail entries = getdetails(row);
+                        saleentries.Add(entries);
+                        v.billDetails = saleentries;
+                        list[i] = v;
+                    }
+                }
+                
+                using (System.IO.StreamWriter file = System.IO.File.CreateText(HOME.home.localJsonPath + @"LEDGER.json"))
+                {
+                    JsonSerializer serializer = new JsonSerializer();
+                    serializer.Serialize(file, list);
+                    file.Close();
+                    HOME.home.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
+            }
+        }
+        catch (Exception ex)
+       {
+            Myf.writeError(ex.ToString());
+            HOME.home.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
+        }
+    }
+
+        public static BillDetail getdetails(DataRow reader)
+        {
+            return  new BillDetail
+                {
+                    ENT = Myf.rEsc(reader["ENT_NO"].ToString()),
+                    YR = Myf.rEsc(reader["FROM_YEAR"].ToString()),
+                    COP = Myf.rEsc(reader["CO_PATH"].ToString()),
+                    FRM = Myf.rEsc(reader["CO_SHORT"].ToString()),
+                    RFN = Myf.rEsc(reader["BOOK_NAME"].ToString()),
+                    BLL = Myf.rEsc(reader["NCBILL_NO"].ToString()),
+                    RMK1 = Myf.rEsc(reader["REMARK_1"].ToString()),
+                    DRA = Myf.rEsc(reader["DR_AMOUNT"].ToString()),
+                    CRA = Myf.rEsc(reader["CR_AMOUNT"].ToString()),
+                    PD = Myf.rEsc(reader["PEND"].ToString()),
+                    DT = Myf.dtr(reader["ENT_DATE"].ToString()),
+                    TRT = Myf.rEsc(reader["TR_TYPE"].ToString()),
+                    ACB = Myf.rEsc(reader["ACC_PAY"].ToString()),
+                    TRC = Myf.rEsc(reader["TR_CODE"].ToString()),
+                    CHQ = Myf.rEsc(reader["CHQ_DD_NO"].ToString())
+            };
+        }
+
+        public class BillDetail
+        {
+            public string ENT { get; set; }
+            public string YR { get; set; }
+            public string COP { get; set; }
+            public string FRM { get; set; }
+            public string RFN { get; set; }
+            public string BLL { get; set; }
+            public string RMK1 { get; set; }
+            public string DRA { get; set; }
+            public string CRA { get; set; }
+            public string PD { get; set; }
+            public string DT { get; set; }
+            public string TRT { get; set; }
+            public string ACB { get; set; }
+            public string TRC { get; set; }
+            public string CHQ { get; set; }
+        }
+        public class Root
+        {
+            public string PARTY { get; set; }
+            public List<BillDetail> billDetails { get; set; }
+        }
+    }
+}

@@ -1,0 +1,113 @@
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using static System.Math;
+using System.Linq;
+using static sync.HOME;
+namespace sync
+{
+    class TDS
+    {
+        public static void get()
+        {
+            var accessConn = Myf.getAccessConnection();
+            var sqlConn = Myf.getSqlConnection();
+            string qry = Myf.getQuery("BLS");
+            qry = (qry != "") ? qry : @"
+SELECT TDS_QRY_UNIQ.CNO, TDS_QRY_UNIQ.TYPE, TDS_QRY_UNIQ.VNO, TDS_QRY_UNIQ.crdate, TDS_QRY_UNIQ.ACNAME,
+TDS_QRY_UNIQ.tdsgross, TDS_QRY_UNIQ.tdsamt
+FROM TDS_QRY_UNIQ  ORDER BY TDS_QRY_UNIQ.ACNAME, TDS_QRY_UNIQ.crdate, TDS_QRY_UNIQ.VNO;
+            ";
+
+            DataTable getBills;
+            if (HOME.home.SQL.Contains("SQL_")) { getBills = Myf.dataFromConnStringQry(qry, sqlConn); }
+            else { getBills = Myf.dataFromConnStringQry(qry, accessConn); }
+
+
+            string p = "";
+            List<Root> Obj = new List<Root>();
+
+            string yearX = HOME.home.year;
+            try
+            {
+                foreach (DataRow reader in getBills.Rows)
+                {
+                    string partynamex = Myf.rEsc(reader["ACNAME"].ToString());
+                    if (partynamex != p)
+                    {
+                        var bd = getdetails(reader); //Bills Object, see bottom for details
+                        var bdx = new List<BillDetail>
+                        {
+                            bd
+                        };
+                        Root obj = new Root
+                        {
+                            code = Myf.rEsc(reader["ACNAME"].ToString()),
+                            billDetails = bdx
+                        };
+
+                        Obj.Add(obj);
+                        p = partynamex;
+                    }
+                    else
+                    {
+                        int l = Obj.Count();
+                        int ls = Obj.FindIndex(role => role.code == p);
+                        Root px = (Root)Obj[ls];
+                        var pxx = px.billDetails;
+                        var bd = getdetails(reader); //Bills Object, see bottom for details
+                        pxx.Add(bd);
+                        px.billDetails = pxx;
+                        Obj[ls] = px;
+                    }
+
+                }
+                using (StreamWriter file = File.CreateText(home.localJsonPath + "TDS." + "json"))
+                {
+                    JsonSerializer serializer = new JsonSerializer();
+                    serializer.Serialize(file, Obj);
+                    file.Close();
+                    HOME.home.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
+                }
+            }
+            catch (Exception ex)
+            {
+                Myf.writeError(ex.ToString());
+                HOME.home.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
+            }
+        }
+        /// <summary>
+        /// Get TDS Detail
+        /// </summary>
+        public static BillDetail getdetails(DataRow reader)
+        {
+            BillDetail obj = new BillDetail
+            {
+                CNO = Myf.rEsc(reader["CNO"].ToString()),
+                TYPE = Myf.rEsc(reader["TYPE"].ToString()),
+                VNO = Myf.rEsc(reader["VNO"].ToString()),
+                DT = Myf.dtr(reader["crdate"].ToString()),
+                TG = Myf.rEsc(reader["tdsgross"].ToString()),
+                TA = Myf.rEsc(reader["tdsamt"].ToString())
+            };
+            return obj;
+        }
+        public class BillDetail
+        {
+            public string CNO { get; set; }
+            public string TYPE { get; set; }
+            public string VNO { get; set; }
+            public string DT { get; set; }
+            public string TG { get; set; }
+            public string TA { get; set; }
+
+        }
+        public class Root
+        {
+            public string code { get; set; }
+            public List<BillDetail> billDetails { get; set; }
+        }
+    }
+}

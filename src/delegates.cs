@@ -1,0 +1,2 @@
+public delegate void UpdateUi();
+public delegate void UpdateUiError();

@@ -1,0 +1,279 @@
+using Microsoft.Office.Interop.Access.Dao;
+using Newtonsoft.Json;
+using System;
+using System.Data.Odbc;
+using System.IO;
+using System.Timers;
+using System.Windows.Forms;
+using Ionic.Zip;
+using System.Net.Http;
+using AltoHttp;
+
+namespace sync
+{
+    class relink
+    {
+
+  
+
+        public static void linkRefresh(string mdbPath)
+        {
+            if (HOME.home.SQL.Contains("SQL_"))
+            {           
+                performLinkTableMangerOperationForSQL(mdbPath);
+            }
+            else
+            {
+               performLinkTableMangerOperationForAccess(mdbPath,HOME.home.FILE_NAME);
+            }
+
+        }
+
+        public static void performLinkTableMangerOperationForSQL(string mdbPath)
+        {
+            string path = mdbPath;
+          
+            Microsoft.Office.Interop.Access.Dao.DBEngine dbe = new Microsoft.Office.Interop.Access.Dao.DBEngine();
+            Microsoft.Office.Interop.Access.Dao.Database db = dbe.OpenDatabase(path, Type.Missing, Type.Missing, Type.Missing);
+           Microsoft.Office.Interop.Access.Dao.TableDefs tabs = db.TableDefs;
+            string DBCONN = connStringSql();
+            foreach (Microsoft.Office.Interop.Access.Dao.TableDef tab in tabs)
+            {
+                try
+                {
+                  
+                    string tabName = tab.Name;
+                    tab.Connect = DBCONN;
+           
+                    tab.RefreshLink();
+                }
+                catch (Exception es)
+                {
+                    Myf.writeError(es.ToString());
+                
+                }
+
+            }
+            db.Close();
+        }
+
+        public static void deleteAllAccessLinkedTable(string mdbPath)
+        {
+            string path = mdbPath;
+            Microsoft.Office.Interop.Access.Dao.DBEngine dbe = new Microsoft.Office.Interop.Access.Dao.DBEngine();
+            Microsoft.Office.Interop.Access.Dao.Database db = dbe.OpenDatabase(path, Type.Missing, Type.Missing, Type.Missing);
+            Microsoft.Office.Interop.Access.Dao.TableDefs tabs = db.TableDefs;
+
+            string DBCONN = connStringSql();
+            foreach (Microsoft.Office.Interop.Access.Dao.TableDef tab in tabs)
+            {
+                try
+                {
+                    string tabName = tab.Name;
+                    tabs.Delete(tabName);
+                }
+                catch (Exception es)
+                {
+                    Myf.writeError(es.ToString());
+                }
+            }
+            db.Close();
+        }
+        public static void performLinkTableMangerOperationForAccess(string mdbPath,string FILE_NAME)
+        {
+            string path = mdbPath;
+            Microsoft.Office.Interop.Access.Dao.DBEngine dbe = new Microsoft.Office.Interop.Access.Dao.DBEngine();
+            Microsoft.Office.Interop.Access.Dao.Database db = dbe.OpenDatabase(path, Type.Missing, Type.Missing, Type.Missing);
+            Microsoft.Office.Interop.Access.Dao.TableDefs tabs = db.TableDefs;
+            string DBCONN = HOME.home.exePath + "DB\\"+FILE_NAME+"\\backup.mdb";
+            foreach (Microsoft.Office.Interop.Access.Dao.TableDef tab in tabs)
+            {
+                try
+                {
+                    
+                    string tabName = tab.Name;
+                    tab.Connect = ";DATABASE=" + DBCONN;
+                    tab.RefreshLink();
+                }
+                catch (Exception es)
+                {
+                    Myf.writeError(es.ToString());
+                }
+
+            }
+            db.Close();
+        }
+        public class data
+
+        {
+            public string serverName = null;
+            public string databaseName = null;
+            public string userName = null;
+            public string Password = null;
+            public string authenticationType = null;
+
+        }
+
+        static public string connStringSql()
+        {
+            string sqlDBConn = "";
+
+            if (File.Exists(HOME.home.exePath + "\\Auser\\sqlConn.json"))
+            {
+                string getContent = "";
+
+
+                using (StreamReader r = new StreamReader(HOME.home.exePath + "\\Auser\\sqlConn.json"))
+                {
+                    getContent = r.ReadToEnd();
+
+
+
+                    data array = Newtonsoft.Json.JsonConvert.DeserializeObject<data>(getContent);
+
+
+                    string databaseNameStr = getDatabaseName(array.databaseName);
+
+                    string serverName = array.serverName;
+                    string databaseName = databaseNameStr;
+                    string userName = array.userName;
+                    string Password = array.Password;
+                    string authenticationType = array.authenticationType;
+                    sqlDBConn = "DRIVER={SQL Server};" + "SERVER=" + serverName + ";PORT=1433;" + "DATABASE=" + databaseName + ";" + "Uid=" + userName + ";" + "Pwd=" + Password + ";Trusted_Connection=" + authenticationType;
+                }
+            }
+
+            return sqlDBConn;
+        }
+        static public string getDatabaseName(string databaseName)
+
+        {
+            string dbName = databaseName;
+            if (HOME.home.software_name.Contains("EMPIRE"))
+            {
+                int la = databaseName.Length;
+                dbName = databaseName.Substring(0, la - 4) + HOME.home.year;
+
+            }
+            return dbName;
+        }
+        static public string connPathAccessMainDatabase()
+        {
+            string AccessMainDatabasePath = "";
+            using (StreamReader r = new StreamReader(HOME.home.exePath + "\\Auser\\accessConn.txt"))
+            {
+                AccessMainDatabasePath = r.ReadToEnd();
+                if (!File.Exists(AccessMainDatabasePath))
+                {
+                    Myf.writeError("mdb path not found=" + AccessMainDatabasePath);
+                }
+            }
+
+
+            return AccessMainDatabasePath;
+        }
+
+
+        private static void copyCurrentFileToAsBackupFile(string fileLocationToBackUp)
+        {
+            string BACKUP_SAFE_LOCAL = HOME.home.exePath + "\\BACKUP_SAFE_LOCAL";
+            if (File.Exists(fileLocationToBackUp))
+            {
+                using (ZipFile zip = new ZipFile())
+                {
+                    zip.AddDirectory(Path.GetDirectoryName(fileLocationToBackUp));
+                    zip.Comment = "This zip was created at " + System.DateTime.Now.ToString("G");
+
+                    if (!Directory.Exists(BACKUP_SAFE_LOCAL))
+                    {
+                        Directory.CreateDirectory(BACKUP_SAFE_LOCAL);
+                    }
+
+                    string filename = BACKUP_SAFE_LOCAL + "\\" + string.Format("{0:dd-MM-yyyy hh mm}", DateTime.Now) + ".zip";
+                    zip.Save(filename);
+
+                    zip.Dispose();
+
+                }
+            }
+
+
+
+
+        }
+
+
+
+        public static void deleteAfterDaysBackUpFile(string folderloc)
+        {
+            if (Directory.Exists(folderloc))
+            {
+                foreach (String file in Directory.GetFiles(folderloc))
+                {
+                    FileInfo fi = new FileInfo(file);
+                    if (fi.LastAccessTime < DateTime.Now.AddDays(-15))
+                        fi.Delete();
+                }
+            }
+        }
+        public static void copyMdbOrSqlConnDatabasePath(string mdbPath,string FILE_NAME)
+        {
+            string mainBackupPath = HOME.home.exePath+"DB/"+ FILE_NAME + "/backup.mdb";
+            string promptPath = HOME.home.exePath + "Auser\\accessConn.txt";
+            deleteAfterDaysBackUpFile(HOME.home.exePath + "\\BACKUP_SAFE_LOCAL");
+            copyCurrentFileToAsBackupFile(mainBackupPath);
+            try
+            {
+
+                if (HOME.home.SQL.Contains("SQL_"))
+                {
+
+                    return;
+                }
+
+                if (File.Exists(mainBackupPath))
+                {
+                    File.Delete(mainBackupPath);
+                }
+                string pathToCopyConnName = "";
+                if (File.Exists(promptPath))
+                {
+
+
+                    pathToCopyConnName = File.ReadAllText(promptPath);
+                    string CURRENT_YEAR = Myf.getYear("CURRENT_YEAR");//getting this value from access connection file
+                    string newYearTosearchBackupPath = Myf.getYear(FILE_NAME);
+                    ///getting result after replacing the yr in the connString path name
+                    pathToCopyConnName = pathToCopyConnName.Replace(CURRENT_YEAR, newYearTosearchBackupPath);
+
+                    if (File.Exists(pathToCopyConnName))
+                    {
+                        string path1 = HOME.home.exePath + "DB/" + FILE_NAME+"/";
+                        if (!Directory.Exists(path1))
+                        {
+                            Directory.CreateDirectory(path1);
+                        }
+
+                        File.Copy(pathToCopyConnName, mainBackupPath);
+                    }
+
+
+                }
+                else
+                {
+                    Myf.writeError("accessMdb DatabasePath not Found "+pathToCopyConnName);
+
+                }
+
+
+            }
+            catch (Exception es)
+            {
+                Myf.writeError("---" + es.ToString());
+
+            }
+        }
+
+     
+    }
+}
