@@ -31,7 +31,7 @@ namespace sync
                 List<Root> ss = new List<Root>();
 
 
-                int currentYer = HOME.home.year;
+                string currentYer = HOME.home.year;
                 foreach (DataRow dr in table1.Rows)
                 {
                     string partyname = Myf.rEsc(dr["CUST_CD"].ToString());
@@ -99,7 +99,7 @@ namespace sync
 
         public static BillDetail getdetails(DataRow reader)
         {
-            int currentYer = HOME.home.year;
+            string currentYer = HOME.home.year;
 
             var PTNM = Myf.rEsc(reader["PTNM"].ToString());
 

@@ -21,7 +21,7 @@ namespace sync
             DataTable tablefrdb = Myf.dataFromConnStringQry(selectq, conn);
             string partynamex = "";
             List<Root> rootl = new List<Root>();
-            int year = HOME.home.year;
+            string year = HOME.home.year;
             foreach (DataRow reader in tablefrdb.Rows)
             {
                 string partyname = Myf.rEsc(reader["PTCODE"].ToString());
@@ -83,7 +83,7 @@ namespace sync
         }
         public static BillDetail getdetails(DataRow reader)
         {
-            int year = HOME.home.year;
+            string year = HOME.home.year;
 
             var bD = new BillDetail
             {

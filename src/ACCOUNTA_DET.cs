@@ -20,7 +20,7 @@ namespace sync
             DataTable tablefrdb = Myf.dataFromConnStringQry(selectq, conn);
             string billnumberx = "";
             List<Root> rootl = new List<Root>();
-            int year = HOME.home.year;
+            string year = HOME.home.year;
             foreach (DataRow reader in tablefrdb.Rows)
             {
                 string billnumber = Myf.rEsc(reader["DOCU_NO"].ToString()) + Myf.rEsc(reader["COMP_CODE"].ToString());
@@ -96,7 +96,7 @@ namespace sync
         }
         public static BillDetail getdetails(DataRow reader)
         {
-            int year = HOME.home.year;
+            string year = HOME.home.year;
 
             var bD = new BillDetail
             {

@@ -28,7 +28,7 @@ namespace sync
 
                 List<Root> ss = new List<Root>();
 
-                int currentYer = HOME.home.year;
+                string currentYer = HOME.home.year;
                 foreach (DataRow dr in table1.Rows)
                 {
                     string partyname = Myf.rEsc(dr["CACODE"].ToString());
@@ -92,7 +92,7 @@ namespace sync
 
         public static BillDetail getdetails(DataRow reader)
         {
-            int currentYer = HOME.home.year;
+            string currentYer = HOME.home.year;
             BillDetail billDetail = new BillDetail
             {
 

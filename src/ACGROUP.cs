@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 
-using static sync.HOME;
+using sync.HOME;
 namespace sync
 {
     class ACGROUP

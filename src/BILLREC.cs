@@ -5,7 +5,7 @@ using System.Data;
 using System.IO;
 using static System.Math;
 using System.Linq;
-using static sync.HOME;
+using sync.HOME;
 namespace sync
 {
     class BILLREC

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
-using static sync.HOME;
+using sync.HOME;
 namespace sync
 {
     class EMP_AG_TIME

@@ -4,24 +4,21 @@ using System.Data.OleDb;
 using System.Data.SqlTypes;
 using System.Data.Odbc;
 using Newtonsoft.Json.Linq;
-using Garmetor.Classes;
 using System.Net.NetworkInformation;
 using Ionic.Zip;
-using Garmetor;
 
 using Google.Cloud.Firestore;
 using Firebase.Storage;
 using System.Net.Http;
 using Newtonsoft.Json;
 using Firebase.Auth;
-using static sync.EVRARO_AUTOUPLOAD_V2;
-namespace sync
+namespace sync.EVRARO
 {
     class EVRARO_AG_QryAdd
     {
         public static void start()
         {
-			OdbcConnection OPCONN = Garmetor.Classes.Myf.getSqlConnection();
+			OdbcConnection OPCONN = Myf.getSqlConnection();
 			Myf.dataFromConnStringQry(@"
 CREATE VIEW [dbo].[APP_EVRARO_VW_T_AGENCY]
 AS

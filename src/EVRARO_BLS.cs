@@ -4,7 +4,7 @@ using System.Data.Odbc;
 using System.IO;
 using static sync.Myf;
 using Newtonsoft.Json;
-using static sync.HOME;
+using sync.HOME;
 using System.Linq;
 
 namespace sync

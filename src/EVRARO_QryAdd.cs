@@ -5,7 +5,7 @@ using System.Data.SqlClient;
 
 
 
-namespace sync
+namespace sync.EVRARO
 {
     class EVRARO_QryAdd
     {

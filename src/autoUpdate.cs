@@ -1,4 +1,3 @@
-using sync.Properties;
 using System;
 using System.IO;
 using System.IO.Compression;

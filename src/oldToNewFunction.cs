@@ -2,7 +2,7 @@ using System;
 using System.Data.Odbc;
 using System.IO;
 using System.Windows.Forms;
-using static sync.HOME;
+using sync.HOME;
 using static sync.Myf;
 using System.Diagnostics;
 using Newtonsoft.Json;

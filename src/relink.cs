@@ -7,7 +7,6 @@ using System.Timers;
 using System.Windows.Forms;
 using Ionic.Zip;
 using System.Net.Http;
-using AltoHttp;
 
 namespace sync
 {

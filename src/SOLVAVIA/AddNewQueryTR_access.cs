@@ -4,7 +4,7 @@ using Microsoft.Office.Interop.Access.Dao;
 
 namespace sync.SOLVAVIA
 {
-    class AddNewQueryTR
+    class AddNewQueryTR_access
     {
         public static void createNewQuery()
         {
