@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using sync.AUTO_DATABASE_BACKUP;
 
 namespace sync
 {
@@ -80,7 +81,7 @@ namespace sync
                 string LSBT = LastSavedFile(databasePath);
                 if (LSBT != "" && LMD != "" && LMD != LSBT.Trim())
                 {
-                    currentRunningBackUpPath = databasePath + "\\" + lastModified;
+                    currentRunningBackUpPath = databasePath + "\\" + lastModified.Name;
                     backUpCall(databasePath);
                     saveNewFileHistory(LMD, databasePath);
                 }

@@ -11,6 +11,9 @@ namespace sync
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            // A handler's error (such as starting a Windows-only program) is written, not fatal.
+            Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
+            Application.ThreadException += (sender, e) => Myf.writeError(e.Exception.ToString());
             Application.Run(new home());
         }
     }

@@ -621,6 +621,7 @@ namespace sync.HOME
             // 
             // syncServerTimer
             // 
+            this.syncServerTimer.Interval = 1000000000;
             this.syncServerTimer.Tick += new System.EventHandler(this.syncServerTimer_Tick);
             // 
             // btn_sync
