@@ -77,7 +77,7 @@ INSERT INTO t_bill (co_path, sp_type, ent_no, sral_no, tr_code, bill_no, ncbill_
 ('C001', '1WK', 31, 1, 2, 7, 'KM/W7', '2025-05-02', 20, 0, 30, 20, '', '', '', '', NULL, 'stitching', 10, 100, 2000, 2.5, 50, 2.5, 50,
  0, 0, 2100, 0),
 ('C001', '1AG', 41, 1, 1, 901, 'A/901', '2025-04-12', 10, 20, 30, 10, 'VRL LOGISTICS', '', 'LOT-1', 'LR701', '2025-04-13', '', 10, 100,
- 20000, 2.5, 500, 2.5, 500, 0, 0, 21000, 21000),
+ 20000, 2.5, 500, 2.5, 500, 0, 0, 21000, 20000),
 ('C001', '1AG', 42, 2, 1, 902, 'A/902', '2025-05-14', 10, 20, 30, 10, 'VRL LOGISTICS', '', 'LOT-2', 'LR742', '2025-05-15', '', 5, 50,
  10000, 2.5, 250, 2.5, 250, 0, 0, 10500, 5000),
 ('C001', '1AG', 43, 3, 1, 903, 'A/903', '2025-04-18', 11, 21, 30, 11, 'MUMBAI ROADWAYS', '', 'LOT-3', 'LR760', '2025-04-19', '', 8, 80,
@@ -196,12 +196,12 @@ JOIN mst_it_mast m ON m.co_path = o.co_path AND m.item_code = o.item_code;
 
 CREATE TABLE t_agency_cash_mn (co_path varchar, ent_no int, sral_no int, rec_pay varchar, tr_code int, rec_date date,
   rec_amt numeric(12,2), remark_1 varchar, remark_2 varchar, ac_code int, sup_code int, newcbform varchar);
-INSERT INTO t_agency_cash_mn VALUES ('C001', 91, 1, 'R', 3, '2025-05-25', 26000, 'neft', '', 10, 20, 'Y'),
+INSERT INTO t_agency_cash_mn VALUES ('C001', 91, 1, 'R', 3, '2025-05-25', 25000, 'neft', '', 10, 20, 'Y'),
 ('C001', 92, 2, 'R', 3, '2025-05-28', 6000, 'cheque', '', 11, 21, 'Y');
 CREATE TABLE t_agency_cash_rpd (co_path varchar, ent_no int, sr_no int, new varchar, invoice varchar, bill_date date,
   bill_amt numeric(12,2), adjust numeric(12,2), commi_amt numeric(12,2), amt_1 numeric(12,2) DEFAULT 0, amt_2 numeric(12,2) DEFAULT 0,
   amt_3 numeric(12,2) DEFAULT 0, amt_4 numeric(12,2) DEFAULT 0, amt_5 numeric(12,2) DEFAULT 0, amt_6 numeric(12,2) DEFAULT 0,
   amt_7 numeric(12,2) DEFAULT 0);
 INSERT INTO t_agency_cash_rpd (co_path, ent_no, sr_no, new, invoice, bill_date, bill_amt, adjust, commi_amt, amt_3) VALUES
-('C001', 91, 1, 'N', 'A/901', '2025-04-12', 21000, 21000, 420, 0), ('C001', 91, 2, 'N', 'A/902', '2025-05-14', 10500, 5000, 100, 0),
+('C001', 91, 1, 'N', 'A/901', '2025-04-12', 21000, 20000, 420, 0), ('C001', 91, 2, 'N', 'A/902', '2025-05-14', 10500, 5000, 100, 0),
 ('C001', 92, 1, 'N', 'A/903', '2025-04-18', 12600, 6000, 120, 100);
