@@ -24,7 +24,7 @@ namespace sync
             string url = "https://updates.example/";
             try
             {
-                string path = AppDomain.CurrentDomain.BaseDirectory + "Auser\\apiUrl.txt";
+                string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Auser\\apiUrl.txt");
                 if (File.Exists(path) && File.ReadAllText(path).Trim() != "")
                 {
                     url = File.ReadAllText(path).Trim();

@@ -16,9 +16,14 @@ namespace tests
     /// </summary>
     public static class Installation
     {
-        public static readonly string Exe = AppDomain.CurrentDomain.BaseDirectory;
+        public static readonly string Exe = exeFolder();
         public static readonly string Repo = findRepo();
         public static readonly string ApiData = Environment.GetEnvironmentVariable("SYNC_API_DATA") ?? "/tmp/sync-api";
+
+        static string exeFolder()
+        {
+            return AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + "/";
+        }
 
         static string findRepo()
         {
@@ -60,6 +65,13 @@ namespace tests
         {
             home window = new home();
             window.Show();
+            // The test host's folder lacks the closing separator an exe's folder has: the paths that
+            // home_Load made from it are made again, as the menu's actions do.
+            home.exePath = Exe;
+            if (home.user.GSTIN != null)
+            {
+                home.refereshUserData();
+            }
             Pump(() => false, 1);
             return window;
         }

@@ -2,7 +2,8 @@
 # Stands in for the SQL Server, MS Access and Visual FoxPro ODBC data sources: psqlodbc registered
 # under those driver names in <folder>/odbcinst.ini, and a throwaway PostgreSQL cluster on
 # 127.0.0.1:1433 holding one database for each stubs/odbc/*.sql (named after the file, or by a first
-# line "-- databases: NAME ..."; each listed database gets the file). Rerunning reloads them.
+# line "-- databases: NAME ..."; each listed database gets the file), search_path dbo, public.
+# Rerunning reloads them.
 # Run as root: sh stubs/odbc/start.sh [folder, default /tmp/sync-pg]; then ". stubs/odbc/env.sh".
 set -e
 D=${1:-/tmp/sync-pg}

@@ -1,0 +1,154 @@
+using System;
+using System.IO;
+using System.Linq;
+using Ionic.Zip;
+using Newtonsoft.Json.Linq;
+using sync.HOME;
+using Xunit;
+
+namespace tests
+{
+    /// <summary>
+    /// The sync passes, started as HOME > START SYNC TO SERVER / TO LOCAL start them, over the
+    /// sample databases of the ODBC stand-in.
+    /// </summary>
+    [Collection("program")]
+    public class PassTests : IDisposable
+    {
+        public void Dispose()
+        {
+            Installation.Close();
+        }
+
+        static string jsonFolder()
+        {
+            return Installation.Exe + home.localJsonPath.Replace('\\', '/');
+        }
+
+        static JArray json(string name)
+        {
+            return JArray.Parse(File.ReadAllText(jsonFolder() + name + ".json"));
+        }
+
+        static string storedZip()
+        {
+            return Directory.Exists(Installation.Exe + "firebase-storage")
+                ? Directory.GetFiles(Installation.Exe + "firebase-storage", "*.zip", SearchOption.AllDirectories).FirstOrDefault() : null;
+        }
+
+        /// <summary>
+        /// Runs one pass from the window and waits for its end (and, on a server pass, the upload's record).
+        /// </summary>
+        static home pass(string sample, string database, bool server)
+        {
+            Installation.Install(sample, database);
+            File.Delete(Installation.ApiData + "/firebaseUpdate.json");
+            home window = Installation.Start();
+            if (server)
+            {
+                window.serverSyncStart();
+            }
+            else
+            {
+                window.localSyncStart();
+            }
+            Assert.True(Installation.Pump(() => home.pb.Value == 100 && !home.ServerSyncInProcess), home.persentProgress.Text);
+            return window;
+        }
+
+        static void uploaded()
+        {
+            string records = Installation.ApiData + "/firebaseUpdate.json";
+            Assert.True(Installation.Pump(() => storedZip() != null && File.Exists(records) && File.ReadAllText(records).Contains(Path.GetFileName(storedZip()))), home.persentProgress.Text + storedZip());
+            Assert.Equal(new FileInfo(Installation.Exe + "ZIP/CURRENT_YEAR.zip").Length, new FileInfo(storedZip()).Length);
+        }
+
+        [Fact]
+        public void EmpireTradingOnAccessServerPassWritesZipsAndUploads()
+        {
+            pass("empire-trading-access", "empire", true);
+            JObject party = (JObject)json("BLS").Single(p => (string)p["code"] == "P01");
+            Assert.Equal(2, ((JArray)party["billDetails"]).Count);
+            Assert.Equal("10-04-2025", (string)party["billDetails"][0]["DATE"]);
+            Assert.Equal(4, json("MST").Count);
+            Assert.Contains(".htaccess", Directory.GetFiles(jsonFolder()).Select(Path.GetFileName));
+            uploaded();
+            using (ZipFile zip = ZipFile.Read(Installation.Exe + "ZIP/CURRENT_YEAR.zip"))
+            {
+                Assert.Contains(zip.Entries, e => e.FileName == "BLS.json");
+                Assert.Contains(zip.Entries, e => e.FileName == "access.php");
+            }
+        }
+
+        [Fact]
+        public void EmpireTradingOnSqlServerReadsTheYearsDatabase()
+        {
+            pass("empire-trading-sql", "EMP2526", true);
+            Assert.Equal(2, ((JArray)json("BLS").Single(p => (string)p["code"] == "P01")["billDetails"]).Count);
+            uploaded();
+        }
+
+        [Fact]
+        public void EmpireAgencyPassWritesAgencyFiles()
+        {
+            pass("empire-agency", "empire", true);
+            Assert.NotEmpty(json("PBLS"));
+            Assert.Equal(4, json("MST").Count);
+            Assert.Empty(json("COMM"));
+            Assert.Contains("COMM", File.ReadAllText(Installation.Exe + "error.txt"));
+            uploaded();
+        }
+
+        [Fact]
+        public void LocalPassWritesTheSameWithoutUploading()
+        {
+            pass("empire-trading-access", "empire", false);
+            Assert.Equal(3, json("BLS").Count);
+            Assert.True(File.Exists(Installation.Exe + "ZIP/CURRENT_YEAR.zip"));
+            Installation.Pump(() => false, 2);
+            Assert.Null(storedZip());
+        }
+
+        [Fact]
+        public void LocalPassIsSkippedWhileAServerPassRuns()
+        {
+            Installation.Install("empire-trading-access");
+            home window = Installation.Start();
+            home.ServerSyncInProcess = true;
+            window.localSyncStart();
+            Installation.Pump(() => false, 2);
+            Assert.False(File.Exists(jsonFolder() + "BLS.json"));
+            Assert.False(Directory.Exists(Installation.Exe + "DB"));
+        }
+
+        [Fact]
+        public void UsersQueryReplacesTheBuiltInOne()
+        {
+            Installation.Install("empire-trading-access");
+            Directory.CreateDirectory(Installation.Exe + "Auser/QUERY");
+            File.WriteAllText(Installation.Exe + "Auser/QUERY/TIME.txt", "SELECT 77 AS MAXVNO");
+            home window = Installation.Start();
+            window.localSyncStart();
+            Assert.True(Installation.Pump(() => home.pb.Value == 100));
+            Assert.Equal("77", (string)json("TIME")[0]["MXVNO"]);
+        }
+
+        [Fact]
+        public void ADatabaseThatDoesNotAnswerEndsThePassInRed()
+        {
+            Environment.SetEnvironmentVariable("PGPORT", "1");
+            try
+            {
+                pass("empire-trading-access", "empire", false);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PGPORT", "1433");
+            }
+            Assert.Empty(json("BLS"));
+            Assert.Equal(System.Drawing.Color.Red, home.persentProgress.ForeColor);
+            Assert.StartsWith("Synced with errors", home.persentProgress.Text);
+            Assert.Contains("OdbcException", File.ReadAllText(Installation.Exe + "error.txt"));
+        }
+    }
+}
