@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Ionic.Zip;
 using Newtonsoft.Json.Linq;
 using sync.HOME;
@@ -97,6 +98,51 @@ namespace tests
             Assert.Empty(json("COMM"));
             Assert.Contains("COMM", File.ReadAllText(Installation.Exe + "error.txt"));
             uploaded();
+        }
+
+        static int bills(JArray parties)
+        {
+            return parties.Sum(p => ((JArray)p["billDetails"]).Count);
+        }
+
+        [Fact]
+        public void EvraroTradingPassWritesItsYearsBills()
+        {
+            pass("evraro-trading", "evraro", true);
+            Assert.Equal(2, json("BLS").Count);
+            Assert.Equal(4, bills(json("BLS")));
+            Assert.Empty(json("POUTSTANDING"));
+            uploaded();
+        }
+
+        [Fact]
+        public void EvraroAgencyPassWritesAgencyFiles()
+        {
+            pass("evraro-agency", "evraro", true);
+            Assert.Equal(2, json("PCORDER").Count);
+            Assert.Equal(4, bills(json("BLS")));
+            uploaded();
+        }
+
+        [Fact]
+        public void AccountaServerPassWaitsForTheExporter()
+        {
+            pass("accounta", "accounta", true);
+            Assert.Equal(4, bills(json("BLS")));
+            Assert.Equal("false", File.ReadAllText(Installation.Exe + "fileIsReady.txt"));
+            uploaded();
+        }
+
+        [Fact]
+        public void AccountaLocalPassRunsAtOnceWithoutUploading()
+        {
+            Installation.Install("accounta", "accounta");
+            home window = Installation.Start();
+            typeof(home).GetMethod("sTARTSYNCTOLOCALToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { null, null });
+            Assert.True(Installation.Pump(() => home.pb.Value == 100));
+            Assert.Equal(4, bills(json("BLS")));
+            Installation.Pump(() => false, 2);
+            Assert.Null(storedZip());
         }
 
         [Fact]

@@ -689,6 +689,7 @@ namespace sync.HOME
                 // Writes the ready flag itself and runs the sync directly, skipping the external
                 // program and the polling.
                 File.WriteAllText(exePath + "\\fileIsReady.txt", "true");
+                serverSync = "";
                 Myf.runAccountaSync();
             }
             else
