@@ -14,7 +14,20 @@ namespace sync
             // A handler's error (such as starting a Windows-only program) is written, not fatal.
             Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
             Application.ThreadException += (sender, e) => Myf.writeError(e.Exception.ToString());
-            Application.Run(new home());
+            home window = new home();
+            // Under Mono a menu shortcut's error leaves the loop past ThreadException: it is written
+            // and the loop goes on.
+            while (!window.IsDisposed)
+            {
+                try
+                {
+                    Application.Run(window);
+                }
+                catch (Exception ex)
+                {
+                    Myf.writeError(ex.ToString());
+                }
+            }
         }
     }
 }

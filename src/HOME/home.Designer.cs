@@ -313,6 +313,7 @@ namespace sync.HOME
             this.toolBtn_openServices.Name = "toolBtn_openServices";
             this.toolBtn_openServices.Size = new System.Drawing.Size(274, 34);
             this.toolBtn_openServices.Text = "&OPEN SERVICES";
+            this.toolBtn_openServices.Click += new System.EventHandler(this.toolBtn_openServices_Click);
             // 
             // toolBtn_installService
             // 
