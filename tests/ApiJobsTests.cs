@@ -85,12 +85,12 @@ namespace tests
             Assert.Equal("gs://sample-sync.appspot.com", Installation.Text(form, "txt_fbdatabaseName"));
             Assert.Equal("sample@sample.test", Installation.Text(form, "txt_fbEmail"));
             string bucket = "gs://saved-" + Guid.NewGuid().ToString("N");
-            Field(form, "txt_fbdatabaseName", bucket);
-            Assert.Equal("Saved", MessageBoxSays(() => Click(form, "BTN_SAVE")));
+            Installation.Type(form, "txt_fbdatabaseName", bucket);
+            Assert.Equal("Saved", Installation.MessageBoxSays(() => Installation.Click(form, "BTN_SAVE")));
             JObject account = JArray.Parse(File.ReadAllText(Installation.ApiData + "/accounts.json")).Children<JObject>().Single(a => (string)a["email"] == "sample@sample.test");
             Assert.Equal(Convert.ToBase64String(Encoding.UTF8.GetBytes(bucket)), (string)account["firebaseConfig"]["fbdatabase"]);
-            Field(form, "txt_fbEmail", "");
-            Assert.Equal("Please fill all Details", MessageBoxSays(() => Click(form, "BTN_SAVE")));
+            Installation.Type(form, "txt_fbEmail", "");
+            Assert.Equal("Please fill all Details", Installation.MessageBoxSays(() => Installation.Click(form, "BTN_SAVE")));
         }
 
         // FIREBASE SYNC (job 16).
@@ -145,7 +145,7 @@ namespace tests
             Menu("toolbtn_softwaresUpdate_Click");
             UPDATE_FORM form = Installation.Open<UPDATE_FORM>();
             Assert.True(Installation.Pump(() => Installation.Text(form, "lbl_serverVersion") == "SERVER VERSION : 3.5"));
-            Click(form, "BTN_UPDATE");
+            Installation.Click(form, "BTN_UPDATE");
             Assert.True(Installation.Pump(() => Installation.Text(form, "lbl_status") == "Updated"));
             Assert.Equal("updater", File.ReadAllText(exe + "syncUpdater.exe.config"));
         }
@@ -178,47 +178,15 @@ namespace tests
             typeof(home).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { null, EventArgs.Empty });
         }
 
-        static void Field(Form form, string name, string text)
-        {
-            form.Controls.Find(name, true).Single().Text = text;
-        }
-
-        static void Click(Form form, string name)
-        {
-            ((Button)form.Controls.Find(name, true).Single()).PerformClick();
-        }
-
         string Login(string email, string password)
         {
             Menu("toolbtn_login_Click");
             login form = Installation.Open<login>();
-            Field(form, "txt_email", email);
-            Field(form, "txt_password", password);
-            Click(form, "BTN_LOGIN");
+            Installation.Type(form, "txt_email", email);
+            Installation.Type(form, "txt_password", password);
+            Installation.Click(form, "BTN_LOGIN");
             Installation.Pump(() => Installation.Text(form, "lbl_message") != "Please wait");
             return Installation.Text(form, "lbl_message");
-        }
-
-        /// <summary>
-        /// Runs the action and closes the MessageBox it opens (Mono's MessageBoxForm), giving its text.
-        /// </summary>
-        static string MessageBoxSays(Action action)
-        {
-            string said = null;
-            using (Timer timer = new Timer { Interval = 100 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                    if (box == null) return;
-                    said = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
-                    box.Close();
-                };
-                timer.Start();
-                action();
-                Installation.Pump(() => said != null, 30);
-            }
-            return said;
         }
 
         static int Records(string name, string stored)

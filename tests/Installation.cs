@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using sync.HOME;
@@ -90,6 +91,38 @@ namespace tests
         public static string Text(Form form, string control)
         {
             return form.Controls.Find(control, true).Single().Text;
+        }
+
+        public static void Type(Form form, string control, string text)
+        {
+            form.Controls.Find(control, true).Single().Text = text;
+        }
+
+        public static void Click(Control parent, string button)
+        {
+            ((Button)parent.Controls.Find(button, true).Single()).PerformClick();
+        }
+
+        /// <summary>
+        /// Runs the action and closes the MessageBox it opens (modal under Mono), giving its text.
+        /// </summary>
+        public static string MessageBoxSays(Action action)
+        {
+            string said = null;
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                    if (box == null) return;
+                    said = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                    box.Close();
+                };
+                timer.Start();
+                action();
+                Pump(() => said != null, 30);
+            }
+            return said;
         }
 
         public static T Open<T>() where T : Form

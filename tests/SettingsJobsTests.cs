@@ -46,31 +46,9 @@ namespace tests
             return Installation.Open<T>();
         }
 
-        static void type(Form form, string box, string text)
-        {
-            form.Controls.Find(box, true).Single().Text = text;
-        }
-
-        /// <summary>
-        /// Clicks a form's button; the MessageBox it shows (modal under Mono) is closed from a
-        /// timer and its text returned.
-        /// </summary>
         static string press(Form form, string button)
         {
-            string said = null;
-            using (var timer = new Timer { Interval = 50 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                    if (box == null) return;
-                    said = (string)box.GetType().GetField("msgbox_text", Private).GetValue(box);
-                    box.Close();
-                };
-                timer.Start();
-                ((Button)form.Controls.Find(button, true).Single()).PerformClick();
-            }
-            return said;
+            return Installation.MessageBoxSays(() => Installation.Click(form, button));
         }
 
         static string log()
@@ -89,11 +67,11 @@ namespace tests
             home window = start("empire-trading-access");
             editAccessPath form = open<editAccessPath>(window, "toolbtn_accessPathEdit");
             Assert.Equal(Exe + "data/EMP2526.MDB", Installation.Text(form, "txt_path"));
-            type(form, "txt_path", " ");
+            Installation.Type(form, "txt_path", " ");
             Assert.Equal("Please fill all Details", press(form, "BTN_SAVE"));
             Assert.Equal(Exe + "data/EMP2526.MDB", File.ReadAllText(Exe + "Auser/accessConn.txt"));
             File.Copy(Exe + "data/EMP2526.MDB", Exe + "data/NEW2526.MDB");
-            type(form, "txt_path", Exe + "data/NEW2526.MDB");
+            Installation.Type(form, "txt_path", Exe + "data/NEW2526.MDB");
             Assert.Equal("Saved", press(form, "BTN_SAVE"));
             Assert.Equal(Exe + "data/NEW2526.MDB", File.ReadAllText(Exe + "Auser/accessConn.txt"));
             Assert.True(File.Exists(Exe + "DB/CURRENT_YEAR/backup.mdb"));
@@ -107,9 +85,9 @@ namespace tests
             editSqlConnPath form = open<editSqlConnPath>(window, "toolbtn_sqlPathEdit");
             Assert.Equal("127.0.0.1", Installation.Text(form, "txt_serverName"));
             Assert.Equal("EMP2526", Installation.Text(form, "txt_databaseName"));
-            type(form, "txt_Password", "");
+            Installation.Type(form, "txt_Password", "");
             Assert.Equal("Please fill all Details", press(form, "BTN_SAVE"));
-            type(form, "txt_Password", "new");
+            Installation.Type(form, "txt_Password", "new");
             Assert.Equal("Saved", press(form, "BTN_SAVE"));
             JObject saved = JObject.Parse(File.ReadAllText(Exe + "Auser/sqlConn.json"));
             Assert.Equal("new", (string)saved["Password"]);
@@ -124,7 +102,7 @@ namespace tests
             userSettings form = open<userSettings>(window, "uSERToolStripMenuItem");
             Assert.Contains("GSTIN :24ABCDE1234F1Z5", Installation.Text(form, "lbl_user"));
             Assert.Equal("8080", Installation.Text(form, "txt_port"));
-            type(form, "txt_interval", "5");
+            Installation.Type(form, "txt_interval", "5");
             Assert.Equal("Saved", press(form, "BTN_SAVE"));
             JObject saved = JObject.Parse(File.ReadAllText(Exe + "user.json"));
             Assert.Equal("5", (string)saved["interval"]);
@@ -138,8 +116,8 @@ namespace tests
         {
             home window = start("empire-trading-access");
             PASSWORD_ENCRYPTION form = open<PASSWORD_ENCRYPTION>(window, "pASSWORDENCRYPTToolStripMenuItem");
-            type(form, "txt_text", "secret");
-            ((Button)form.Controls.Find("BTN_ENCRYPT", true).Single()).PerformClick();
+            Installation.Type(form, "txt_text", "secret");
+            Installation.Click(form, "BTN_ENCRYPT");
             Assert.Equal("c2VjcmV0", Installation.Text(form, "txt_encoded"));
         }
 
@@ -158,11 +136,11 @@ namespace tests
             home window = start("empire-trading-access");
             backupPathSet form = open<backupPathSet>(window, "SETAUTODATABASEBACKUPPATHToolStripMenuItem");
             Assert.Equal("RAR", Installation.Text(form, "txt_extensions"));
-            type(form, "txt_paths", "");
+            Installation.Type(form, "txt_paths", "");
             Assert.Equal("Please fill all Details", press(form, "BTN_SAVE"));
             Assert.False(File.Exists(Exe + "Auser/autoDataBaseBackUpPath.txt"));
-            type(form, "txt_paths", "/backups/a\n/backups/b");
-            type(form, "txt_extensions", "rar\nzip");
+            Installation.Type(form, "txt_paths", "/backups/a\n/backups/b");
+            Installation.Type(form, "txt_extensions", "rar\nzip");
             Assert.Equal("Saved", press(form, "BTN_SAVE"));
             Assert.Equal(new[] { "/backups/a", "/backups/b" }, File.ReadAllLines(Exe + "Auser/autoDataBaseBackUpPath.txt"));
             Assert.Equal(new[] { "RAR", "ZIP" }, File.ReadAllLines(Exe + "Auser/extension.txt"));
@@ -218,7 +196,7 @@ namespace tests
         public void RunInBackgroundHidesAndTrayRestoreBringsBack()
         {
             home window = start("empire-trading-access");
-            ((Button)window.Controls.Find("btn_runInBackground", true).Single()).PerformClick();
+            Installation.Click(window, "btn_runInBackground");
             Assert.False(window.Visible);
             Assert.True(home.firstload);
             menu(window, "restoreToolStripMenuItem");
