@@ -111,6 +111,7 @@ namespace tests
             pass("evraro-trading", "evraro", true);
             Assert.Equal(2, json("BLS").Count);
             Assert.Equal(4, bills(json("BLS")));
+            Assert.Contains(json("BLS").SelectMany(p => p["billDetails"]), b => (string)b["R1"] == "urgent A grade");
             Assert.Empty(json("POUTSTANDING"));
             uploaded();
         }
