@@ -7,6 +7,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -90,7 +91,10 @@ namespace sync
             return readSetting("Auser\\extraPath.txt");
         }
 
-        static string readSetting(string file)
+        /// <summary>
+        /// A file beside the exe (such as Auser\\extraPath.txt), "" when there is none.
+        /// </summary>
+        public static string readSetting(string file)
         {
             string path = home.exePath + file;
             return File.Exists(path) ? readFile(path) : "";
@@ -296,12 +300,9 @@ namespace sync
         {
             home.task = 0;
             totalTask = gets.Length + 1;
-            ThreadStart[] all = new ThreadStart[gets.Length + 1];
-            gets.CopyTo(all, 0);
-            all[gets.Length] = DoAcc.get;
             Thread th = new Thread(delegate ()
             {
-                foreach (ThreadStart get in all)
+                foreach (ThreadStart get in gets.Concat(new ThreadStart[] { DoAcc.get }))
                 {
                     try
                     {

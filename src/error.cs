@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Windows.Forms;
 using sync.HOME;
 
@@ -20,8 +19,7 @@ namespace sync
         /// </summary>
         private void error_Shown(object sender, EventArgs e)
         {
-            string path = home.exePath + "error.txt";
-            txt_error.Text = File.Exists(path) ? Myf.readFile(path) : "";
+            txt_error.Text = Myf.readSetting("error.txt");
             txt_error.SelectionStart = txt_error.TextLength;
             txt_error.ScrollToCaret();
         }

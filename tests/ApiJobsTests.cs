@@ -80,7 +80,7 @@ namespace tests
         [Fact]
         public void FirebaseSetupShowsTheSavedConfigAndSavesItOnTheAccount()
         {
-            Menu("fIREBASECONNECTIONToolStripMenuItem_Click");
+            Installation.Menu(window, "fIREBASECONNECTIONToolStripMenuItem");
             firebaseServerSettings form = Installation.Open<firebaseServerSettings>();
             Assert.Equal("gs://sample-sync.appspot.com", Installation.Text(form, "txt_fbdatabaseName"));
             Assert.Equal("sample@sample.test", Installation.Text(form, "txt_fbEmail"));
@@ -101,7 +101,7 @@ namespace tests
             File.WriteAllText(exe + "ZIP/CURRENT_YEAR.zip", "zip");
             string stored = exe + Bucket + "EMPIRE TRADING/1/EMPTA/1/1CURRENT_YEAR.zip";
             int before = Records("firebaseUpdate", stored);
-            Menu("fIREBASESYNCToolStripMenuItem_Click");
+            Installation.Menu(window, "fIREBASESYNCToolStripMenuItem");
             Assert.True(Installation.Pump(() => Records("firebaseUpdate", stored) > before));
             Assert.Equal("zip", File.ReadAllText(stored));
             Assert.Equal(100, home.progressBar_firebaseMain.Value);
@@ -113,7 +113,7 @@ namespace tests
             home.user.firebaseConfig.fbpassword = "";
             Directory.CreateDirectory(exe + "ZIP");
             File.WriteAllText(exe + "ZIP/CURRENT_YEAR.zip", "zip");
-            Menu("fIREBASESYNCToolStripMenuItem_Click");
+            Installation.Menu(window, "fIREBASESYNCToolStripMenuItem");
             Assert.True(Installation.Pump(() => home.persentProgress.Text == "Error"));
             Assert.False(Directory.Exists(exe + Bucket));
         }
@@ -129,7 +129,7 @@ namespace tests
             File.WriteAllText(exe + "Auser/autoDataBaseBackUpPath.txt", folder.TrimEnd('/'));
             string stored = exe + Bucket + "1/autoBackUpDataBase/SHOPBACKUP/DAY1.RAR";
             int before = Records("firebaseDatabaseUpdate", stored);
-            Menu("autoDataBaseBackupTimer_Tick");
+            typeof(home).GetMethod("autoDataBaseBackupTimer_Tick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { null, EventArgs.Empty });
             DatabaseBackup form = Installation.Open<DatabaseBackup>();
             Assert.True(Installation.Pump(() => Installation.Text(form, "lbl_status") == "Uploaded"));
             Assert.Equal("rar", File.ReadAllText(stored));
@@ -142,7 +142,7 @@ namespace tests
         public void SoftwaresUpdateUnpacksTheUpdaterBesideTheExe()
         {
             Serve("v1/syncUpdater.zip", "syncUpdater.exe.config", "updater");
-            Menu("toolbtn_softwaresUpdate_Click");
+            Installation.Menu(window, "toolbtn_softwaresUpdate");
             UPDATE_FORM form = Installation.Open<UPDATE_FORM>();
             Assert.True(Installation.Pump(() => Installation.Text(form, "lbl_serverVersion") == "SERVER VERSION : 3.5"));
             Installation.Click(form, "BTN_UPDATE");
@@ -173,14 +173,9 @@ namespace tests
             typeof(UrlData).TypeInitializer.Invoke(null, null);
         }
 
-        void Menu(string handler)
-        {
-            typeof(home).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { null, EventArgs.Empty });
-        }
-
         string Login(string email, string password)
         {
-            Menu("toolbtn_login_Click");
+            Installation.Menu(window, "toolbtn_login");
             login form = Installation.Open<login>();
             Installation.Type(form, "txt_email", email);
             Installation.Type(form, "txt_password", password);

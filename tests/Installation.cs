@@ -93,6 +93,14 @@ namespace tests
             return form.Controls.Find(control, true).Single().Text;
         }
 
+        /// <summary>
+        /// Clicks one of the window's menu items, as the user does.
+        /// </summary>
+        public static void Menu(home window, string item)
+        {
+            ((ToolStripItem)typeof(home).GetField(item, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window)).PerformClick();
+        }
+
         public static void Type(Form form, string control, string text)
         {
             form.Controls.Find(control, true).Single().Text = text;

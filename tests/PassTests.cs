@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Ionic.Zip;
 using Newtonsoft.Json.Linq;
 using sync.HOME;
@@ -139,7 +138,7 @@ namespace tests
         {
             Installation.Install("accounta", "accounta");
             home window = Installation.Start();
-            typeof(home).GetMethod("sTARTSYNCTOLOCALToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { null, null });
+            Installation.Menu(window, "sTARTSYNCTOLOCALToolStripMenuItem");
             Assert.True(Installation.Pump(() => home.pb.Value == 100));
             Assert.Equal(4, bills(json("BLS")));
             Installation.Pump(() => false, 2);

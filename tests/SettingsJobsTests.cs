@@ -20,7 +20,6 @@ namespace tests
     [Collection("program")]
     public class SettingsJobsTests : IDisposable
     {
-        const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
         static readonly string Exe = Installation.Exe;
 
         public void Dispose()
@@ -34,14 +33,9 @@ namespace tests
             return Installation.Start();
         }
 
-        static void menu(home window, string item)
-        {
-            ((ToolStripItem)typeof(home).GetField(item, Private).GetValue(window)).PerformClick();
-        }
-
         static T open<T>(home window, string item) where T : Form
         {
-            menu(window, item);
+            Installation.Menu(window, item);
             Installation.Pump(() => Installation.Open<T>() != null, 5);
             return Installation.Open<T>();
         }
@@ -150,7 +144,7 @@ namespace tests
         public void RelinkPointsTheLinkedTablesAtBackupMdbInAccessMode()
         {
             home window = start("empire-trading-access");
-            menu(window, "toolbtn_relinkMdbFile");
+            Installation.Menu(window, "toolbtn_relinkMdbFile");
             string[] connects = links("DATA_CURRENT_YEAR.MDB");
             Assert.Equal(13, connects.Length);
             Assert.All(connects, c => Assert.Equal(";DATABASE=" + Exe + "DB\\CURRENT_YEAR\\backup.mdb", c));
@@ -160,7 +154,7 @@ namespace tests
         public void RelinkPointsTheLinkedTablesAtTheSqlServerInSqlMode()
         {
             home window = start("empire-trading-sql");
-            menu(window, "toolbtn_relinkMdbFile");
+            Installation.Menu(window, "toolbtn_relinkMdbFile");
             Assert.All(links("DATA_CURRENT_YEAR.MDB"), c => Assert.Equal("DRIVER={SQL Server};SERVER=127.0.0.1;PORT=1433;DATABASE=EMP2526;Uid=sync;Pwd=sync;Trusted_Connection=no", c));
         }
 
@@ -168,7 +162,7 @@ namespace tests
         public void ResetViewsSendsItsStatementsAndTheProgramGoesOn()
         {
             home window = start("empire-trading-sql");
-            menu(window, "rESETVIEWSToolStripMenuItem");
+            Installation.Menu(window, "rESETVIEWSToolStripMenuItem");
             string errors = log();
             Assert.Contains("drop view [APP_EVRARO_VW_OS_JOBWORK_ALL]", errors);
             Assert.Contains("CREATE VIEW [dbo].[APP_VW_REGISTER_SALES_SUMMARY]", errors);
@@ -199,7 +193,7 @@ namespace tests
             Installation.Click(window, "btn_runInBackground");
             Assert.False(window.Visible);
             Assert.True(home.firstload);
-            menu(window, "restoreToolStripMenuItem");
+            Installation.Menu(window, "restoreToolStripMenuItem");
             Assert.True(window.Visible);
             Assert.Equal(FormWindowState.Normal, window.WindowState);
             home.firstload = false;
@@ -256,8 +250,8 @@ namespace tests
             home window = start("empire-trading-access");
             migrated();
             File.Delete(Exe + "error.txt");
-            menu(window, "toolBtn_installService");
-            menu(window, "cREATEDESKTOPSHORTCUTToolStripMenuItem");
+            Installation.Menu(window, "toolBtn_installService");
+            Installation.Menu(window, "cREATEDESKTOPSHORTCUTToolStripMenuItem");
             Assert.Contains("runBatcFile", log());
             Assert.Contains("CreateShortcut", log());
             Assert.True(window.Visible);
@@ -288,7 +282,7 @@ namespace tests
                 home.exePath = Exe;
                 try
                 {
-                    menu(window, "BTN_NOTEPAD");
+                    Installation.Menu(window, "BTN_NOTEPAD");
                 }
                 catch (Exception ex)
                 {

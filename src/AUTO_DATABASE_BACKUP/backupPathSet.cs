@@ -26,9 +26,8 @@ namespace sync.AUTO_DATABASE_BACKUP
         /// </summary>
         private void backupPathSet_Load(object sender, EventArgs e)
         {
-            string paths = home.exePath + "Auser\\autoDataBaseBackUpPath.txt";
             string extensions = home.exePath + "Auser\\extension.txt";
-            txt_paths.Text = File.Exists(paths) ? Myf.readFile(paths) : "";
+            txt_paths.Text = Myf.readSetting("Auser\\autoDataBaseBackUpPath.txt");
             txt_extensions.Text = File.Exists(extensions) ? Myf.readFile(extensions) : "RAR";
         }
 
