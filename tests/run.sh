@@ -9,4 +9,4 @@ bash stubs/odbc/start.sh /tmp/sync-pg
 bash stubs/api-server/start.sh 8090 /tmp/sync-api
 trap 'kill $(cat /tmp/sync-api/server.pid)' EXIT
 export MONO_IOMAP=all LANG=en_US.UTF-8 SYNC_API_DATA=/tmp/sync-api
-xvfb-run -a dotnet test tests/tests.csproj --no-build
+xvfb-run -a dotnet test tests/tests.csproj --no-build "$@"
