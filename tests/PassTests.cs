@@ -71,6 +71,7 @@ namespace tests
             Assert.Equal(2, ((JArray)party["billDetails"]).Count);
             Assert.Equal("10-04-2025", (string)party["billDetails"][0]["DATE"]);
             Assert.Equal(4, json("MST").Count);
+            Assert.Equal("10500", (string)json("ITEMWISESALE").Single(q => (string)q["qcode"] == "Q2")["billDetails"][0]["FAMT"]);
             Assert.Contains(".htaccess", Directory.GetFiles(jsonFolder()).Select(Path.GetFileName));
             uploaded();
             using (ZipFile zip = ZipFile.Read(Installation.Exe + "ZIP/CURRENT_YEAR.zip"))
@@ -177,6 +178,20 @@ namespace tests
             window.localSyncStart();
             Assert.True(Installation.Pump(() => home.pb.Value == 100));
             Assert.Equal("77", (string)json("TIME")[0]["MXVNO"]);
+        }
+
+        [Fact]
+        public void BillReceiptsSumAddAmountsAndTurnANotesClaims()
+        {
+            Installation.Install("empire-trading-access");
+            Directory.CreateDirectory(Installation.Exe + "Auser/QUERY");
+            File.WriteAllText(Installation.Exe + "Auser/QUERY/BILLREC.txt", "SELECT * FROM QBILLREC ORDER BY CNO, RECTYPE, RECVNO, DATE, VNO");
+            home window = Installation.Start();
+            window.localSyncStart();
+            Assert.True(Installation.Pump(() => home.pb.Value == 100));
+            JToken note = json("BILLREC").Single(r => (string)r["VNO"] == "3")["billDetails"][0];
+            Assert.Equal("15", (string)note["ADA"]);
+            Assert.Equal("-50", (string)note["RGA"]);
         }
 
         [Fact]

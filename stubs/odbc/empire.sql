@@ -38,7 +38,7 @@ CREATE TABLE series (seriescode varchar(5), series varchar(40), doc_type varchar
   stock_effect varchar(5), stocktype varchar(10), billatype varchar(5));
 INSERT INTO series VALUES ('S1', 'SALES', 'os', 'SALES A/C', '', 'Y', 'FINISH', '1'), ('P1', 'PURCHASE', 'zp', 'PURCHASE A/C', '', 'Y', 'GREY', '2'),
   ('D1', 'DESP JOB', 'desp', 'JOB A/C', 'JOB', '', '', '2'), ('R1', 'JOB RECEIVE', 'rec', 'JOB A/C', '', '', '', '2'),
-  ('B1', 'BANK RECEIPT', 'rec', 'BANK A/C', '', '', '', '1');
+  ('B1', 'BANK RECEIPT', 'rec', 'BANK A/C', '', '', '', '1'), ('C1', 'CREDIT NOTE', 'cn', 'SALES A/C', '', '', '', '1');
 
 CREATE TABLE bills (cno int, type varchar(5), vno int, code varchar(10), ccode varchar(10), bcode varchar(10), bill varchar(20),
   date date, rate float8, othervno int, otherbill varchar(20), letterno varchar(20), letterdate date, adat varchar(20), paydays int,
@@ -58,7 +58,7 @@ CREATE TABLE bills (cno int, type varchar(5), vno int, code varchar(10), ccode v
   grade_type varchar(10), case_open_date date, rate_type varchar(10), godown_name varchar(20), gp_date date, gp_person varchar(20),
   gp_no varchar(20), partysrno int, grpend_amt float8, rd_amt_est float8, add_rate float8, comm_less_rate float8, comm_less_amt float8,
   scheme_rate float8, scheme_amt float8, ack_date date, bills_hsn_code varchar(10), state_code varchar(5), tds_code varchar(10),
-  ewb_no varchar(20), vehicle_no varchar(20), recondate_2a date, month_3b varchar(10), add_ins_rate float8, add_ins_amt float8, x varchar(5));
+  ewb_no varchar(20), vehicle_no varchar(20), recondate_2a date, month_3b varchar(10), add_ins_rate float8, add_ins_amt float8);
 INSERT INTO bills (cno, type, vno, code, ccode, bcode, bill, date, challan, place, transport, haste, grossamt, vatrate, vatamt,
   add_vatrate, add_vatamt, billamt, finalamt, rec_amt, tdsamt, totpcs, totmts, paid, rmk, lessadd1rate, lessadd1amt, claims, discount,
   billdis, oth_less, add_amt, add_oth2, paydate, state_code, screenseries) VALUES
@@ -68,7 +68,8 @@ INSERT INTO bills (cno, type, vno, code, ccode, bcode, bill, date, challan, plac
   (1, 'S1', 4, 'P02', 'P03', 'B01', 'S/4', '2025-05-20', 'CH4', 'MUMBAI', 'TCI', 'H2', 8000, 2.5, 200, 2.5, 200, 8400, 8400, 0, 8, 16, 88, 'N', '', 0, 0, 100, 0, 0, 0, 0, 0, NULL, '27', 'S'),
   (1, 'P1', 1, 'P03', '', 'B01', 'MILL/7', '2025-04-05', '', 'SURAT', '', '', 30000, 2.5, 750, 2.5, 750, 31500, 31500, 0, 30, 60, 330, 'N', '', 0, 0, 0, 0, 0, 0, 0, 0, '2025-06-05', '24', 'P'),
   (1, 'D1', 1, 'P03', '', '', 'JOB/1', '2025-04-20', 'DC1', 'SURAT', '', '', 0, 0, 0, 0, 0, 0, 0, 0, 0, 20, 110, 'N', 'to dyeing', 0, 0, 0, 0, 0, 0, 0, 0, NULL, '24', 'D'),
-  (1, 'R1', 1, 'P03', '', '', 'JOBR/1', '2025-05-06', 'RC1', 'SURAT', '', '', 0, 0, 0, 0, 0, 0, 0, 0, 0, 10, 55, 'N', 'dyed back', 0, 0, 0, 0, 0, 0, 0, 0, NULL, '24', 'R');
+  (1, 'R1', 1, 'P03', '', '', 'JOBR/1', '2025-05-06', 'RC1', 'SURAT', '', '', 0, 0, 0, 0, 0, 0, 0, 0, 0, 10, 55, 'N', 'dyed back', 0, 0, 0, 0, 0, 0, 0, 0, NULL, '24', 'R'),
+  (1, 'C1', 1, 'P02', '', 'B01', 'CN/1', '2025-05-28', '', 'MUMBAI', '', 'H2', 1000, 2.5, 25, 2.5, 25, 1050, 1050, 0, 0, 0, 0, 'N', 'rate diff', 0, 0, 50, 0, 0, 0, 10, 5, NULL, '27', 'C');
 
 CREATE TABLE billdet (cno int, type varchar(5), vno int, srno int, pack varchar(10), qual varchar(20), rate float8, mts float8,
   cut float8, pcs float8, unit varchar(5), amt float8, details varchar(60), lessfold float8, discamt float8, disc_rate float8,
@@ -101,7 +102,7 @@ INSERT INTO fas (cno, type, vno, srno, code, date, cramt, dramt, rmk, billtype, 
   (1, 'B1', 2, 2, 'P02', '2025-05-25', 3000, 0, 'CHQ 202', 'S1', 'S/2', '202', '', 'P03', NULL, 0, 0, 0);
 
 CREATE TABLE recpay (cno int, rectype varchar(5), recvno int, srno int, billtype varchar(5), billvno int, amt float8, actamt float8);
-INSERT INTO recpay VALUES (1, 'B1', 1, 2, 'S1', 1, 5000, 5000), (1, 'B1', 2, 2, 'S1', 2, 3000, 3000);
+INSERT INTO recpay VALUES (1, 'B1', 1, 2, 'S1', 1, 5000, 5000), (1, 'B1', 2, 2, 'S1', 2, 3000, 3000), (1, 'B1', 3, 1, 'C1', 1, 1050, 1050);
 
 CREATE TABLE chaltrn (cardno varchar(10), takasrno int, dmts float8, rmts float8, taka_wt float8);
 INSERT INTO chaltrn VALUES ('C1', 1, 110, 108.5, 12.5), ('C1', 2, 105, 104, 12), ('C2', 1, 98, 97, 11.5), ('C2', 2, 100, 99.5, 11.8);
@@ -130,7 +131,8 @@ CREATE VIEW qbillrec AS SELECT b.grossamt, b.type, r.amt, b.rrno, r.actamt AS ac
   b.billdis, b.oth_less, b.add_amt, b.add_oth2, b.finalamt - b.rec_amt AS pendamt
   FROM bills b JOIN recpay r ON r.cno = b.cno AND r.billtype = b.type AND r.billvno = b.vno JOIN series s ON s.seriescode = b.type;
 CREATE VIEW tbilldet AS SELECT d.qual AS qcode, b.cno, b.type, b.vno, b.date, b.bill, c.shortname, m.atype, b.code, b.haste AS act_haste,
-  b.paid, d.pcs AS actpcs, d.mts AS actmts, d.amt AS actamt, d.pack, d.rate, d.cut, d.unit, b.bcode AS broker, s.series, d.details, d.lessfold
+  b.paid, d.pcs AS actpcs, d.mts AS actmts, d.amt AS actamt, d.pack, d.rate, d.cut, d.unit, b.bcode AS broker, s.series, d.details, d.lessfold,
+  b.billamt
   FROM bills b JOIN billdet d ON d.cno = b.cno AND d.type = b.type AND d.vno = b.vno JOIN series s ON s.seriescode = b.type
   JOIN compmst c ON c.cno = b.cno JOIN master m ON m.code = b.code;
 -- The saved queries AddNewQueryTR_access writes into the front-end MDB.
