@@ -18,7 +18,7 @@ namespace sync
             var sqlConn = Myf.getSqlConnection();
             string qry = Myf.getQuery("BILLREC");
             qry = (qry != "") ? qry : "select grossamt,TYPE,AMT,RRNO,ACTUALAMT,VATAMT,ADD_VATAMT,TDSAMT,BILLAMT,finalamt,DOC_TYPE,RECTYPE,RECVNO,CNO,VNO,BILL,DATE,LESSADD1RATE,LESSADD1AMT,claims,DISCOUNT,billdis,OTH_LESS,ADD_AMT,add_oth2,PENDAMT from QBILLREC "
-               + "ORDER BY BILLS.CNO & RECPAY.RECTYPE & RECPAY.RECVNO, BILLS.Date, BILLS.VNO";
+               + "ORDER BY CNO & RECTYPE & RECVNO, DATE, VNO";
 
             DataTable getBills = Myf.dataFromConnStringQry(qry, accessConn);
             string p = "";
@@ -144,12 +144,12 @@ namespace sync
                 TXA = Myf.rEsc(txa.ToString()),
                 GST = Myf.rEsc(gsta.ToString()),
                 BA = Myf.rEsc(ba.ToString()),
-                RGA = Myf.rEsc(reader["claims"].ToString()),
+                RGA = Myf.rEsc(rga.ToString()),
                 TDA = Myf.rEsc(ta.ToString()),
                 DC = Myf.rEsc(reader["DISCOUNT"].ToString()),
                 DCA = Myf.rEsc(reader["billdis"].ToString()),
                 OLA = Myf.rEsc(reader["OTH_LESS"].ToString()),
-                ADA = Myf.rEsc(reader["ADD_AMT"]?.ToString() + reader["add_oth2"].ToString()),
+                ADA = Myf.rEsc((Myf.doubleC(reader["ADD_AMT"].ToString()) + Myf.doubleC(reader["add_oth2"].ToString())).ToString()),
                 FA = Myf.rEsc(fa2.ToString()),
                 AMT = Myf.rEsc(reader["ACTUALAMT"].ToString()),
                 PA = Myf.rEsc(reader["PENDAMT"].ToString()),
