@@ -29,7 +29,7 @@ namespace sync
                 results = dataFromConnStringQry(qury, accessConnection);
             }
 
-            String partynamex = "";
+            String partynamex = null;
             List<Root> main = new List<Root>();
             string year = HOME.home.year;
             try

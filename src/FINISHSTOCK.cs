@@ -24,7 +24,7 @@ namespace sync
 
             DataTable dataTable = Myf.dataFromConnStringQry(qry, dbC);
 
-            string partynamex = "";
+            string partynamex = null;
             List<Root> locList = new List<Root>();
 
             try

@@ -20,7 +20,7 @@ namespace sync
             string qury = getQuery("ITEMWISESALE");
             qury = qury != "" ? qury : "SELECT qcode,CNO,TYPE,VNO,Date,BILL,SHORTNAME,ATYPE,code,ACT_HASTE,PAID,ACTPCS,ACTMTS,ACTAMT,PACK,RATE,CUT,UNIT,BROKER,BILLAMT,DETAILS,LESSFOLD FROM TBILLDET WHERE VNO < 100000 and(TYPE like '%S%') AND(TYPE NOT like '%O%') AND(SERIES like '%SALE%') AND(SERIES NOT like '%RETURN%')AND(SERIES NOT like '%DB%') order by qcode,Date,VNO";
             DataTable results = dataFromConnStringQry(qury, accessConnection);
-            String partynamex = "";
+            String partynamex = null;
             List<Root> main = new List<Root>();
             string year = HOME.home.year;
             try

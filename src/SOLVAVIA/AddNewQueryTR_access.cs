@@ -51,9 +51,9 @@ namespace sync.SOLVAVIA
 
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                Myf.writeError(ex.ToString());
             }
 
 
@@ -75,9 +75,9 @@ namespace sync.SOLVAVIA
             {
                 db.CreateQueryDef(Qname, SQL);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                Myf.writeError(ex.ToString());
             }
 
 
