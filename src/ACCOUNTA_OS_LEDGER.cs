@@ -26,7 +26,7 @@ namespace sync
                 {
 
                     string partyname = Myf.rEsc(reader["CACODE"].ToString());
-                    if (partyname != partynamex)
+                    if (!rootl.Exists(role => role.CD == partyname))
                     {
                         var details = getdetails(reader);
                         List<BillDetail> itm = new List<BillDetail>();
@@ -42,7 +42,7 @@ namespace sync
                     else
                     {
                         int count = rootl.Count;
-                        int index = rootl.FindIndex(role => role.CD == partynamex);
+                        int index = rootl.FindIndex(role => role.CD == partyname);
                         Root lastn = rootl[index];
                         var items = lastn.billDetails;
                         var details = getdetails(reader);
