@@ -32,7 +32,7 @@ namespace sync
                 foreach (DataRow dr in table1.Rows)
                 {
                     string partyname = Myf.rEsc(dr["CACODE"].ToString());
-                    if (partyname != partynamex)
+                    if (!ss.Exists(role => role.CD == partyname))
                     {
                         BillDetail getdata = getdetails(dr);
 
@@ -53,7 +53,7 @@ namespace sync
 
                         int count = ss.Count();
 
-                        int ind = ss.FindIndex(role => (role.CD == partynamex));
+                        int ind = ss.FindIndex(role => (role.CD == partyname));
                         var c = ss.ElementAt(ind);
 
                         BillDetail getdata = getdetails(dr);
