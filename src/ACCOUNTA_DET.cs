@@ -24,7 +24,8 @@ namespace sync
             foreach (DataRow reader in tablefrdb.Rows)
             {
                 string billnumber = Myf.rEsc(reader["DOCU_NO"].ToString()) + Myf.rEsc(reader["COMP_CODE"].ToString());
-                if (billnumber != billnumberx)
+                int index = rootl.FindIndex(role => role.IDE == billnumber);
+                if (index < 0)
                 {
                     var details = getdetails(reader);
                     List<BillDetail> itm = new List<BillDetail>();
@@ -43,12 +44,12 @@ namespace sync
                 else
                 {
                     int count = rootl.Count;
-                    Root lastn = rootl.Last();
+                    Root lastn = rootl[index];
                     var items = lastn.billDetails;
                     var details = getdetails(reader);
                     items.Add(details);
                     lastn.billDetails = items;
-                    rootl[count-1] = lastn;
+                    rootl[index] = lastn;
                 }
                 
 
