@@ -105,6 +105,7 @@ namespace tests
             Assert.True(Installation.Pump(() => Records("firebaseUpdate", stored) > before));
             Assert.Equal("zip", File.ReadAllText(stored));
             Assert.Equal(100, home.progressBar_firebaseMain.Value);
+            File.WriteAllText(exe + "ZIP/CURRENT_YEAR.zip", "next pass");
         }
 
         [Fact]
@@ -116,9 +117,11 @@ namespace tests
             Installation.Menu(window, "fIREBASESYNCToolStripMenuItem");
             Assert.True(Installation.Pump(() => home.persentProgress.Text == "Error"));
             Assert.False(Directory.Exists(exe + Bucket));
+            File.WriteAllText(exe + "ZIP/CURRENT_YEAR.zip", "next pass");
         }
 
-        // Database backup (job 23): the backup timer's tick finds the newest .RAR of a watched folder.
+        // Database backup (job 23): the backup timer's tick finds the newest .RAR of a watched folder;
+        // a watched folder that is gone does not stop the others.
         [Fact]
         public void NewBackupIsUploadedRecordedAndRemembered()
         {
@@ -126,7 +129,7 @@ namespace tests
             Directory.CreateDirectory(folder + "History");
             File.WriteAllText(history, "x");
             File.WriteAllText(folder + "DAY1.RAR", "rar");
-            File.WriteAllText(exe + "Auser/autoDataBaseBackUpPath.txt", folder.TrimEnd('/'));
+            File.WriteAllText(exe + "Auser/autoDataBaseBackUpPath.txt", exe + "data/GONE" + Environment.NewLine + folder.TrimEnd('/'));
             string stored = exe + Bucket + "1/autoBackUpDataBase/SHOPBACKUP/DAY1.RAR";
             int before = Records("firebaseDatabaseUpdate", stored);
             typeof(home).GetMethod("autoDataBaseBackupTimer_Tick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { null, EventArgs.Empty });
@@ -141,13 +144,13 @@ namespace tests
         [Fact]
         public void SoftwaresUpdateUnpacksTheUpdaterBesideTheExe()
         {
-            Serve("v1/syncUpdater.zip", "syncUpdater.exe.config", "updater");
+            Serve("v1/syncUpdater.zip", "data/syncUpdater.exe.config", "updater");
             Installation.Menu(window, "toolbtn_softwaresUpdate");
             UPDATE_FORM form = Installation.Open<UPDATE_FORM>();
             Assert.True(Installation.Pump(() => Installation.Text(form, "lbl_serverVersion") == "SERVER VERSION : 3.5"));
             Installation.Click(form, "BTN_UPDATE");
             Assert.True(Installation.Pump(() => Installation.Text(form, "lbl_status") == "Updated"));
-            Assert.Equal("updater", File.ReadAllText(exe + "syncUpdater.exe.config"));
+            Assert.Equal("updater", File.ReadAllText(exe + "data/syncUpdater.exe.config"));
         }
 
         // The program zip is fetched only for a newer server version; then the updater (absent

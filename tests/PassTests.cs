@@ -134,6 +134,19 @@ namespace tests
         }
 
         [Fact]
+        public void AccountaPassStartedAgainStopsTheEarlierPoll()
+        {
+            Installation.Install("accounta", "accounta");
+            home window = Installation.Start();
+            window.serverSyncStart();
+            System.Timers.Timer first = home.AccountaFileRedayCheckTimer;
+            window.serverSyncStart();
+            Assert.False(first.Enabled);
+            Assert.True(Installation.Pump(() => home.pb.Value == 100 && !home.ServerSyncInProcess));
+            uploaded();
+        }
+
+        [Fact]
         public void AccountaLocalPassRunsAtOnceWithoutUploading()
         {
             Installation.Install("accounta", "accounta");
