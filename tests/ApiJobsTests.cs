@@ -105,7 +105,6 @@ namespace tests
             Assert.True(Installation.Pump(() => Records("firebaseUpdate", stored) > before));
             Assert.Equal("zip", File.ReadAllText(stored));
             Assert.Equal(100, home.progressBar_firebaseMain.Value);
-            File.WriteAllText(exe + "ZIP/CURRENT_YEAR.zip", "next pass");
         }
 
         [Fact]
@@ -144,13 +143,14 @@ namespace tests
         [Fact]
         public void SoftwaresUpdateUnpacksTheUpdaterBesideTheExe()
         {
-            Serve("v1/syncUpdater.zip", "data/syncUpdater.exe.config", "updater");
+            if (Directory.Exists(exe + "updater")) Directory.Delete(exe + "updater", true);
+            Serve("v1/syncUpdater.zip", "updater/syncUpdater.exe.config", "updater");
             Installation.Menu(window, "toolbtn_softwaresUpdate");
             UPDATE_FORM form = Installation.Open<UPDATE_FORM>();
             Assert.True(Installation.Pump(() => Installation.Text(form, "lbl_serverVersion") == "SERVER VERSION : 3.5"));
             Installation.Click(form, "BTN_UPDATE");
             Assert.True(Installation.Pump(() => Installation.Text(form, "lbl_status") == "Updated"));
-            Assert.Equal("updater", File.ReadAllText(exe + "data/syncUpdater.exe.config"));
+            Assert.Equal("updater", File.ReadAllText(exe + "updater/syncUpdater.exe.config"));
         }
 
         // The program zip is fetched only for a newer server version; then the updater (absent
