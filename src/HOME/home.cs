@@ -191,9 +191,11 @@ namespace sync.HOME
             string[] arrAllArgs = Environment.GetCommandLineArgs();
             // Index 0 is the program path, so more than three entries means three caller
             // arguments: year, file name and server-sync flag, which override the combo-box
-            // values.
+            // values. The file name is also selected in the combo box, from which every pass takes
+            // the file name and its year code (refereshUserData).
             if (arrAllArgs.Length > 3)
             {
+                Cmb_year_selected.Text = arrAllArgs[2];
                 year = arrAllArgs[1];
                 FILE_NAME = arrAllArgs[2];
                 serverSync = arrAllArgs[3];
@@ -280,8 +282,8 @@ namespace sync.HOME
         private void setInterval()
         {
             // Converts the two intervals from minutes to milliseconds; a timer whose value is not
-            // positive is never started.
-            int localTime = 10;
+            // positive (or, for the local one, not a number) is never started.
+            int localTime = 0;
             try
             {
                 localTime = (Convert.ToInt32(user.interval)) * 60 * 1000;
@@ -638,6 +640,8 @@ namespace sync.HOME
                 File.WriteAllText(exePath + "\\Auser\\accountaAutoCheckInterVal.txt", genText);
                 Myf.writeError(ex.ToString());
             }
+            // A pass started again before the file was ready replaces the earlier pass's poll.
+            AccountaFileRedayCheckTimer?.Dispose();
             // The 10000 ms given to the constructor is replaced two lines later. For example, "3"
             // followed by a newline parses as 3 and gives 3000 ms, because Convert.ToInt32 ignores
             // surrounding whitespace.
