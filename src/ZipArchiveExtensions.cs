@@ -31,6 +31,8 @@ namespace sync
                     System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(completeFileName));
                     continue;
                 }
+                // An archive may hold a file of a subfolder without an entry for that folder.
+                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(completeFileName));
                 file.ExtractToFile(completeFileName, true);
             }
         }
