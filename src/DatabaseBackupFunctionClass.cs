@@ -48,7 +48,15 @@ namespace sync
                     //each database path
                     foreach (String path in paths)
                     {
-                        checkForNewFileAvailable(path, ext);
+                        // A folder that is empty or gone is written and the others are still checked.
+                        try
+                        {
+                            checkForNewFileAvailable(path, ext);
+                        }
+                        catch (Exception ex)
+                        {
+                            Myf.writeError(ex.ToString());
+                        }
                     }
 
                 }
@@ -76,7 +84,7 @@ namespace sync
             Console.WriteLine(lastModified);
 
 
-            if (lastModified.ToString().ToUpper().IndexOf("ZIP") > -1 || lastModified.ToString().ToUpper().IndexOf(ext) > -1)
+            if (lastModified.ToString().ToUpper().IndexOf("ZIP") > -1 || lastModified.ToString().ToUpper().IndexOf(ext.ToUpper()) > -1)
             {
                 string LSBT = LastSavedFile(databasePath);
                 if (LSBT != "" && LMD != "" && LMD != LSBT.Trim())
