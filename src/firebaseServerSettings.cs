@@ -107,34 +107,36 @@ namespace sync
                 HttpContent content = new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(user), Encoding.UTF8, "application/json");
 
 
-                HttpClient client = new HttpClient();
-
-
-
-
-                HttpResponseMessage response = await client.PostAsync(httpPath, content);
-                if (response.Content != null)
+                using (HttpClient client = new HttpClient())
                 {
 
 
-                    var jsonObj = Newtonsoft.Json.Linq.JObject.Parse(
-                       new StreamReader(
-
-                         await response.Content.ReadAsStreamAsync()).ReadToEnd());
 
 
-                    if (jsonObj["user"].ToString().Contains("valid") && jsonObj["update"].ToString().Contains("true"))
+                    HttpResponseMessage response = await client.PostAsync(httpPath, content);
+                    if (response.Content != null)
                     {
-                        MessageBox.Show("Saved");
+
+
+                        var jsonObj = Newtonsoft.Json.Linq.JObject.Parse(
+                           new StreamReader(
+
+                             await response.Content.ReadAsStreamAsync()).ReadToEnd());
+
+
+                        if (jsonObj["user"].ToString().Contains("valid") && jsonObj["update"].ToString().Contains("true"))
+                        {
+                            MessageBox.Show("Saved");
+                        }
+
+                        else
+                        {
+                            MessageBox.Show("Invalid user");
+                        }
+
+
+
                     }
-
-                    else
-                    {
-                        MessageBox.Show("Invalid user");
-                    }
-
-
-
                 }
             }
             catch (Exception e)

@@ -39,8 +39,8 @@ namespace sync
 
             if (percentage >= 100 && !updateDateCall )
             {
-                await UPDATE_DATE.startUpdate();
                 updateDateCall = true;
+                await UPDATE_DATE.startUpdate();
             }
 
         }
@@ -52,6 +52,7 @@ namespace sync
 
             HOME.home.persentProgress.Invoke(new UpdateUi(firebaseConnecting));
 
+            Stream stream = null;
             try
             {
                 String databaseName = Myf.Base64Decode(firebaseconn.fbdatabase).Replace("gs://", "");
@@ -59,7 +60,7 @@ namespace sync
                 string password = Myf.Base64Decode(firebaseconn.fbpassword) ;
                 string api = Myf.Base64Decode(firebaseconn.fbtoken) ;
                 string firebaseTime = DateTime.Now.ToString("dd-MM-yyyy HH:mm");
-                Stream stream = System.IO.File.Open(path, FileMode.Open);
+                stream = System.IO.File.Open(path, FileMode.Open);
                 var auth = new FirebaseAuthProvider(new FirebaseConfig(api));
                 var signin = await auth.SignInWithEmailAndPasswordAsync(email, password);
 
@@ -105,6 +106,10 @@ namespace sync
             catch (Exception)
             {
                 HOME.home.persentProgress.Invoke(new UpdateUi(errorReport));
+            }
+            finally
+            {
+                stream?.Dispose();
             }
 
         }

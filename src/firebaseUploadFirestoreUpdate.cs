@@ -38,11 +38,11 @@ namespace sync
                 snapshotTask.Wait();
                 if (!snapshotTask.Result.Exists)
                 {
-                    firestatusref.SetAsync(data);
+                    firestatusref.SetAsync(data).Wait();
                 }
                 else
                 {
-                    firestatusref.UpdateAsync(data);
+                    firestatusref.UpdateAsync(data).Wait();
                 }
             }
             catch (Exception e)
@@ -77,17 +77,19 @@ namespace sync
                 Myf.writeError(json);
 
                 var content = new StringContent(json, Encoding.UTF8, "application/json");
-                System.Net.Http.HttpClient client = new System.Net.Http.HttpClient();
-                var response = await client.PostAsync(link, content);
-
-
-                if (response.Content != null)
+                using (System.Net.Http.HttpClient client = new System.Net.Http.HttpClient())
+                using (var response = await client.PostAsync(link, content))
                 {
-                    var responseString = new System.IO.StreamReader(await response.Content.ReadAsStreamAsync()).ReadToEnd();
-                    Myf.writeError(responseString);
-                    var response_json = Newtonsoft.Json.Linq.JObject.Parse(responseString);
-                    if (response_json["updateStatus"].ToString().Contains("true"))
+
+
+                    if (response.Content != null)
                     {
+                        var responseString = new System.IO.StreamReader(await response.Content.ReadAsStreamAsync()).ReadToEnd();
+                        Myf.writeError(responseString);
+                        var response_json = Newtonsoft.Json.Linq.JObject.Parse(responseString);
+                        if (response_json["updateStatus"].ToString().Contains("true"))
+                        {
+                        }
                     }
                 }
             }
@@ -122,22 +124,24 @@ namespace sync
                     folder = folderName,
                     ID = currentDateTime,
                     CLNT = HOME.home.CLNT,
-                    URL = HOME.home.firebaseUrl,
+                    URL = firebaseUrl,
                     time = currentDateTime
                 };
                 string json = JsonConvert.SerializeObject(myVar);
                 Myf.writeError(json);
 
                 var content = new StringContent(json, Encoding.UTF8, "application/json");
-                System.Net.Http.HttpClient client = new System.Net.Http.HttpClient();
-                var response = await client.PostAsync(link, content);
-
-                if (response.Content != null)
+                using (System.Net.Http.HttpClient client = new System.Net.Http.HttpClient())
+                using (var response = await client.PostAsync(link, content))
                 {
-                    var responseString = new System.IO.StreamReader(await response.Content.ReadAsStreamAsync()).ReadToEnd();
-                    var response_json = Newtonsoft.Json.Linq.JObject.Parse(responseString);
-                    if (response_json["updateStatus"].ToString().Contains("true"))
+
+                    if (response.Content != null)
                     {
+                        var responseString = new System.IO.StreamReader(await response.Content.ReadAsStreamAsync()).ReadToEnd();
+                        var response_json = Newtonsoft.Json.Linq.JObject.Parse(responseString);
+                        if (response_json["updateStatus"].ToString().Contains("true"))
+                        {
+                        }
                     }
                 }
             }
@@ -169,9 +173,11 @@ namespace sync
             try
             {
                 var snapshotTask = firestatusref.SetAsync(data);
+                snapshotTask.Wait();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Myf.writeError(ex.ToString());
             }
 
 
