@@ -65,6 +65,11 @@ namespace sync
             {
                 Myf.writeError(ex.ToString());
             }
+            finally
+            {
+                webClient.Dispose();
+                webClient2.Dispose();
+            }
         }
         private static void deleteFilesBeforeUpdate()
         {

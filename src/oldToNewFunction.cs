@@ -68,9 +68,10 @@ namespace sync
                 return;
             }
 
+            StreamReader file = null;
             try
             {
-                StreamReader file=new StreamReader(userpath);
+                file=new StreamReader(userpath);
                 string log;
                 int lineNumber = 0;
                 string serverName="";
@@ -121,6 +122,10 @@ namespace sync
             }
             catch (Exception)
             {
+            }
+            finally
+            {
+                file?.Close();
             }
 
 

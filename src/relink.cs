@@ -64,11 +64,16 @@ namespace sync
             Microsoft.Office.Interop.Access.Dao.TableDefs tabs = db.TableDefs;
 
             string DBCONN = connStringSql();
+            // The names are taken first: deleting from TableDefs while walking it shifts its indexes.
+            System.Collections.Generic.List<string> tabNames = new System.Collections.Generic.List<string>();
             foreach (Microsoft.Office.Interop.Access.Dao.TableDef tab in tabs)
+            {
+                tabNames.Add(tab.Name);
+            }
+            foreach (string tabName in tabNames)
             {
                 try
                 {
-                    string tabName = tab.Name;
                     tabs.Delete(tabName);
                 }
                 catch (Exception es)
@@ -188,7 +193,7 @@ namespace sync
                         Directory.CreateDirectory(BACKUP_SAFE_LOCAL);
                     }
 
-                    string filename = BACKUP_SAFE_LOCAL + "\\" + string.Format("{0:dd-MM-yyyy hh mm}", DateTime.Now) + ".zip";
+                    string filename = BACKUP_SAFE_LOCAL + "\\" + string.Format("{0:dd-MM-yyyy HH mm}", DateTime.Now) + ".zip";
                     zip.Save(filename);
 
                     zip.Dispose();
