@@ -116,9 +116,11 @@ namespace tests
             Installation.Menu(window, "fIREBASESYNCToolStripMenuItem");
             Assert.True(Installation.Pump(() => home.persentProgress.Text == "Error"));
             Assert.False(Directory.Exists(exe + Bucket));
+            File.WriteAllText(exe + "ZIP/CURRENT_YEAR.zip", "next pass");
         }
 
-        // Database backup (job 23): the backup timer's tick finds the newest .RAR of a watched folder.
+        // Database backup (job 23): the backup timer's tick finds the newest .RAR of a watched folder;
+        // a watched folder that is gone does not stop the others.
         [Fact]
         public void NewBackupIsUploadedRecordedAndRemembered()
         {
@@ -126,7 +128,7 @@ namespace tests
             Directory.CreateDirectory(folder + "History");
             File.WriteAllText(history, "x");
             File.WriteAllText(folder + "DAY1.RAR", "rar");
-            File.WriteAllText(exe + "Auser/autoDataBaseBackUpPath.txt", folder.TrimEnd('/'));
+            File.WriteAllText(exe + "Auser/autoDataBaseBackUpPath.txt", exe + "data/GONE" + Environment.NewLine + folder.TrimEnd('/'));
             string stored = exe + Bucket + "1/autoBackUpDataBase/SHOPBACKUP/DAY1.RAR";
             int before = Records("firebaseDatabaseUpdate", stored);
             typeof(home).GetMethod("autoDataBaseBackupTimer_Tick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { null, EventArgs.Empty });
@@ -141,13 +143,14 @@ namespace tests
         [Fact]
         public void SoftwaresUpdateUnpacksTheUpdaterBesideTheExe()
         {
-            Serve("v1/syncUpdater.zip", "syncUpdater.exe.config", "updater");
+            if (Directory.Exists(exe + "updater")) Directory.Delete(exe + "updater", true);
+            Serve("v1/syncUpdater.zip", "updater/syncUpdater.exe.config", "updater");
             Installation.Menu(window, "toolbtn_softwaresUpdate");
             UPDATE_FORM form = Installation.Open<UPDATE_FORM>();
             Assert.True(Installation.Pump(() => Installation.Text(form, "lbl_serverVersion") == "SERVER VERSION : 3.5"));
             Installation.Click(form, "BTN_UPDATE");
             Assert.True(Installation.Pump(() => Installation.Text(form, "lbl_status") == "Updated"));
-            Assert.Equal("updater", File.ReadAllText(exe + "syncUpdater.exe.config"));
+            Assert.Equal("updater", File.ReadAllText(exe + "updater/syncUpdater.exe.config"));
         }
 
         // The program zip is fetched only for a newer server version; then the updater (absent
