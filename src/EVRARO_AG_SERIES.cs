@@ -16,7 +16,7 @@ namespace sync
 			System.Data.Odbc.OdbcConnection cnn = Myf.getSqlConnection();
 			String qry = "SELECT GRAC_CODE,GRAC_HEAD FROM MST_ACG_MAST";
 			
-			String configQry = Myf.getQuery("BLS");
+			String configQry = Myf.getQuery("SERIES");
 			qry = configQry != "" ? configQry : qry;
 			
 			DataTable dt = Myf.dataFromConnStringQry(qry: qry, conn: cnn);

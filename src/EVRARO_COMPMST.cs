@@ -20,7 +20,7 @@ namespace sync
             
 
             OdbcConnection conn = getSqlConnection();
-            string Query = getQuery("BLS");
+            string Query = getQuery("COMPMST");
             Query = (Query != "") ? Query : $"SELECT * FROM J_COMPANY WHERE FROM_YEAR_INT= {finYear}";
             
             var dt = dataFromConnStringQry(Query, conn);

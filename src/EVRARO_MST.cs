@@ -13,7 +13,7 @@ namespace sync
         {
             string yr = "20" + HOME.home.year.Substring(0, 2);
             OdbcConnection conn_conn = Myf.getSqlConnection();
-            string qry = Myf.getQuery("BLS");
+            string qry = Myf.getQuery("MST");
             qry = qry != "" ? qry : "SELECT     A.AC_NAME, Z.FROM_YEAR_INT, MIN(A.ADD_1) AS ADD_1, MIN(A.ADD_2) AS ADD_2, MIN(A.AC_CODE) AS AC_CODE, MIN(A.CO_PATH) AS CO_PATH, MIN(A.GRAC_CODE) AS GRAC_CODE, \r\n                      " +
                       "MIN(C.GRAC_TYPE) AS GRAC_TYPE, MIN(C.PRIMARY_CD) AS PRIMARY_CD, MIN(A.BOOK_CD) AS BOOK_CD, MIN(B.ST_NAME) AS ST_NAME, MIN(A.PHONE_O) AS PHONE_O, MIN(A.PHONE_R) \r\n                      " +
                       "AS PHONE_R, MIN(A.MOBILE) AS MOBILE, MIN(A.MAX_LVL) AS MAX_LVL, MIN(A.AC_ID) AS AC_ID, MAX(D.AC_NAME) AS B_NAME, MAX(C.GRAC_HEAD) AS GRAC_HEAD, MAX(A.OP_DRCR) \r\n                      " +

@@ -121,7 +121,7 @@ namespace sync
         {
             string y = "20" + HOME.home.year.Substring(0, 2);
             OdbcConnection connection = Myf.getSqlConnection();
-            string _qry = Myf.getQuery("BLS");
+            string _qry = Myf.getQuery("COMPMST");
             _qry = _qry != "" ? _qry : "SELECT * FROM J_COMPANY WHERE FROM_YEAR_INT= " + y;
             DataTable reader = Myf.dataFromConnStringQry(_qry, connection);
             List<Root> jsonHolder = new List<Root>();
@@ -201,7 +201,7 @@ namespace sync
         {
             string y = "20" + HOME.home.year.Substring(0, 2);
             OdbcConnection connection = Myf.getSqlConnection();
-            string _qry = Myf.getQuery("DET");
+            string _qry = Myf.getQuery("BILLREC");
             _qry = _qry != "" ? _qry : "SELECT COMMI_AMT,BILL_DATE, AMT_1,AMT_2,AMT_3,AMT_4,AMT_5,AMT_6,AMT_7,  Z.FROM_YEAR_INT,  A.CO_PATH, A.REC_PAY, A.TR_CODE, A.ENT_NO, A.SRAL_NO, A.REC_DATE, A.REC_AMT, A.REMARK_1, A.REMARK_2, B.NEW, B.INVOICE, B.BILL_AMT, B.ADJUST, C.AC_NAME AS BUYER,  E.AC_NAME AS SUPPLIER, A.NewCbForm FROM  dbo.T_AGENCY_CASH_MN AS A INNER JOIN dbo.T_AGENCY_CASH_RPD AS B ON A.CO_PATH = B.CO_PATH AND A.ENT_NO = B.ENT_NO INNER JOIN dbo.MST_AC_MAST AS C ON A.CO_PATH = C.CO_PATH AND A.AC_CODE = C.AC_CODE INNER JOIN dbo.MST_AC_MAST AS E ON A.CO_PATH = E.CO_PATH AND A.SUP_CODE = E.AC_CODE INNER JOIN dbo.J_COMPANY AS Z ON A.CO_PATH = Z.CO_PATH  WHERE Z.FROM_YEAR_INT =" + y + " ORDER BY A.ENT_NO,A.SRAL_NO";
             DataTable reader = Myf.dataFromConnStringQry(_qry, connection);
             string partynamex = "";

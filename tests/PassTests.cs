@@ -124,6 +124,25 @@ namespace tests
             uploaded();
         }
 
+        /// <summary>
+        /// A user's own bills and bill items queries (Auser\QUERY\BLS.txt, DET.txt) are read by those
+        /// extractors alone: the company, party, series and receipt files keep their own queries.
+        /// </summary>
+        [Theory]
+        [InlineData("evraro-trading", "COMPMST", "MST")]
+        [InlineData("evraro-agency", "COMPMST", "MST", "SERIES", "BILLREC")]
+        public void EvraroUsersBillsQueryIsNotReadByOtherFiles(string sample, params string[] files)
+        {
+            Installation.Install(sample, "evraro");
+            Directory.CreateDirectory(Installation.Exe + "Auser/QUERY");
+            File.WriteAllText(Installation.Exe + "Auser/QUERY/BLS.txt", "SELECT *, FROM_YEAR_INT AS FROM_YEAR FROM APP_VW_REGISTER_SALES_SUMMARY WHERE FROM_YEAR_INT = 2025 ORDER BY PARTY");
+            File.WriteAllText(Installation.Exe + "Auser/QUERY/DET.txt", "SELECT *, FROM_YEAR_INT AS FROM_YEAR FROM APP_EVRARO_VW_T_AGENCY_DETAIL WHERE FROM_YEAR_INT = 2025 ORDER BY ENT_NO");
+            home window = Installation.Start();
+            window.localSyncStart();
+            Assert.True(Installation.Pump(() => home.pb.Value == 100));
+            Assert.All(files, f => Assert.NotEmpty(json(f)));
+        }
+
         [Fact]
         public void AccountaServerPassWaitsForTheExporter()
         {
