@@ -54,7 +54,8 @@ namespace sync
                         PIN = Myf.rEsc(reader["PINCODE"].ToString()),
                         GST = Myf.rEsc(reader["NW_GST_NO"].ToString()),
                         PNO = Myf.rEsc(reader["PAN_NO"].ToString()),
-                        EML = Myf.rEsc(reader["EMAIL"].ToString())
+                        EML = Myf.rEsc(reader["EMAIL"].ToString()),
+                        TRN = Myf.rEsc(reader["TRNS_NAME"].ToString())
                     };
                     allRow.Add(root);
                 }

@@ -46,7 +46,8 @@ namespace sync
                         PIN = Myf.rEsc(row["PINCODE"].ToString()),
                         GST = Myf.rEsc(row["NW_GST_NO"].ToString()),
                         PNO = Myf.rEsc(row["PAN_NO"].ToString()),
-                        EML = Myf.rEsc(row["EMAIL"].ToString())
+                        EML = Myf.rEsc(row["EMAIL"].ToString()),
+                        TRN = Myf.rEsc(row["TRNS_NAME"].ToString())
                     };
                     list.Add(v);
 

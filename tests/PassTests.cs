@@ -112,6 +112,7 @@ namespace tests
             Assert.Equal(4, bills(json("BLS")));
             Assert.Contains(json("BLS").SelectMany(p => p["billDetails"]), b => (string)b["R1"] == "urgent A grade");
             Assert.Empty(json("POUTSTANDING"));
+            Assert.Equal("VRL LOGISTICS", (string)json("MST").Single(p => (string)p["partyname"] == "SHREE FABRICS")["TRN"]);
             uploaded();
         }
 
