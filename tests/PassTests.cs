@@ -122,6 +122,7 @@ namespace tests
             pass("evraro-agency", "evraro", true);
             Assert.Equal(2, json("PCORDER").Count);
             Assert.Equal(4, bills(json("BLS")));
+            Assert.Equal(new[] { 3, 2, 1 }, json("BILLREC").OrderBy(r => (string)r["IDE"]).Select(r => ((JArray)r["billDetails"]).Count));
             uploaded();
         }
 

@@ -205,3 +205,14 @@ CREATE TABLE t_agency_cash_rpd (co_path varchar, ent_no int, sr_no int, new varc
 INSERT INTO t_agency_cash_rpd (co_path, ent_no, sr_no, new, invoice, bill_date, bill_amt, adjust, commi_amt, amt_3) VALUES
 ('C001', 91, 1, 'N', 'A/901', '2025-04-12', 21000, 20000, 420, 0), ('C001', 91, 2, 'N', 'A/902', '2025-05-14', 10500, 5000, 100, 0),
 ('C001', 92, 1, 'N', 'A/903', '2025-04-18', 12600, 6000, 120, 100);
+-- A second company of the year, whose receipt 91/1 has the same entry and serial numbers as C001's
+-- (a bill of C001's receipt entered after it).
+INSERT INTO j_company (co_path, co_code, co_short, co_name, from_year, from_year_int, from_date) VALUES
+('C002', 2, 'EVS', 'EVRARO SILKS', '2025-2026', 2025, '2025-04-01');
+INSERT INTO mst_ac_mast (co_path, ac_code, ac_name, grac_code, st_code, br_code) VALUES
+('C002', 10, 'SHREE FABRICS', 38, 1, 30), ('C002', 20, 'KRISHNA MILLS', 48, 1, 30);
+INSERT INTO t_agency_cash_mn VALUES ('C002', 91, 1, 'R', 3, '2025-06-02', 9000, 'neft', '', 10, 20, 'Y');
+INSERT INTO t_agency_cash_rpd (co_path, ent_no, sr_no, new, invoice, bill_date, bill_amt, adjust, commi_amt) VALUES
+('C002', 91, 1, 'N', 'S/11', '2025-05-02', 5000, 5000, 50), ('C002', 91, 2, 'N', 'S/12', '2025-05-09', 4000, 4000, 40);
+INSERT INTO t_agency_cash_rpd (co_path, ent_no, sr_no, new, invoice, bill_date, bill_amt, adjust, commi_amt) VALUES
+('C001', 91, 3, 'N', 'A/904', '2025-05-20', 3000, 3000, 30);
