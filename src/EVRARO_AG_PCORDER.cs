@@ -62,7 +62,7 @@ namespace sync
             int yearNumber;
             int.TryParse(year, out yearNumber);
             OdbcConnection conn = Myf.getSqlConnection();
-            string query = Myf.getQuery("DET");
+            string query = Myf.getQuery("PCORDER");
             query = query != "" ? query : "SELECT *FROM APP_VW_T_AGENCY_ORDER_STATUS  WHERE FROM_YEAR_INT =" + yearNumber
                       + " ORDER BY CO_PATH, ORD_DATE, ENT_NO";
             System.Data.DataTable reader = Myf.dataFromConnStringQry(query, conn);

@@ -17,7 +17,7 @@ namespace sync
 
 
             OdbcConnection conn = getSqlConnection();
-            string Query = getQuery("BLS");
+            string Query = getQuery("QUL");
             Query = (Query != "") ? Query : $"SELECT   ITEM_CODE,ITEM_NAME,SL_RATE, J_COMPANY.CO_SHORT, J_COMPANY.FROM_YEAR_INT FROM MST_IT_MAST INNER JOIN J_COMPANY ON MST_IT_MAST.CO_PATH = J_COMPANY.CO_PATH WHERE J_COMPANY.FROM_YEAR_INT={finYear}";
 
             var dt = dataFromConnStringQry(Query, conn);

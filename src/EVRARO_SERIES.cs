@@ -17,7 +17,7 @@ namespace sync
 
 
             OdbcConnection conn = getSqlConnection();
-            string Query = getQuery("BLS");
+            string Query = getQuery("SERIES");
             Query = (Query != "") ? Query : "SELECT GRAC_CODE,GRAC_HEAD FROM MST_ACG_MAST";
 
             var dt = dataFromConnStringQry(Query, conn);

@@ -14,7 +14,7 @@ namespace sync
         {
             var accessConn = Myf.getAccessConnection();
             var sqlConn = Myf.getSqlConnection();
-            string qry = Myf.getQuery("BLS");
+            string qry = Myf.getQuery("TDS");
             qry = (qry != "") ? qry : @"
 SELECT TDS_QRY_UNIQ.CNO, TDS_QRY_UNIQ.TYPE, TDS_QRY_UNIQ.VNO, TDS_QRY_UNIQ.crdate, TDS_QRY_UNIQ.ACNAME,
 TDS_QRY_UNIQ.tdsgross, TDS_QRY_UNIQ.tdsamt

@@ -129,11 +129,11 @@ namespace tests
 
         /// <summary>
         /// A user's own bills and bill items queries (Auser\QUERY\BLS.txt, DET.txt) are read by those
-        /// extractors alone: the company, party, series and receipt files keep their own queries.
+        /// extractors alone: the company, party, quality, series, receipt and order files keep their own queries.
         /// </summary>
         [Theory]
-        [InlineData("evraro-trading", "COMPMST", "MST")]
-        [InlineData("evraro-agency", "COMPMST", "MST", "SERIES", "BILLREC")]
+        [InlineData("evraro-trading", "COMPMST", "MST", "QUL", "SERIES")]
+        [InlineData("evraro-agency", "COMPMST", "MST", "SERIES", "BILLREC", "PCORDER")]
         public void EvraroUsersBillsQueryIsNotReadByOtherFiles(string sample, params string[] files)
         {
             Installation.Install(sample, "evraro");
