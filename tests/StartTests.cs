@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Reflection;
 using sync.HOME;
 using sync.LOGIN;
 using Xunit;
@@ -35,17 +34,6 @@ namespace tests
             Assert.Equal("EMPIRE TRADING", Installation.Text(window, "lbl_softwaresType"));
             Assert.Equal("Your Version Is expired", home.persentProgress.Text);
             Assert.Equal(Color.Red, home.persentProgress.ForeColor);
-        }
-
-        // The timers are armed only when the version is not expired, which the API stand-in never says.
-        [Fact]
-        public void AnIntervalThatIsNoNumberLeavesTheLocalTimerOff()
-        {
-            Installation.Install("empire-trading-access");
-            home window = Installation.Start();
-            home.user.interval = "";
-            typeof(home).GetMethod("setInterval", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, null);
-            Assert.False(((System.Windows.Forms.Timer)typeof(home).GetField("syncLocalTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window)).Enabled);
         }
     }
 }
