@@ -37,11 +37,17 @@ namespace tests
         }
 
         /// <summary>
-        /// Runs one pass from the window and waits for its end (and, on a server pass, the upload's record).
+        /// Runs one pass from the window, with the user's own queries (Auser\QUERY\<name>.txt) given,
+        /// and waits for its end (and, on a server pass, the upload's record).
         /// </summary>
-        static home pass(string sample, string database, bool server)
+        static home pass(string sample, string database, bool server, params (string name, string sql)[] userQueries)
         {
             Installation.Install(sample, database);
+            foreach (var query in userQueries)
+            {
+                Directory.CreateDirectory(Installation.Exe + "Auser/QUERY");
+                File.WriteAllText(Installation.Exe + "Auser/QUERY/" + query.name + ".txt", query.sql);
+            }
             File.Delete(Installation.ApiData + "/firebaseUpdate.json");
             home window = Installation.Start();
             if (server)
@@ -136,13 +142,9 @@ namespace tests
         [InlineData("evraro-agency", "COMPMST", "MST", "SERIES", "BILLREC", "PCORDER")]
         public void EvraroUsersBillsQueryIsNotReadByOtherFiles(string sample, params string[] files)
         {
-            Installation.Install(sample, "evraro");
-            Directory.CreateDirectory(Installation.Exe + "Auser/QUERY");
-            File.WriteAllText(Installation.Exe + "Auser/QUERY/BLS.txt", "SELECT *, FROM_YEAR_INT AS FROM_YEAR FROM APP_VW_REGISTER_SALES_SUMMARY WHERE FROM_YEAR_INT = 2025 ORDER BY PARTY");
-            File.WriteAllText(Installation.Exe + "Auser/QUERY/DET.txt", "SELECT *, FROM_YEAR_INT AS FROM_YEAR FROM APP_EVRARO_VW_T_AGENCY_DETAIL WHERE FROM_YEAR_INT = 2025 ORDER BY ENT_NO");
-            home window = Installation.Start();
-            window.localSyncStart();
-            Assert.True(Installation.Pump(() => home.pb.Value == 100));
+            pass(sample, "evraro", false,
+                ("BLS", "SELECT *, FROM_YEAR_INT AS FROM_YEAR FROM APP_VW_REGISTER_SALES_SUMMARY WHERE FROM_YEAR_INT = 2025 ORDER BY PARTY"),
+                ("DET", "SELECT *, FROM_YEAR_INT AS FROM_YEAR FROM APP_EVRARO_VW_T_AGENCY_DETAIL WHERE FROM_YEAR_INT = 2025 ORDER BY ENT_NO"));
             Assert.All(files, f => Assert.NotEmpty(json(f)));
         }
 
@@ -205,24 +207,14 @@ namespace tests
         [Fact]
         public void UsersQueryReplacesTheBuiltInOne()
         {
-            Installation.Install("empire-trading-access");
-            Directory.CreateDirectory(Installation.Exe + "Auser/QUERY");
-            File.WriteAllText(Installation.Exe + "Auser/QUERY/TIME.txt", "SELECT 77 AS MAXVNO");
-            home window = Installation.Start();
-            window.localSyncStart();
-            Assert.True(Installation.Pump(() => home.pb.Value == 100));
+            pass("empire-trading-access", "empire", false, ("TIME", "SELECT 77 AS MAXVNO"));
             Assert.Equal("77", (string)json("TIME")[0]["MXVNO"]);
         }
 
         [Fact]
         public void BillReceiptsSumAddAmountsAndTurnANotesClaims()
         {
-            Installation.Install("empire-trading-access");
-            Directory.CreateDirectory(Installation.Exe + "Auser/QUERY");
-            File.WriteAllText(Installation.Exe + "Auser/QUERY/BILLREC.txt", "SELECT * FROM QBILLREC ORDER BY CNO, RECTYPE, RECVNO, DATE, VNO");
-            home window = Installation.Start();
-            window.localSyncStart();
-            Assert.True(Installation.Pump(() => home.pb.Value == 100));
+            pass("empire-trading-access", "empire", false, ("BILLREC", "SELECT * FROM QBILLREC ORDER BY CNO, RECTYPE, RECVNO, DATE, VNO"));
             JToken note = json("BILLREC").Single(r => (string)r["VNO"] == "3")["billDetails"][0];
             Assert.Equal("15", (string)note["ADA"]);
             Assert.Equal("-50", (string)note["RGA"]);
