@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Odbc;
 using System.IO;
-using System.Linq;
 
 namespace sync
 {
@@ -19,7 +18,6 @@ namespace sync
             DataTable reader = Myf.dataFromConnStringQry(_qry, connection);
             string partynamex = "";
             List<Root> jsonHolder = new List<Root>();
-            string year = HOME.home.year;
              try { 
             foreach (DataRow row in reader.Rows)
             {
@@ -43,7 +41,6 @@ namespace sync
                 }
                 else
                 {
-                    int count = jsonHolder.Count();
                     int getIndex = jsonHolder.FindIndex(role => role.IDE == partynamex);
                     Root root = jsonHolder[getIndex];
                     var billDetailsx = root.billDetails;
@@ -69,7 +66,6 @@ namespace sync
             }
         public static BillDetail getdetails(DataRow reader)
         {
-            string year = HOME.home.year;
             BillDetail billDetailss = new BillDetail()
             {
                 YR = Myf.rEsc(reader["FROM_YEAR_INT"].ToString()),

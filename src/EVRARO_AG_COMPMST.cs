@@ -18,7 +18,6 @@ namespace sync
             _qry = _qry != "" ? _qry : "SELECT * FROM J_COMPANY WHERE FROM_YEAR_INT= " + y;
             DataTable reader = Myf.dataFromConnStringQry(_qry, connection);
             List<Root> jsonHolder = new List<Root>();
-            string year = HOME.home.year;
              try {
                 foreach (DataRow row in reader.Rows)
             {

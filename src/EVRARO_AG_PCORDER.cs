@@ -68,7 +68,6 @@ namespace sync
             System.Data.DataTable reader = Myf.dataFromConnStringQry(query, conn);
             string partynamex = "";
             var bills = new List<Root>();
-            string year_fr_conn = HOME.home.year;
             try
             {
                 foreach (System.Data.DataRow Coulmns in reader.Rows)
@@ -102,7 +101,6 @@ namespace sync
                     }
                     else
                     {
-                        var indx = bills.Count();
                         int index = bills.FindIndex(role => role.IDE == partynamex);
                         var Parent = bills[index];
                         var billdetailList = Parent.billDetails;
@@ -132,7 +130,6 @@ namespace sync
 
         public static BillDetail getdetails(System.Data.DataRow reader)
         {
-            string year = HOME.home.year;
             var billdetails = new BillDetail()
             {
                 SR = Myf.rEsc(reader["SR_NO"].ToString()),

@@ -49,7 +49,6 @@ namespace sync
                     }
                     else
                     {
-                       int dataCount = Enumerable.Count(rootData);
                         int index = rootData.FindIndex(role => role.PARTY == partynamex);
                         Root data = rootData[index];
                         var billdetailList = data.billDetails;

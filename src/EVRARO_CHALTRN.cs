@@ -34,7 +34,6 @@ namespace sync
              DataTable dataTable = Myf.dataFromConnStringQry(qry, conn);
              string partynamex = "";
              List<Root> list = new List<Root>();
-            string dbname = HOME.home.year;
             {
                 try
                 {
@@ -56,7 +55,6 @@ namespace sync
                          }
                         else
                         {
-                            var lc = list.Count();
                             int index = list.FindIndex(role => role.IDE == partynamex);
                             var r = list[index];
 
@@ -86,8 +84,6 @@ namespace sync
 
         public static BillDetail getdetails(DataRow reader)
         {
-            string dbname = HOME.home.year;
-
             BillDetail bDtl = new BillDetail
             {
                 SR = Myf.rEsc(reader["SR_NO"].ToString()),

@@ -50,7 +50,6 @@ namespace sync
              DataTable dataTable = Myf.dataFromConnStringQry(qry, conn);
              string partynamex = "";
              List<Root> list = new List<Root>();
-            string dbname = HOME.home.year;
             {
                 try
                 {
@@ -68,7 +67,6 @@ namespace sync
                          }
                         else
                         {
-                            var lc = list.Count();
                             int index = list.FindIndex(role => role.PARTY == partynamex);
                             var r = list[index];
 
@@ -98,8 +96,6 @@ namespace sync
 
         public static BillDetail getdetails(DataRow reader)
         {
-            string dbname = HOME.home.year;
-
             BillDetail bDtl = new BillDetail
             {
                 ENT = Myf.rEsc(reader["ENT_NO"].ToString()),

@@ -53,7 +53,6 @@ namespace sync
             DataTable dataTable = Myf.dataFromConnStringQry(qry, conn);
             string partynamex = "";
             List<Root> list = new List<Root>();
-            string dbname = HOME.home.year;
             try
             {
                 foreach (DataRow dr in dataTable.Rows)
@@ -70,7 +69,6 @@ namespace sync
                     }
                     else
                     {
-                        var lc = list.Count();
                         int index = list.FindIndex(role => role.MLN == partynamex);
                         var r = list[index];
 
@@ -99,8 +97,6 @@ namespace sync
 
         public static BillDetail getdetails(DataRow reader)
         {
-            string dbname = HOME.home.year;
-
             BillDetail bDtl = new BillDetail
             {
                 ENT = Myf.rEsc(reader["ENT_NO"].ToString()),

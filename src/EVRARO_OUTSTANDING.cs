@@ -48,7 +48,6 @@ namespace sync
             DataTable dataTable = Myf.dataFromConnStringQry(qry, conn);
             string partynamex = "";
             List<Root> list = new List<Root>();
-            string dbname = HOME.home.year;
             try
             {
                 foreach (DataRow dr in dataTable.Rows)
@@ -65,7 +64,6 @@ namespace sync
                     }
                     else
                     {
-                        var lc = list.Count();
                         int index = list.FindIndex(role => role.PARTY == partynamex);
                         var r = list[index];
 
@@ -94,8 +92,6 @@ namespace sync
 
         public static BillDetail getdetails(DataRow reader)
         {
-            string dbname = HOME.home.year;
-
             BillDetail bDtl = new BillDetail
             {
                 IDE = Myf.rEsc(reader["ENT_NO"].ToString()),
