@@ -46,8 +46,6 @@ namespace sync
                     var billDetailsx = root.billDetails;
                     BillDetail billDetail = getdetails(row);
                     billDetailsx.Add(billDetail);
-                    root.billDetails = billDetailsx;
-                    jsonHolder[getIndex] = root;
                 }
             }
             using (StreamWriter file = File.CreateText(HOME.home.localJsonPath + "BILLREC.json"))

@@ -55,8 +55,6 @@ namespace sync
                         List<BillDetail> billDetails = row.billDetails;
                         BillDetail billDetail = getdetails(reader);
                         billDetails.Add(billDetail);
-                        row.billDetails = billDetails;
-                        allRow[indexrow] = row;
                     }
                 }
                 using (StreamWriter file = File.CreateText(@HOME.home.localJsonPath + "OUTSTANDING.json"))

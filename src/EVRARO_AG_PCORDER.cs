@@ -107,8 +107,6 @@ namespace sync
 
                         var billdetails = getdetails(Coulmns);
                         billdetailList.Add(billdetails);
-                        Parent.billDetails = billdetailList;
-                        bills[index] = Parent;
                     }
                 }
                 using (StreamWriter file = File.CreateText(HOME.home.localJsonPath + "PCORDER.json"))

@@ -58,8 +58,6 @@ namespace sync
                         BillDetail billdetail = getdetails(reader);                       
                         
                         billdetailList.Add(billdetail);
-                        data.billDetails = billdetailList;
-                        rootData[index] = data;
 
                     }
                 }

@@ -61,8 +61,6 @@ namespace sync
                             List<EVRARO_CHALTRN.BillDetail> rIndex = r.billDetails;
                             EVRARO_CHALTRN.BillDetail billDetail = getdetails(dr);
                             rIndex.Add(billDetail);
-                            r.billDetails = rIndex;
-                            list[index] = r;
 
                         }
                     }

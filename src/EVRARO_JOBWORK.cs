@@ -73,8 +73,6 @@ namespace sync
                             List<EVRARO_JOBWORK.BillDetail> rIndex = r.billDetails;
                             EVRARO_JOBWORK.BillDetail billDetail = getdetails(dr);
                             rIndex.Add(billDetail);
-                            r.billDetails = rIndex;
-                            list[index] = r;
 
                         }
                     }

@@ -75,8 +75,6 @@ namespace sync
                         List<EVRARO_MILL.BillDetail> rIndex = r.billDetails;
                         EVRARO_MILL.BillDetail billDetail = getdetails(dr);
                         rIndex.Add(billDetail);
-                        r.billDetails = rIndex;
-                        list[index] = r;
 
                     }
                 }

@@ -70,8 +70,6 @@ namespace sync
                         List<EVRARO_OUTSTANDING.BillDetail> rIndex = r.billDetails;
                         EVRARO_OUTSTANDING.BillDetail billDetail = getdetails(dr);
                         rIndex.Add(billDetail);
-                        r.billDetails = rIndex;
-                        list[index] = r;
 
                     }
                 }

@@ -47,8 +47,6 @@ namespace sync
                         List<BillDetail> saleentries = v.billDetails;
                         BillDetail entries = getdetails(row);
                         saleentries.Add(entries);
-                        v.billDetails = saleentries;
-                        list[i] = v;
                     }
                 }
                 

@@ -53,8 +53,6 @@ namespace sync
                         List<BillDetail> saleentries = v.billDetails;
                         BillDetail entries = getdetails(row);
                         saleentries.Add(entries);
-                        v.billDetails = saleentries;
-                        list[i] = v;
                     }
                 }
                 

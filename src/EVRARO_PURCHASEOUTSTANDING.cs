@@ -73,8 +73,6 @@ namespace sync
                         List<EVRARO_PURCHASEOUTSTANDING.BillDetail> rIndex = r.billDetails;
                         EVRARO_PURCHASEOUTSTANDING.BillDetail billDetail = getdetails(dr);
                         rIndex.Add(billDetail);
-                        r.billDetails = rIndex;
-                        list[index] = r;
 
                     }
                 }
