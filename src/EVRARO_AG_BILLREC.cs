@@ -21,8 +21,8 @@ namespace sync
              try { 
             foreach (DataRow row in reader.Rows)
             {
-                string partyname = Myf.rEsc(row["ENT_NO"].ToString()) + Myf.rEsc(row["CO_PATH"].ToString()) + Myf.rEsc(row["SRAL_NO"].ToString());
-                if (partyname != partynamex)
+                string ide = Myf.rEsc(row["ENT_NO"].ToString()) + Myf.rEsc(row["CO_PATH"].ToString()) + Myf.rEsc(row["SRAL_NO"].ToString());
+                if (ide != partynamex)
                 {
                     BillDetail billDetail = getdetails(row);
                     var billdetails = new List<BillDetail>();
@@ -33,11 +33,11 @@ namespace sync
                             ENT = Myf.rEsc(row["ENT_NO"].ToString()),
                             SRNO = Myf.rEsc(row["SRAL_NO"].ToString()),
                             CM = Myf.rEsc(row["COMMI_AMT"].ToString()),
-                            IDE = partyname,
+                            IDE = ide,
                             billDetails = billdetails
                     };
                     jsonHolder.Add(myroot);
-                    partynamex = partyname;
+                    partynamex = ide;
                 }
                 else
                 {

@@ -21,8 +21,8 @@ namespace sync
              try { 
             foreach (DataRow row in reader.Rows)
             {
-                string partyname = Myf.rEsc(row["ENT_NO"].ToString()) + Myf.rEsc(row["CO_PATH"].ToString()) + Myf.rEsc(row["TR_CODE"].ToString());
-                if (partyname!=partynamex)  
+                string ide = Myf.rEsc(row["ENT_NO"].ToString()) + Myf.rEsc(row["CO_PATH"].ToString()) + Myf.rEsc(row["TR_CODE"].ToString());
+                if (ide!=partynamex)  
                 {
                     BillDetail billDetail = getdetails(row);
                     var billdetails = new List<BillDetail>();
@@ -33,12 +33,12 @@ namespace sync
                         COP = Myf.rEsc(row["CO_PATH"].ToString()),
                         YR = Myf.rEsc(row["FROM_YEAR"].ToString()),
                         TRC = Myf.rEsc(row["TR_CODE"].ToString()),
-                        IDE =  partyname,
+                        IDE =  ide,
                         billDetails = billdetails
                         
                     };
                     jsonHolder.Add(myroot);
-                    partynamex = partyname;
+                    partynamex = ide;
                 }
                 else
                 {

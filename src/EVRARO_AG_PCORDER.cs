@@ -70,34 +70,34 @@ namespace sync
             var bills = new List<Root>();
             try
             {
-                foreach (System.Data.DataRow Coulmns in reader.Rows)
+                foreach (System.Data.DataRow row in reader.Rows)
                 {
 
-                    string party_name = Myf.rEsc(Coulmns["CO_PATH"].ToString()) + Myf.rEsc(Coulmns["ENT_NO"].ToString());
-                    if (party_name != partynamex)
+                    string ide = Myf.rEsc(row["CO_PATH"].ToString()) + Myf.rEsc(row["ENT_NO"].ToString());
+                    if (ide != partynamex)
                     {
-                        var billdetails = getdetails(Coulmns);
+                        var billdetails = getdetails(row);
                         var billdetailList = new List<BillDetail>();
                         billdetailList.Add(billdetails);
 
-                        var banks_others_one = new Root
+                        var order = new Root
                         {
-                            BUY = Myf.rEsc(Coulmns["PARTY"].ToString()),
-                            YR = Myf.rEsc(Coulmns["FROM_YEAR_INT"].ToString()),
-                            COP = Myf.rEsc(Coulmns["CO_PATH"].ToString()),
-                            ENT = Myf.rEsc(Coulmns["ENT_NO"].ToString()),
-                            BCD = Myf.rEsc(Coulmns["BROKER"].ToString()),
-                            SUP = Myf.rEsc(Coulmns["SUPPLIER"].ToString()),
-                            DL = Myf.rEsc(Coulmns["DELIVERY"].ToString()),
-                            FRM = Myf.rEsc(Coulmns["CO_SHORT"].ToString()),
-                            ON = Myf.rEsc(Coulmns["ORD_NO"].ToString()),
-                            DT = Myf.dtr(Coulmns["ORD_DATE"].ToString()),
-                            IDE = party_name,
+                            BUY = Myf.rEsc(row["PARTY"].ToString()),
+                            YR = Myf.rEsc(row["FROM_YEAR_INT"].ToString()),
+                            COP = Myf.rEsc(row["CO_PATH"].ToString()),
+                            ENT = Myf.rEsc(row["ENT_NO"].ToString()),
+                            BCD = Myf.rEsc(row["BROKER"].ToString()),
+                            SUP = Myf.rEsc(row["SUPPLIER"].ToString()),
+                            DL = Myf.rEsc(row["DELIVERY"].ToString()),
+                            FRM = Myf.rEsc(row["CO_SHORT"].ToString()),
+                            ON = Myf.rEsc(row["ORD_NO"].ToString()),
+                            DT = Myf.dtr(row["ORD_DATE"].ToString()),
+                            IDE = ide,
                             billDetails = billdetailList,
 
                         };
-                        bills.Add(banks_others_one);
-                        partynamex = party_name;
+                        bills.Add(order);
+                        partynamex = ide;
                     }
                     else
                     {
@@ -105,7 +105,7 @@ namespace sync
                         var Parent = bills[index];
                         var billdetailList = Parent.billDetails;
 
-                        var billdetails = getdetails(Coulmns);
+                        var billdetails = getdetails(row);
                         billdetailList.Add(billdetails);
                     }
                 }

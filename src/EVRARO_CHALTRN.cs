@@ -39,28 +39,28 @@ namespace sync
                 {
                     foreach (DataRow dr in dataTable.Rows)
                     {
-                        string tname = Myf.rEsc(dr["CO_PATH"].ToString()) + Myf.rEsc(dr["ENT_NO"].ToString());
-                        if (tname != partynamex)
+                        string ide = Myf.rEsc(dr["CO_PATH"].ToString()) + Myf.rEsc(dr["ENT_NO"].ToString());
+                        if (ide != partynamex)
                          {
                              BillDetail bDtl = (getdetails(dr));
                              var l = new List<BillDetail>();
                              l.Add(bDtl);
                              var r = new Root { 
-                                 IDE = tname,
+                                 IDE = ide,
                                  COP= Myf.rEsc(dr["CO_PATH"].ToString()),
                                  ENT= Myf.rEsc(dr["ENT_NO"].ToString()),
                                  billDetails = l }; 
                              list.Add(r);
-                            partynamex = tname;
+                            partynamex = ide;
                          }
                         else
                         {
                             int index = list.FindIndex(role => role.IDE == partynamex);
                             var r = list[index];
 
-                            List<EVRARO_CHALTRN.BillDetail> rIndex = r.billDetails;
+                            List<EVRARO_CHALTRN.BillDetail> billDetails = r.billDetails;
                             EVRARO_CHALTRN.BillDetail billDetail = getdetails(dr);
-                            rIndex.Add(billDetail);
+                            billDetails.Add(billDetail);
 
                         }
                     }

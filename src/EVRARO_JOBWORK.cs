@@ -70,9 +70,9 @@ namespace sync
                             int index = list.FindIndex(role => role.PARTY == partynamex);
                             var r = list[index];
 
-                            List<EVRARO_JOBWORK.BillDetail> rIndex = r.billDetails;
+                            List<EVRARO_JOBWORK.BillDetail> billDetails = r.billDetails;
                             EVRARO_JOBWORK.BillDetail billDetail = getdetails(dr);
-                            rIndex.Add(billDetail);
+                            billDetails.Add(billDetail);
 
                         }
                     }

@@ -12,18 +12,18 @@ namespace sync
         public static void get()
         {
             string yr = "20" + HOME.home.year.Substring(0, 2);
-            OdbcConnection conn_conn = Myf.getSqlConnection();
+            OdbcConnection conn = Myf.getSqlConnection();
             string qry = Myf.getQuery("LEDGER");
             qry = qry != "" ? qry : "SELECT AC_CODE, AC_NAME,ENT_NO,FROM_YEAR_INT as FROM_YEAR,CO_PATH,CO_SHORT,BOOK_NAME,NCBILL_NO,REMARK_1,DR_AMOUNT,CR_AMOUNT,    CO_SHORT,ENT_NO,PEND,ENT_DATE,TR_TYPE,ACC_PAY,TR_CODE,CHQ_DD_NO    FROM APP_VW_LEDGER_ACCOUNT WHERE FROM_YEAR_INT =" + yr + " and AC_CODE <> 0 AND(DR_AMOUNT <> 0 OR CR_AMOUNT <> 0)    ORDER BY AC_NAME,ENT_DATE";
 
-            DataTable una = Myf.dataFromConnStringQry(qry, conn_conn);
+            DataTable dt = Myf.dataFromConnStringQry(qry, conn);
 
             string partynamex = "";
             List<Root> list = new List<Root>();
             
             try
             {
-                foreach (DataRow row in una.Rows)
+                foreach (DataRow row in dt.Rows)
                 {
                     string partyname = Myf.rEsc(row["AC_NAME"].ToString());
                     if (partyname != partynamex)

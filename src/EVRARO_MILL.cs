@@ -72,9 +72,9 @@ namespace sync
                         int index = list.FindIndex(role => role.MLN == partynamex);
                         var r = list[index];
 
-                        List<EVRARO_MILL.BillDetail> rIndex = r.billDetails;
+                        List<EVRARO_MILL.BillDetail> billDetails = r.billDetails;
                         EVRARO_MILL.BillDetail billDetail = getdetails(dr);
-                        rIndex.Add(billDetail);
+                        billDetails.Add(billDetail);
 
                     }
                 }

@@ -12,7 +12,7 @@ namespace sync
         public static void get()
         {
             string yr = "20" + HOME.home.year.Substring(0, 2);
-            OdbcConnection conn_conn = Myf.getSqlConnection();
+            OdbcConnection conn = Myf.getSqlConnection();
             string qry = Myf.getQuery("MST");
             qry = qry != "" ? qry : "SELECT     A.AC_NAME, Z.FROM_YEAR_INT, MIN(A.ADD_1) AS ADD_1, MIN(A.ADD_2) AS ADD_2, MIN(A.AC_CODE) AS AC_CODE, MIN(A.CO_PATH) AS CO_PATH, MIN(A.GRAC_CODE) AS GRAC_CODE, \r\n                      " +
                       "MIN(C.GRAC_TYPE) AS GRAC_TYPE, MIN(C.PRIMARY_CD) AS PRIMARY_CD, MIN(A.BOOK_CD) AS BOOK_CD, MIN(B.ST_NAME) AS ST_NAME, MIN(A.PHONE_O) AS PHONE_O, MIN(A.PHONE_R) \r\n                      " +
@@ -20,13 +20,13 @@ namespace sync
                       "AS OP_DRCR, MAX(A.MN_UND) AS MN_UND, MAX(A.NW_GST_NO) AS NW_GST_NO, MAX(A.STATE_CODE) AS STATE_CODE, MIN(A.HEAD3) AS PINCODE, MIN(A.EMAIL) AS EMAIL, MIN(A.PAN_NO) \r\n                      " +
                       "AS PAN_NO, A.TRNS_NAME\r\n" +
                       "FROM         dbo.VW_MST_AC_MAST AS A INNER JOIN\r\n                      dbo.J_COMPANY AS Z ON A.CO_PATH = Z.CO_PATH INNER JOIN\r\n                      dbo.MST_ACG_MAST AS C ON A.GRAC_CODE = C.GRAC_CODE INNER JOIN\r\n                      dbo.MST_STATION AS B ON A.CO_PATH = B.CO_PATH AND A.ST_CODE = B.ST_CODE INNER JOIN\r\n                      dbo.MST_AC_MAST AS D ON A.CO_PATH = D.CO_PATH AND A.BR_CODE = D.AC_CODE \r\n                      WHERE FROM_YEAR_INT=" + yr + " \r\nGROUP BY A.AC_NAME, Z.FROM_YEAR_INT, A.TRNS_NAME ";
-            DataTable hana = Myf.dataFromConnStringQry(qry, conn_conn);
+            DataTable dt = Myf.dataFromConnStringQry(qry, conn);
 
             List<Root> list = new List<Root>();
 
             try
             {
-                foreach (DataRow row in hana.Rows)
+                foreach (DataRow row in dt.Rows)
                 {
                     Root v = new Root
                     {

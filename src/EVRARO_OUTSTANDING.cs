@@ -67,9 +67,9 @@ namespace sync
                         int index = list.FindIndex(role => role.PARTY == partynamex);
                         var r = list[index];
 
-                        List<EVRARO_OUTSTANDING.BillDetail> rIndex = r.billDetails;
+                        List<EVRARO_OUTSTANDING.BillDetail> billDetails = r.billDetails;
                         EVRARO_OUTSTANDING.BillDetail billDetail = getdetails(dr);
-                        rIndex.Add(billDetail);
+                        billDetails.Add(billDetail);
 
                     }
                 }

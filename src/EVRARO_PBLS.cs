@@ -12,18 +12,18 @@ namespace sync
         public static void get()
         {
             string yr = "20" + HOME.home.year.Substring(0, 2);
-            OdbcConnection conn_conn = Myf.getSqlConnection();
+            OdbcConnection conn = Myf.getSqlConnection();
             string qry = Myf.getQuery("PBLS");
             qry = qry != "" ? qry : "SELECT REMARK_1,HASTE,AC_CODE, PARTY,ENT_NO,FROM_YEAR_INT as FROM_YEAR,CO_PATH,CO_SHORT,BILL_DATE,NCBILL_NO,TO_PCS,TO_QTY, TAXABLE_AMT,SGST_AMT,CGST_AMT,IGST_AMT,TCS_AMT,NET_TOT,BROKER,DL_CODE as DELIVERY,AMT_4,PER_1,AMT_1,PER_2,AMT_2, T_ADD,TAXABLE_AMT,IGST_PER,IGST_AMT,CGST_PER,CGST_AMT,SGST_PER,SGST_AMT,LR_NO,LR_DATE, TRANSPORT,TR_CODE FROM APP_VW_REGISTER_PURCHASE_SUMMARY WHERE FROM_YEAR_INT =" + yr + " and PARTY <> '' ORDER BY PARTY,BILL_DATE,ENT_NO";
 
-            DataTable una = Myf.dataFromConnStringQry(qry, conn_conn);
+            DataTable dt = Myf.dataFromConnStringQry(qry, conn);
 
             string partynamex = "";
             List<Root> list = new List<Root>();
 
             try
             {
-                foreach (DataRow row in una.Rows)
+                foreach (DataRow row in dt.Rows)
                 {
                     string partyname = Myf.rEsc(row["PARTY"].ToString());
                     if (partyname != partynamex)

@@ -14,19 +14,19 @@ namespace sync
         {
 
             string yr = "20" + HOME.home.year.Substring(0, 2);
-            OdbcConnection conn_conn = Myf.getSqlConnection();
+            OdbcConnection conn = Myf.getSqlConnection();
             string qry = Myf.getQuery("PDET");
             qry = qry != "" ? qry : "SELECT ENT_NO,CO_PATH,NCBILL_NO,FROM_YEAR_INT as FROM_YEAR,SR_NO,IT_DISC2,ITEM,IT_RATE,IT_QTY,IT_CUT, IT_PCS,IT_FLD,hsn_code,IT_QTY1,IT_AMOUNT,TR_CODE FROM APP_VW_REGISTER_PURCHASE_DETAIL WHERE FROM_YEAR_INT =" + yr + "  order by TR_CODE, CO_PATH, ENT_NO, SR_NO";
 
-            DataTable hana = Myf.dataFromConnStringQry(qry, conn_conn);
+            DataTable dt = Myf.dataFromConnStringQry(qry, conn);
             string partynamex = "";
             List<Root> list = new List<Root>();
             try
             {
-                foreach (DataRow row in hana.Rows)
+                foreach (DataRow row in dt.Rows)
                 {
-                    string partyname = Myf.rEsc(row["ENT_NO"].ToString()) + Myf.rEsc(row["CO_PATH"].ToString()) + Myf.rEsc(row["TR_CODE"].ToString());
-                    if (partyname != partynamex)
+                    string ide = Myf.rEsc(row["ENT_NO"].ToString()) + Myf.rEsc(row["CO_PATH"].ToString()) + Myf.rEsc(row["TR_CODE"].ToString());
+                    if (ide != partynamex)
                     {
                         BillDetail entries = getdetails(row);
                         List<BillDetail> saleentries = new List<BillDetail>();
@@ -39,11 +39,11 @@ namespace sync
                             BLL = Myf.rEsc(row["NCBILL_NO"].ToString()),
                             YR = Myf.rEsc(row["FROM_YEAR"].ToString()),
                             TRC = Myf.rEsc(row["TR_CODE"].ToString()),
-                            IDE = partyname,
+                            IDE = ide,
                             billDetails = saleentries
                         };
                         list.Add(v);
-                        partynamex = partyname;
+                        partynamex = ide;
 
                     }
                     else

@@ -70,9 +70,9 @@ namespace sync
                         int index = list.FindIndex(role => role.PARTY == partynamex);
                         var r = list[index];
 
-                        List<EVRARO_PURCHASEOUTSTANDING.BillDetail> rIndex = r.billDetails;
+                        List<EVRARO_PURCHASEOUTSTANDING.BillDetail> billDetails = r.billDetails;
                         EVRARO_PURCHASEOUTSTANDING.BillDetail billDetail = getdetails(dr);
-                        rIndex.Add(billDetail);
+                        billDetails.Add(billDetail);
 
                     }
                 }

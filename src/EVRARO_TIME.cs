@@ -15,7 +15,7 @@ namespace sync
     {
         public static void get()
         {
-            List<object> CRL = new List<object>();
+            List<object> timeList = new List<object>();
 
             DateTime date = DateTime.Now;
 
@@ -29,19 +29,19 @@ namespace sync
             {
 
 
-                Root Comp = new Root
+                Root time = new Root
                 {
                    TIME = ts,
                    timeForUpdate = ts,
                    timeInMili = ms
                 };
 
-                CRL.Add(Comp);
+                timeList.Add(time);
 
                 using (StreamWriter file = File.CreateText(home.localJsonPath + "TIME.json"))
                 {
                     JsonSerializer serializer = new JsonSerializer();
-                    serializer.Serialize(file, CRL);
+                    serializer.Serialize(file, timeList);
                     file.Close();
                     home.persentProgress.Invoke(new UpdateUi(UiDoSome));
                 }
