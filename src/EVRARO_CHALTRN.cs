@@ -34,37 +34,33 @@ namespace sync
              DataTable dataTable = Myf.dataFromConnStringQry(qry, conn);
              string partynamex = "";
              List<Root> list = new List<Root>();
-            string dbname = HOME.home.year;
             {
                 try
                 {
                     foreach (DataRow dr in dataTable.Rows)
                     {
-                        string tname = Myf.rEsc(dr["CO_PATH"].ToString()) + Myf.rEsc(dr["ENT_NO"].ToString());
-                        if (tname != partynamex)
+                        string ide = Myf.rEsc(dr["CO_PATH"].ToString()) + Myf.rEsc(dr["ENT_NO"].ToString());
+                        if (ide != partynamex)
                          {
                              BillDetail bDtl = (getdetails(dr));
                              var l = new List<BillDetail>();
                              l.Add(bDtl);
                              var r = new Root { 
-                                 IDE = tname,
+                                 IDE = ide,
                                  COP= Myf.rEsc(dr["CO_PATH"].ToString()),
                                  ENT= Myf.rEsc(dr["ENT_NO"].ToString()),
                                  billDetails = l }; 
                              list.Add(r);
-                            partynamex = tname;
+                            partynamex = ide;
                          }
                         else
                         {
-                            var lc = list.Count();
                             int index = list.FindIndex(role => role.IDE == partynamex);
                             var r = list[index];
 
-                            List<EVRARO_CHALTRN.BillDetail> rIndex = r.billDetails;
+                            List<EVRARO_CHALTRN.BillDetail> billDetails = r.billDetails;
                             EVRARO_CHALTRN.BillDetail billDetail = getdetails(dr);
-                            rIndex.Add(billDetail);
-                            r.billDetails = rIndex;
-                            list[index] = r;
+                            billDetails.Add(billDetail);
 
                         }
                     }
@@ -86,8 +82,6 @@ namespace sync
 
         public static BillDetail getdetails(DataRow reader)
         {
-            string dbname = HOME.home.year;
-
             BillDetail bDtl = new BillDetail
             {
                 SR = Myf.rEsc(reader["SR_NO"].ToString()),

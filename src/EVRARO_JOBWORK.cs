@@ -50,7 +50,6 @@ namespace sync
              DataTable dataTable = Myf.dataFromConnStringQry(qry, conn);
              string partynamex = "";
              List<Root> list = new List<Root>();
-            string dbname = HOME.home.year;
             {
                 try
                 {
@@ -68,15 +67,12 @@ namespace sync
                          }
                         else
                         {
-                            var lc = list.Count();
                             int index = list.FindIndex(role => role.PARTY == partynamex);
                             var r = list[index];
 
-                            List<EVRARO_JOBWORK.BillDetail> rIndex = r.billDetails;
+                            List<EVRARO_JOBWORK.BillDetail> billDetails = r.billDetails;
                             EVRARO_JOBWORK.BillDetail billDetail = getdetails(dr);
-                            rIndex.Add(billDetail);
-                            r.billDetails = rIndex;
-                            list[index] = r;
+                            billDetails.Add(billDetail);
 
                         }
                     }
@@ -98,8 +94,6 @@ namespace sync
 
         public static BillDetail getdetails(DataRow reader)
         {
-            string dbname = HOME.home.year;
-
             BillDetail bDtl = new BillDetail
             {
                 ENT = Myf.rEsc(reader["ENT_NO"].ToString()),

@@ -53,7 +53,6 @@ namespace sync
             DataTable dataTable = Myf.dataFromConnStringQry(qry, conn);
             string partynamex = "";
             List<Root> list = new List<Root>();
-            string dbname = HOME.home.year;
             try
             {
                 foreach (DataRow dr in dataTable.Rows)
@@ -70,15 +69,12 @@ namespace sync
                     }
                     else
                     {
-                        var lc = list.Count();
                         int index = list.FindIndex(role => role.MLN == partynamex);
                         var r = list[index];
 
-                        List<EVRARO_MILL.BillDetail> rIndex = r.billDetails;
+                        List<EVRARO_MILL.BillDetail> billDetails = r.billDetails;
                         EVRARO_MILL.BillDetail billDetail = getdetails(dr);
-                        rIndex.Add(billDetail);
-                        r.billDetails = rIndex;
-                        list[index] = r;
+                        billDetails.Add(billDetail);
 
                     }
                 }
@@ -99,8 +95,6 @@ namespace sync
 
         public static BillDetail getdetails(DataRow reader)
         {
-            string dbname = HOME.home.year;
-
             BillDetail bDtl = new BillDetail
             {
                 ENT = Myf.rEsc(reader["ENT_NO"].ToString()),

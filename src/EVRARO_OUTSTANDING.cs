@@ -48,7 +48,6 @@ namespace sync
             DataTable dataTable = Myf.dataFromConnStringQry(qry, conn);
             string partynamex = "";
             List<Root> list = new List<Root>();
-            string dbname = HOME.home.year;
             try
             {
                 foreach (DataRow dr in dataTable.Rows)
@@ -65,15 +64,12 @@ namespace sync
                     }
                     else
                     {
-                        var lc = list.Count();
                         int index = list.FindIndex(role => role.PARTY == partynamex);
                         var r = list[index];
 
-                        List<EVRARO_OUTSTANDING.BillDetail> rIndex = r.billDetails;
+                        List<EVRARO_OUTSTANDING.BillDetail> billDetails = r.billDetails;
                         EVRARO_OUTSTANDING.BillDetail billDetail = getdetails(dr);
-                        rIndex.Add(billDetail);
-                        r.billDetails = rIndex;
-                        list[index] = r;
+                        billDetails.Add(billDetail);
 
                     }
                 }
@@ -94,8 +90,6 @@ namespace sync
 
         public static BillDetail getdetails(DataRow reader)
         {
-            string dbname = HOME.home.year;
-
             BillDetail bDtl = new BillDetail
             {
                 IDE = Myf.rEsc(reader["ENT_NO"].ToString()),

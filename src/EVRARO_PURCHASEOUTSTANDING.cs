@@ -51,7 +51,6 @@ namespace sync
             DataTable dataTable = Myf.dataFromConnStringQry(qry, conn);
             string partynamex = "";
              List<Root> list = new List<Root>();
-            string dbname = HOME.home.year;
             try
             {
                 foreach (DataRow dr in dataTable.Rows)
@@ -68,15 +67,12 @@ namespace sync
                     }
                     else
                     {
-                        var lc = list.Count();
                         int index = list.FindIndex(role => role.PARTY == partynamex);
                         var r = list[index];
 
-                        List<EVRARO_PURCHASEOUTSTANDING.BillDetail> rIndex = r.billDetails;
+                        List<EVRARO_PURCHASEOUTSTANDING.BillDetail> billDetails = r.billDetails;
                         EVRARO_PURCHASEOUTSTANDING.BillDetail billDetail = getdetails(dr);
-                        rIndex.Add(billDetail);
-                        r.billDetails = rIndex;
-                        list[index] = r;
+                        billDetails.Add(billDetail);
 
                     }
                 }
@@ -97,8 +93,6 @@ namespace sync
 
         public static BillDetail getdetails(DataRow reader)
         {
-            string dbname = HOME.home.year;
-
             BillDetail bDtl = new BillDetail
             {
                 IDE = Myf.rEsc(reader["ENT_NO"].ToString()),
