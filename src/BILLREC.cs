@@ -54,13 +54,10 @@ namespace sync
                     }
                     else
                     {
-                        int l = Obj.Count();
                         Root px = (Root)Obj.Last();
                         var pxx = px.billDetails;
                         var bd = getdetails(reader); //Bills Object, see bottom for details
                         pxx.Add(bd);
-                        px.billDetails = pxx;
-                        Obj[l - 1] = px;
                     }
 
                 }

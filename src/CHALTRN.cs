@@ -52,7 +52,6 @@ namespace sync
                         partynamex = nameOfParty;
                         continue;
                     }
-                    int maxx = main.Count();
                     int index = main.FindIndex(role => role.CRD == partynamex);
 
                     Root rt = main[index];
@@ -60,8 +59,6 @@ namespace sync
                     BillDetail billDetail2 = getdetails(reader);
                    
                     b.Add(billDetail2);
-                    rt.billDetails = b;
-                    main[index] = rt;
                 }
                 using (StreamWriter file = File.CreateText(home.localJsonPath + "CHALTRN.json"))
                 {

@@ -64,13 +64,10 @@ namespace sync
                     }
                     else
                     {
-                        int tot = locList.Count();
                         Root root = locList.Last();
                         List<BillDetail> billDetails = root.billDetails;
                         BillDetail det = getdetails(reader);
                         billDetails.Add(det);
-                        root.billDetails = billDetails;
-                        locList[tot - 1] = root;
                     }
                 }
                 

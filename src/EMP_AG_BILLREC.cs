@@ -75,13 +75,10 @@ namespace sync
                     }
                     else
                     {
-                        int columns = party.Count();
                         Root lastbill = (Root)party.Last();
                         var detailsList = lastbill.billDetails;
                         BillDetail details = getdetails(row);
                         detailsList.Add(details);
-                        lastbill.billDetails = detailsList;
-                        party[columns - 1] = lastbill;
                     }
 
 

@@ -155,15 +155,11 @@ namespace sync
                     }
                     else
                     {
-                        int countV = LOPX.Count();
                         int foundIndex = LOPX.FindIndex(role => role.COD == partynamex);
                         Root elementFound = LOPX[foundIndex];
                         List<BillDetail> tempBillDetailOBj = elementFound.billDetails;
                         BillDetail bd = getdetails(dt.Rows[j]);
                         tempBillDetailOBj.Add(bd);
-                        elementFound.billDetails = tempBillDetailOBj;
-
-                        LOPX[foundIndex] = elementFound;
                     }
                 }
                 using (StreamWriter sw = File.CreateText(h.localJsonPath + "BLS.json"))

@@ -142,14 +142,11 @@ namespace sync
                     }
                     else
                     {
-                        int columns = party.Count();
                         int index = party.FindIndex(role => role.COD == partynamex);
                         Root lastbill = party[index];
                         var detailsList = lastbill.billDetails;
                         BillDetail details = getdetails(row);
                         detailsList.Add(details);
-                        lastbill.billDetails = detailsList;
-                        party[index] = lastbill;
                     }
 
 

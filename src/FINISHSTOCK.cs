@@ -56,8 +56,6 @@ namespace sync
                         List<BillDetail> billDetails = root.billDetails;
                         BillDetail det = getdetails(areader);
                         billDetails.Add(det);
-                        root.billDetails = billDetails;
-                        locList[df] = root;
                     }
                 }
                 using (StreamWriter file = File.CreateText(HOME.home.localJsonPath + "FINISHSTOCK.json"))

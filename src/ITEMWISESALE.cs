@@ -43,15 +43,12 @@ namespace sync
                         partynamex = nameOfParty;
                         continue;
                     }
-                    int maxx = main.Count();
                     int index = main.FindIndex(role => role.qcode == partynamex);
 
                     Root rt = main[index];
                     List<BillDetail> b = rt.billDetails;
                     BillDetail billDetail2 = getdetails(reader);
                     b.Add(billDetail2);
-                    rt.billDetails = b;
-                    main[index] = rt;
                 }
                 using (StreamWriter file = File.CreateText(home.localJsonPath + "ITEMWISESALE.json"))
                 {

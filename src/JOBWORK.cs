@@ -54,14 +54,11 @@ namespace sync
                     }
                     else
                     {
-                        int count = updateRoot.Count();
                         int flightIndex = updateRoot.FindIndex(x => x.code == partynamex);
                         Root updateBill = updateRoot[flightIndex];
                         List<BillDetail> updateBillDetails = updateBill.billDetails;
                         BillDetail updatebilldetail = getdetails(reader);
                         updateBillDetails.Add(updatebilldetail);
-                        updateBill.billDetails = updateBillDetails;
-                        updateRoot[flightIndex] = updateBill;
                     }
                 }
                 using (StreamWriter file = File.CreateText(HOME.home.localJsonPath + "JOBWORK.json"))

@@ -50,14 +50,11 @@ namespace sync
                     }
                     else
                     {
-                        int count = updateRoot.Count();
                         int flightIndex = updateRoot.FindIndex(x => x.code == partynamex);
                         MILL.Root updateBill = updateRoot[flightIndex];
                         List<MILL.BillDetail> updateBillDetails = updateBill.billDetails;
                         MILL.BillDetail updatebilldetail = getdetails(reader);
                         updateBillDetails.Add(updatebilldetail);
-                        updateBill.billDetails = updateBillDetails;
-                        updateRoot[flightIndex] = updateBill;
                     }
                 }
                 using (StreamWriter file = File.CreateText(HOME.home.localJsonPath + "MILL.json"))
