@@ -48,7 +48,6 @@ namespace sync
 
             String partynamex = "";
             List<Root> main = new List<Root>();
-            string year = HOME.home.year;
             try
             {
                 foreach (DataRow reader in results.Rows)
@@ -96,7 +95,6 @@ namespace sync
             string FCNO = "1";
             string year = HOME.home.year;
             string id = reader["CNO"].ToString()+ reader["TYPE"].ToString()+ reader["VNO"].ToString()+ FCNO + year ;
-            string partycode = reader["code"].ToString();
             double tds = doubleC(reader["TDSAMT"].ToString());
 
             double bamt = doubleC(reader["BILLAMT"].ToString());

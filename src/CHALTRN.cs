@@ -31,7 +31,6 @@ namespace sync
 
             String partynamex = null;
             List<Root> main = new List<Root>();
-            string year = HOME.home.year;
             try
             {
                 foreach (DataRow reader in results.Rows)
@@ -77,8 +76,6 @@ namespace sync
 
         public static BillDetail getdetails(DataRow reader)
         {
-
-            string year = HOME.home.year;
 
             return new BillDetail
             {

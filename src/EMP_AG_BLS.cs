@@ -127,8 +127,6 @@ namespace sync
             List<Root> LOPX = new List<Root>();
 
 
-            string year = h.year;
-
             try
             {
                 for (int j = 0; j < dt.Rows.Count; j++)

@@ -73,7 +73,6 @@ namespace sync
             string partynamex = "";
             string FINALPARTYCODE;
             List<Root> LOPX = new List<Root>();
-            string year = h.year;
             try
             {
                 for (int j = 0; j < dt.Rows.Count; j++)

@@ -114,7 +114,6 @@ namespace sync
             String partynamex = "";
 
             var party = new System.Collections.Generic.List<Root>();
-            string year = HOME.home.year;
             try
             {
                 foreach (DataRow row in reader.Rows)

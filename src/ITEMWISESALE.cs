@@ -22,7 +22,6 @@ namespace sync
             DataTable results = dataFromConnStringQry(qury, accessConnection);
             String partynamex = null;
             List<Root> main = new List<Root>();
-            string year = HOME.home.year;
             try
             {
                 foreach (DataRow reader in results.Rows)
@@ -69,7 +68,6 @@ namespace sync
             string FCNO = "1";
             string year = HOME.home.year;
             string id = reader["CNO"].ToString()+ reader["TYPE"].ToString()+ reader["VNO"].ToString()+ FCNO + year ;
-            string partycode = reader["code"].ToString();
             return new BillDetail
             {
                 IDE=id,

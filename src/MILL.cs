@@ -12,10 +12,9 @@ namespace sync
     {
         public static void get()
         {
-            string year = HOME.home.year, opAcc = "";
             OdbcConnection _conn = Myf.getAccessConnection();
             OdbcConnection _fsqlConn = Myf.getSqlConnection();
-            string itable = "TMILLDES", wherecon = "", fld = opAcc == "" ? "" : "millmas.";
+            string itable = "TMILLDES", wherecon = "";
             if (wherecon == "") { wherecon = "PINVTRN."; }
             String imgConn = Myf.getQuery("MILL");
             imgConn = imgConn != "" ? imgConn : "SELECT code,CNO,TYPE,paid,PART,VNO," + wherecon + "CARDNO,ACTDESPNO," + wherecon + "DDATE,SHORTNAME,QUALITY,amount,broker,WEAVER," +

@@ -28,8 +28,6 @@ FROM TDS_QRY_UNIQ  ORDER BY TDS_QRY_UNIQ.ACNAME, TDS_QRY_UNIQ.crdate, TDS_QRY_UN
 
             string p = "";
             List<Root> Obj = new List<Root>();
-
-            string yearX = HOME.home.year;
             try
             {
                 foreach (DataRow reader in getBills.Rows)
