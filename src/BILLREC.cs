@@ -131,11 +131,11 @@ namespace sync
             {
                 sft = Myf.rEsc(sft),
                 CNO = Myf.rEsc(reader["CNO"].ToString()),
-                TYPE = Myf.rEsc(ty.ToString()),
+                TYPE = Myf.rEsc(ty),
                 VNO = Myf.rEsc(reader["VNO"].ToString()),
                 BL = Myf.rEsc(reader["BILL"].ToString()),
                 DT = Myf.dtr(reader["DATE"].ToString()),
-                GA = Myf.rEsc(ga.ToString()),
+                GA = Myf.rEsc(ga),
                 L1R = Myf.rEsc(reader["LESSADD1RATE"].ToString()),
                 L1A = Myf.rEsc(reader["LESSADD1AMT"].ToString()),
                 TXA = Myf.rEsc(txa.ToString()),
@@ -150,7 +150,7 @@ namespace sync
                 FA = Myf.rEsc(fa2.ToString()),
                 AMT = Myf.rEsc(reader["ACTUALAMT"].ToString()),
                 PA = Myf.rEsc(reader["PENDAMT"].ToString()),
-                DOC = Myf.rEsc(ds.ToString())
+                DOC = Myf.rEsc(ds)
             };
             return obj;
         }

@@ -42,8 +42,7 @@ namespace sync
             {
                 foreach (DataRow reader in dataTable.Rows)
                 {
-                    string GCD = sft + year;
-                    string ide = reader["CNO"].ToString() + reader["TYPE"].ToString().ToUpper() + reader["VNO"].ToString() + GCD;
+                    string ide = reader["CNO"].ToString() + reader["TYPE"].ToString().ToUpper() + reader["VNO"].ToString() + sft + year;
                     if (ide != partynamex)
                     {
 

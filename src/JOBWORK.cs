@@ -26,8 +26,7 @@ namespace sync
 
             OdbcConnection _conn = Myf.getAccessConnection();
             OdbcConnection _fsqlConn = Myf.getSqlConnection();
-            DataTable DT = new DataTable();
-            DT = Myf.dataFromConnStringQry(imgConn, _conn);
+            DataTable DT = Myf.dataFromConnStringQry(imgConn, _conn);
 
             String partynamex = "";
             List<Root> updateRoot = new List<Root>();

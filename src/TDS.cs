@@ -52,7 +52,7 @@ FROM TDS_QRY_UNIQ  ORDER BY TDS_QRY_UNIQ.ACNAME, TDS_QRY_UNIQ.crdate, TDS_QRY_UN
                     else
                     {
                         int ls = Obj.FindIndex(role => role.code == p);
-                        Root px = (Root)Obj[ls];
+                        Root px = Obj[ls];
                         var pxx = px.billDetails;
                         var bd = getdetails(reader); //Bills Object, see bottom for details
                         pxx.Add(bd);
