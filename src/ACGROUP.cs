@@ -16,16 +16,16 @@ namespace sync
             string qry = Myf.getQuery("ACGROUP");
             qry = (qry != "") ? qry : @"SELECT NAME,gcode,MOBILE FROM ACGROUP";
 
-            DataTable getJson;
-            if (HOME.home.SQL.Contains("SQL_")) { getJson = Myf.dataFromConnStringQry(qry, sqlConn); }
-            else { getJson = Myf.dataFromConnStringQry(qry, accessConn); }
+            DataTable dataTable;
+            if (HOME.home.SQL.Contains("SQL_")) { dataTable = Myf.dataFromConnStringQry(qry, sqlConn); }
+            else { dataTable = Myf.dataFromConnStringQry(qry, accessConn); }
 
 
             List<Object> Obj = new List<Object>();
 
             try
             {
-                foreach (DataRow reader in getJson.Rows)
+                foreach (DataRow reader in dataTable.Rows)
                 {
                     Root obj = new Root
                     {

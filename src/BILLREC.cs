@@ -24,14 +24,14 @@ namespace sync
             string p = "";
             List<object> Obj = new List<object>();
 
-            string srno = "1";
+            string sft = "1";
             string yearX = HOME.home.year;
             try
             {
                 foreach (DataRow reader in getBills.Rows)
                 {
                     //Create unuque id by combining CNO RTYPE RVNO
-                    string idX = reader["CNO"].ToString() + reader["RECTYPE"].ToString() + reader["RECVNO"].ToString() + srno + yearX;
+                    string idX = reader["CNO"].ToString() + reader["RECTYPE"].ToString() + reader["RECVNO"].ToString() + sft + yearX;
 
                     if (idX != p)
                     {

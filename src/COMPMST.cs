@@ -28,7 +28,7 @@ namespace sync
                 dataTable = Myf.dataFromConnStringQry(qry, dbC);
             }
 
-            List<object> stkL = new List<object>();
+            List<object> list = new List<object>();
 
             String sft = "1";
             String year = HOME.home.year;
@@ -38,7 +38,7 @@ namespace sync
                 foreach (DataRow reader in dataTable.Rows)
                 {
                     HOME.home.isConnOk = true;
-                    Root stk = new Root()
+                    Root root = new Root()
                     {
                         year = year,
                         sft = sft,
@@ -67,13 +67,13 @@ namespace sync
                         COMPANY_GSTIN = Myf.rEsc(reader["COMPANY_GSTIN"].ToString()),
                         CPINNO = Myf.rEsc(reader["CPINNO"].ToString()),
                     };
-                    stkL.Add(stk);
+                    list.Add(root);
                 }
 
                 using (StreamWriter file = File.CreateText(HOME.home.localJsonPath + "COMPMST.json"))
                 {
                     var serializer = new JsonSerializer();
-                    serializer.Serialize(file, stkL);
+                    serializer.Serialize(file, list);
                     file.Close();
                     HOME.home.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
                 }

@@ -31,14 +31,14 @@ namespace sync
             string query = Myf.getAgQuery("ACGROUP");
             query = query != "" ? query : "SELECT ACGROUP.COMMISSION, ACGROUP.FLASH_RMK,ACGROUP.GCODE, ACGROUP.NAME, ACGROUP.ATYPE, ACGROUP.DHARA, MASTER.NAME AS ADATIYANAME, ACGROUP.CITY1, ACGROUP.MOBILE FROM ACGROUP LEFT JOIN MASTER ON ACGROUP.ADATIYA = MASTER.CODE";
 
-            DataTable reader = HOME.home.SQL.Contains("SQL_") ? Myf.dataFromConnStringQry(query, MyConnection2) : Myf.dataFromConnStringQry(query, MyConnection);
+            DataTable dt = HOME.home.SQL.Contains("SQL_") ? Myf.dataFromConnStringQry(query, MyConnection2) : Myf.dataFromConnStringQry(query, MyConnection);
             var party = new System.Collections.Generic.List<object>();
             try
             {
-                foreach (DataRow row in reader.Rows)
+                foreach (DataRow row in dt.Rows)
                 {
 
-                    var Root = new Root
+                    var root = new Root
                     {
                         value = Myf.rEsc(row["GCODE"].ToString().Trim()),
                         label = Myf.rEsc(row["NAME"].ToString()),
@@ -55,7 +55,7 @@ namespace sync
 
 
                     };
-                    party.Add(Root);
+                    party.Add(root);
 
                 }
                 using (StreamWriter file = File.CreateText(HOME.home.localJsonPath + "ACGROUP.json"))

@@ -23,14 +23,14 @@ namespace sync
             string query = Myf.getAgQuery("ATYPE");
             query = query != "" ? query : "SELECT ATYPE,NAME FROM ATYPE";
 
-            DataTable reader = HOME.home.SQL.Contains("SQL_") ? Myf.dataFromConnStringQry(query, MyConnection2) : Myf.dataFromConnStringQry(query, MyConnection);
+            DataTable dt = HOME.home.SQL.Contains("SQL_") ? Myf.dataFromConnStringQry(query, MyConnection2) : Myf.dataFromConnStringQry(query, MyConnection);
             var atype = new System.Collections.Generic.List<object>();
             try
             {
-                foreach (DataRow row in reader.Rows)
+                foreach (DataRow row in dt.Rows)
                 {
 
-                    var Root = new Root
+                    var root = new Root
                     {
                         ATYPE = Myf.rEsc(row["ATYPE"].ToString().Trim()),
                         NAME = Myf.rEsc(row["NAME"].ToString()),
@@ -38,7 +38,7 @@ namespace sync
 
 
                     };
-                    atype.Add(Root);
+                    atype.Add(root);
 
                 }
                 using (StreamWriter file = File.CreateText(HOME.home.localJsonPath + "ATYPE.json"))

@@ -43,7 +43,7 @@ namespace sync
             //load defaul query for master access
             string query = Myf.getAgQuery("BILLREC");
             query = query != "" ? query : "SELECT BILLS.OTH_LESS,BILLS.ADD_OTH2,BILLS.BILLDIS,BILLS.DISCOUNT,BILLS.RD_AMT,BILLS.claims,SERIES.DOC_TYPE,BILLS.BILLAMT, RECPAY.ACTAMT AS AMT, RECPAY.RECTYPE, RECPAY.RECVNO, RECPAY.BILLTYPE, RECPAY.BILLVNO, RECPAY.SRNO, FAS.CNO, FAS.TYPE, FAS.VNO, BILLS.BILL FROM(FAS INNER JOIN(BILLS INNER JOIN RECPAY ON(BILLS.VNO = RECPAY.BILLVNO) AND(BILLS.TYPE = RECPAY.BILLTYPE) AND(BILLS.CNO = RECPAY.CNO)) ON(FAS.SRNO = RECPAY.SRNO) AND(FAS.VNO = RECPAY.RECVNO) AND(FAS.TYPE = RECPAY.RECTYPE) AND(FAS.CNO = RECPAY.CNO)) INNER JOIN SERIES ON BILLS.TYPE = SERIES.SERIESCODE WHERE(((RECPAY.SRNO) = 2)) order by FAS.CNO,FAS.TYPE,FAS.VNO";
-            DataTable reader = HOME.home.SQL.Contains("SQL_") ? Myf.dataFromConnStringQry(query, MyConnection2) : Myf.dataFromConnStringQry(query, MyConnection);
+            DataTable dt = HOME.home.SQL.Contains("SQL_") ? Myf.dataFromConnStringQry(query, MyConnection2) : Myf.dataFromConnStringQry(query, MyConnection);
             String partynamex = "";
 
             var party = new System.Collections.Generic.List<object>();
@@ -51,7 +51,7 @@ namespace sync
             string sft = "1";
             try
             {
-                foreach (DataRow row in reader.Rows)
+                foreach (DataRow row in dt.Rows)
                 {
                     var IDE = row["CNO"].ToString() + row["TYPE"].ToString() + row["VNO"].ToString() + sft + HOME.home.year;
                     if (IDE != partynamex)
@@ -62,7 +62,7 @@ namespace sync
                         detailsList.Add(details);
 
 
-                        var Root = new Root
+                        var root = new Root
                         {
                             IDE = Myf.rEsc(IDE.ToUpper()),
                             CNO = Myf.rEsc(row["CNO"].ToString()),
@@ -70,7 +70,7 @@ namespace sync
                             VNO = Myf.rEsc(row["VNO"].ToString()),
                             billDetails = detailsList,
                         };
-                        party.Add(Root);
+                        party.Add(root);
                         partynamex = IDE;
                     }
                     else

@@ -179,13 +179,13 @@ namespace sync
         {
             var sft = "1";
             var year = h.year;
-            string indexFinal = reader["CNO"].ToString() + reader["TYPE"].ToString() + reader["VNO"].ToString() + sft + year;
-            string POP = reader["TYPE"].ToString().ToUpper();
+            string ide = reader["CNO"].ToString() + reader["TYPE"].ToString() + reader["VNO"].ToString() + sft + year;
+            string type = reader["TYPE"].ToString().ToUpper();
             return new BillDetail
             {
                 sft = sft,
                 year = year,
-                IDE = indexFinal,
+                IDE = ide,
                 PDT = Myf.dtr(reader["PAYDATE"].ToString()),
                 DTE = Myf.dtr(reader["DATE"].ToString()),
                 RDT = Myf.dtr(reader["RRDATE"].ToString()),
@@ -194,7 +194,7 @@ namespace sync
                 FRM = Myf.rEsc(reader["SHORTNAME"].ToString()),
                 SRS = Myf.rEsc(reader["SERIES"].ToString()),
                 CNO = Myf.rEsc(reader["CNO"].ToString()),
-                TYPE = POP,
+                TYPE = type,
                 VNO = Myf.rEsc(reader["VNO"].ToString()),
                 ADT = Myf.rEsc(reader["ADAT"].ToString()),
                 BLL = Myf.rEsc(reader["BILL"].ToString()),

@@ -123,12 +123,12 @@ namespace sync
         {
             var sft = "1";
             var year = h.year;
-            string indexFinal = reader["CNO"].ToString() + reader["TYPE"].ToString() + reader["VNO"].ToString() + sft + year;
+            string ide = reader["CNO"].ToString() + reader["TYPE"].ToString() + reader["VNO"].ToString() + sft + year;
             return new BillDetail
             {
                 sft = sft,
                 year = year,
-                IDE = indexFinal,
+                IDE = ide,
                 BDT = Myf.dtr(reader["BILLDATE"].ToString()),
                 ccd = Myf.rEsc(reader["CUSTOMER"].ToString()),
                 FRM = Myf.rEsc(reader["SHORTNAME"].ToString()),

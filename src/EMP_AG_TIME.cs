@@ -16,9 +16,9 @@ namespace sync
             string qry = Myf.getQuery("TIME");
             qry = (qry != "") ? qry : @"SELECT MAX(VNO) as MAXVNO FROM BILLS WHERE VNO<100000 AND TYPE LIKE '%S%'";
 
-            DataTable getJson;
-            if (HOME.home.SQL.Contains("SQL_")) { getJson = Myf.dataFromConnStringQry(qry, sqlConn); }
-            else { getJson = Myf.dataFromConnStringQry(qry, accessConn); }
+            DataTable dataTable;
+            if (HOME.home.SQL.Contains("SQL_")) { dataTable = Myf.dataFromConnStringQry(qry, sqlConn); }
+            else { dataTable = Myf.dataFromConnStringQry(qry, accessConn); }
 
 
             List<Object> Obj = new List<Object>();
@@ -31,7 +31,7 @@ namespace sync
             home.TIME_FOR_UPDATE_IN_MILI = timeInMili;
             try
             {
-                foreach (DataRow reader in getJson.Rows)
+                foreach (DataRow reader in dataTable.Rows)
                 {
 
                     Root obj = new Root

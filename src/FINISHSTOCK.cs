@@ -51,8 +51,8 @@ namespace sync
                     }
                     else
                     {
-                        int df = locList.FindIndex(role => role.qcode == partynamex);
-                        Root root = locList[df];
+                        int index = locList.FindIndex(role => role.qcode == partynamex);
+                        Root root = locList[index];
                         List<BillDetail> billDetails = root.billDetails;
                         BillDetail det = getdetails(areader);
                         billDetails.Add(det);

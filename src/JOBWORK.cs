@@ -13,20 +13,20 @@ namespace sync
     {
         public static void get()
         {
-            string myAccessQuery, imgConn = "";
+            string userQry, qry = "";
             if (HOME.home.SQL.Contains("SQL_"))
             {
-                myAccessQuery = Myf.getQuery("JOBWORK");
-                imgConn = myAccessQuery != "" ? myAccessQuery : @"SELECT QWD_ENTRY.CNO, QWD_ENTRY.TYPE, QWD_ENTRY.VNO, QWD_ENTRY.SRNO, QWD_ENTRY.SCREENSERIES, QWD_ENTRY.MTS AS SMTS, IIf(IsNull([SumOfMTS]),0,[SumOfMTS]) AS RMTS, [SMTS]-[RMTS] AS BALMTS, QWD_ENTRY.PCS AS SPCS, IIf(IsNull([SumOfPCS]),0,[SumOfPCS]) AS RPCS, [SPCS]-[RPCS] AS BALPCS, JOWORK_REC.SumOfSEC_PCS1 AS S1, JOWORK_REC.SumOfSEC_PCS2 AS S2, JOWORK_REC.SumOfLOST_PCS AS LOST_PCS, QWD_ENTRY.BILL, QWD_ENTRY.SHORTNAME, QWD_ENTRY.Date, QWD_ENTRY.qual, QWD_ENTRY.code, QWD_ENTRY.BILLAMT, QWD_ENTRY.PLACE, QWD_ENTRY.TRANSPORT, QWD_ENTRY.BCODE, QWD_ENTRY.CHECKPCS, QWD_ENTRY.RMK  FROM QWD_ENTRY LEFT JOIN QWR_SQL_ENTRY AS JOWORK_REC ON(QWD_ENTRY.CNO = JOWORK_REC.STAGE_CNO) AND(QWD_ENTRY.TYPE = JOWORK_REC.STAGE_TYPE) AND(QWD_ENTRY.VNO = JOWORK_REC.STAGE_VNO) AND(QWD_ENTRY.SRNO = JOWORK_REC.STAGE_SRNO) order by QWD_ENTRY.code,QWD_ENTRY.DATE,QWD_ENTRY.VNO,QWD_ENTRY.SRNO;";
+                userQry = Myf.getQuery("JOBWORK");
+                qry = userQry != "" ? userQry : @"SELECT QWD_ENTRY.CNO, QWD_ENTRY.TYPE, QWD_ENTRY.VNO, QWD_ENTRY.SRNO, QWD_ENTRY.SCREENSERIES, QWD_ENTRY.MTS AS SMTS, IIf(IsNull([SumOfMTS]),0,[SumOfMTS]) AS RMTS, [SMTS]-[RMTS] AS BALMTS, QWD_ENTRY.PCS AS SPCS, IIf(IsNull([SumOfPCS]),0,[SumOfPCS]) AS RPCS, [SPCS]-[RPCS] AS BALPCS, JOWORK_REC.SumOfSEC_PCS1 AS S1, JOWORK_REC.SumOfSEC_PCS2 AS S2, JOWORK_REC.SumOfLOST_PCS AS LOST_PCS, QWD_ENTRY.BILL, QWD_ENTRY.SHORTNAME, QWD_ENTRY.Date, QWD_ENTRY.qual, QWD_ENTRY.code, QWD_ENTRY.BILLAMT, QWD_ENTRY.PLACE, QWD_ENTRY.TRANSPORT, QWD_ENTRY.BCODE, QWD_ENTRY.CHECKPCS, QWD_ENTRY.RMK  FROM QWD_ENTRY LEFT JOIN QWR_SQL_ENTRY AS JOWORK_REC ON(QWD_ENTRY.CNO = JOWORK_REC.STAGE_CNO) AND(QWD_ENTRY.TYPE = JOWORK_REC.STAGE_TYPE) AND(QWD_ENTRY.VNO = JOWORK_REC.STAGE_VNO) AND(QWD_ENTRY.SRNO = JOWORK_REC.STAGE_SRNO) order by QWD_ENTRY.code,QWD_ENTRY.DATE,QWD_ENTRY.VNO,QWD_ENTRY.SRNO;";
             } else
             {
-                myAccessQuery = Myf.getQuery("JOBWORK");
-                imgConn = myAccessQuery != "" ? myAccessQuery : @"SELECT QWD_ENTRY.CNO, QWD_ENTRY.TYPE, QWD_ENTRY.VNO, QWD_ENTRY.SRNO, QWD_ENTRY.SCREENSERIES, QWD_ENTRY.MTS AS SMTS, IIf(IsNull([SumOfMTS]),0,[SumOfMTS]) AS RMTS, [SMTS]-[RMTS] AS BALMTS, QWD_ENTRY.PCS AS SPCS, IIf(IsNull([SumOfPCS]),0,[SumOfPCS]) AS RPCS, [SPCS]-[RPCS] AS BALPCS, JOWORK_REC.SumOfSEC_PCS1 AS S1, JOWORK_REC.SumOfSEC_PCS2 AS S2, JOWORK_REC.SumOfLOST_PCS AS LOST_PCS, QWD_ENTRY.BILL, QWD_ENTRY.SHORTNAME, QWD_ENTRY.Date, QWD_ENTRY.qual, QWD_ENTRY.code, QWD_ENTRY.BILLAMT, QWD_ENTRY.PLACE, QWD_ENTRY.TRANSPORT, QWD_ENTRY.BCODE, QWD_ENTRY.CHECKPCS, QWD_ENTRY.RMK FROM QWD_ENTRY LEFT JOIN QWR_ENTRY AS JOWORK_REC ON(QWD_ENTRY.CNO = JOWORK_REC.ORDCNO) AND(QWD_ENTRY.TYPE = JOWORK_REC.ORDTYPE) AND(QWD_ENTRY.VNO = JOWORK_REC.orderno) AND(QWD_ENTRY.SRNO = JOWORK_REC.ORDSRNO) order by QWD_ENTRY.code,QWD_ENTRY.DATE,QWD_ENTRY.VNO,QWD_ENTRY.SRNO;                ";
+                userQry = Myf.getQuery("JOBWORK");
+                qry = userQry != "" ? userQry : @"SELECT QWD_ENTRY.CNO, QWD_ENTRY.TYPE, QWD_ENTRY.VNO, QWD_ENTRY.SRNO, QWD_ENTRY.SCREENSERIES, QWD_ENTRY.MTS AS SMTS, IIf(IsNull([SumOfMTS]),0,[SumOfMTS]) AS RMTS, [SMTS]-[RMTS] AS BALMTS, QWD_ENTRY.PCS AS SPCS, IIf(IsNull([SumOfPCS]),0,[SumOfPCS]) AS RPCS, [SPCS]-[RPCS] AS BALPCS, JOWORK_REC.SumOfSEC_PCS1 AS S1, JOWORK_REC.SumOfSEC_PCS2 AS S2, JOWORK_REC.SumOfLOST_PCS AS LOST_PCS, QWD_ENTRY.BILL, QWD_ENTRY.SHORTNAME, QWD_ENTRY.Date, QWD_ENTRY.qual, QWD_ENTRY.code, QWD_ENTRY.BILLAMT, QWD_ENTRY.PLACE, QWD_ENTRY.TRANSPORT, QWD_ENTRY.BCODE, QWD_ENTRY.CHECKPCS, QWD_ENTRY.RMK FROM QWD_ENTRY LEFT JOIN QWR_ENTRY AS JOWORK_REC ON(QWD_ENTRY.CNO = JOWORK_REC.ORDCNO) AND(QWD_ENTRY.TYPE = JOWORK_REC.ORDTYPE) AND(QWD_ENTRY.VNO = JOWORK_REC.orderno) AND(QWD_ENTRY.SRNO = JOWORK_REC.ORDSRNO) order by QWD_ENTRY.code,QWD_ENTRY.DATE,QWD_ENTRY.VNO,QWD_ENTRY.SRNO;                ";
             }
 
             OdbcConnection _conn = Myf.getAccessConnection();
             OdbcConnection _fsqlConn = Myf.getSqlConnection();
-            DataTable DT = Myf.dataFromConnStringQry(imgConn, _conn);
+            DataTable DT = Myf.dataFromConnStringQry(qry, _conn);
 
             String partynamex = "";
             List<Root> updateRoot = new List<Root>();
@@ -53,8 +53,8 @@ namespace sync
                     }
                     else
                     {
-                        int flightIndex = updateRoot.FindIndex(x => x.code == partynamex);
-                        Root updateBill = updateRoot[flightIndex];
+                        int index = updateRoot.FindIndex(x => x.code == partynamex);
+                        Root updateBill = updateRoot[index];
                         List<BillDetail> updateBillDetails = updateBill.billDetails;
                         BillDetail updatebilldetail = getdetails(reader);
                         updateBillDetails.Add(updatebilldetail);
@@ -109,8 +109,8 @@ namespace sync
         }
         public static BillDetail getdetails(DataRow reader)
         {
-            string billno = "1", year = HOME.home.year;
-            string valuess = reader["CNO"].ToString() + reader["TYPE"].ToString().ToUpper() + reader["VNO"].ToString() + reader["SRNO"].ToString() + billno + year;
+            string sft = "1", year = HOME.home.year;
+            string valuess = reader["CNO"].ToString() + reader["TYPE"].ToString().ToUpper() + reader["VNO"].ToString() + reader["SRNO"].ToString() + sft + year;
 
             BillDetail billdet = new BillDetail
             {

@@ -14,8 +14,8 @@ namespace sync
         {
             OdbcConnection _conn = Myf.getAccessConnection();
             OdbcConnection _fsqlConn = Myf.getSqlConnection();
-            String imgConn = Myf.getQuery("LEDGER");
-            imgConn = imgConn != "" ? imgConn : @" SELECT  FAS.CNO,TYPE,VNO,SRNO,FAS.code,DATE,CRAMT,DRAMT,RMK,BILLTYPE,BILLNO,DOCNO,FAS.otherrmk,refcode,recondate,
+            String qry = Myf.getQuery("LEDGER");
+            qry = qry != "" ? qry : @" SELECT  FAS.CNO,TYPE,VNO,SRNO,FAS.code,DATE,CRAMT,DRAMT,RMK,BILLTYPE,BILLNO,DOCNO,FAS.otherrmk,refcode,recondate,
                   MASTER.ADATIYA as BROKER, SERIES.series, COMPMST.SHORTNAME, FAS.REFCODE AS REFNAME
                 FROM MASTER INNER JOIN((FAS INNER JOIN SERIES ON FAS.TYPE = SERIES.seriescode) INNER JOIN COMPMST ON FAS.CNO = COMPMST.CNO) ON MASTER.CODE = FAS.CODE
                 WHERE FAS.code NOT LIKE '%IGST%' AND FAS.code NOT LIKE '%CGST%' AND FAS.code NOT LIKE '%SGST%'
@@ -23,19 +23,19 @@ namespace sync
                 ORDER BY FAS.code,FAS.DATE,FAS.VNO";
 
             DataTable DT;
-            if (HOME.home.SQL.Contains("SQL_")) DT = Myf.dataFromConnStringQry(imgConn, _fsqlConn); else DT = Myf.dataFromConnStringQry(imgConn, _conn);
+            if (HOME.home.SQL.Contains("SQL_")) DT = Myf.dataFromConnStringQry(qry, _fsqlConn); else DT = Myf.dataFromConnStringQry(qry, _conn);
 
             List<LEDGER.Root> updateRoot = new List<LEDGER.Root>();
             String year=HOME.home.year;
 
-            string type = "1", valuess = "";
+            string sft = "1", valuess = "";
            
             try
             {
                 foreach (DataRow reader in DT.Rows)
                 {
                     # region list
-                    valuess = reader["CNO"].ToString() + reader["TYPE"].ToString() + reader["VNO"].ToString() + type + year;
+                    valuess = reader["CNO"].ToString() + reader["TYPE"].ToString() + reader["VNO"].ToString() + sft + year;
                     var client = new LEDGER.Root
                     {
                         IDE = valuess.ToUpper(),

@@ -14,14 +14,14 @@ namespace sync
         {
             OdbcConnection _conn = Myf.getAccessConnection();
             OdbcConnection _fsqlConn = Myf.getSqlConnection();
-            string itable = "TMILLDES", wherecon = "";
-            if (wherecon == "") { wherecon = "PINVTRN."; }
-            String imgConn = Myf.getQuery("MILL");
-            imgConn = imgConn != "" ? imgConn : "SELECT code,CNO,TYPE,paid,PART,VNO," + wherecon + "CARDNO,ACTDESPNO," + wherecon + "DDATE,SHORTNAME,QUALITY,amount,broker,WEAVER," +
+            string itable = "TMILLDES", tblPrefix = "";
+            if (tblPrefix == "") { tblPrefix = "PINVTRN."; }
+            String qry = Myf.getQuery("MILL");
+            qry = qry != "" ? qry : "SELECT code,CNO,TYPE,paid,PART,VNO," + tblPrefix + "CARDNO,ACTDESPNO," + tblPrefix + "DDATE,SHORTNAME,QUALITY,amount,broker,WEAVER," +
                 "PURRATE,WMTS,WPCS,LOT,ACTRPCS,ACTRMTS,SHORTAGE,SHORTMTS,BALPCS,ACTPENDMTS,finalamt,VATAMT,ADD_VATAMT,SHORTAGE,"
-                + wherecon + "DESIGN,millrate  FROM " + itable + " where ACTDESPNO <> '' ORDER BY code";
+                + tblPrefix + "DESIGN,millrate  FROM " + itable + " where ACTDESPNO <> '' ORDER BY code";
 
-            DataTable DT = Myf.dataFromConnStringQry(imgConn, _conn);
+            DataTable DT = Myf.dataFromConnStringQry(qry, _conn);
 
             String partynamex = "";
             List<MILL.Root> updateRoot = new List<MILL.Root>();
@@ -49,8 +49,8 @@ namespace sync
                     }
                     else
                     {
-                        int flightIndex = updateRoot.FindIndex(x => x.code == partynamex);
-                        MILL.Root updateBill = updateRoot[flightIndex];
+                        int index = updateRoot.FindIndex(x => x.code == partynamex);
+                        MILL.Root updateBill = updateRoot[index];
                         List<MILL.BillDetail> updateBillDetails = updateBill.billDetails;
                         MILL.BillDetail updatebilldetail = getdetails(reader);
                         updateBillDetails.Add(updatebilldetail);
@@ -113,8 +113,8 @@ namespace sync
 
         public static BillDetail getdetails(DataRow reader)
         {
-            string billno = "1", year = HOME.home.year;
-            string valuess = reader["CNO"].ToString() + reader["TYPE"].ToString() + reader["VNO"].ToString() + billno + year;
+            string sft = "1", year = HOME.home.year;
+            string valuess = reader["CNO"].ToString() + reader["TYPE"].ToString() + reader["VNO"].ToString() + sft + year;
             MILL.BillDetail field = new MILL.BillDetail
             {
                 IDE = valuess,

@@ -15,12 +15,12 @@ namespace sync
             OdbcConnection _conn = Myf.getAccessConnection();
             OdbcConnection _fsqlConn = Myf.getSqlConnection();
 
-            String imgConn = Myf.getQuery("MST");
-            imgConn = imgConn != "" ? imgConn : @"SELECT crdays, dhara, code, NAME, CITY1, ADATIYA, ATYPE, ADDRESS1, ADDRESS2, STATE1, PHONE1, PHONE2, FAX1, EMAIL, MOBILE, GCODE,
+            String qry = Myf.getQuery("MST");
+            qry = qry != "" ? qry : @"SELECT crdays, dhara, code, NAME, CITY1, ADATIYA, ATYPE, ADDRESS1, ADDRESS2, STATE1, PHONE1, PHONE2, FAX1, EMAIL, MOBILE, GCODE,
                 TRANSPORT, PACKING, CONTACT, STATION, PINNO, bank_acno, bank_name, bank_code, PARTY_GRADE, gstin, distance, GCODE, market FROM MASTER";
 
             DataTable DT;
-            if (HOME.home.SQL.Contains("SQL_")) DT = Myf.dataFromConnStringQry(imgConn, _fsqlConn); else DT = Myf.dataFromConnStringQry(imgConn, _conn);
+            if (HOME.home.SQL.Contains("SQL_")) DT = Myf.dataFromConnStringQry(qry, _fsqlConn); else DT = Myf.dataFromConnStringQry(qry, _conn);
 
             List<MST.Root> updateRoot = new List<MST.Root>();
             int x = 0;

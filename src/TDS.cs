@@ -21,16 +21,16 @@ TDS_QRY_UNIQ.tdsgross, TDS_QRY_UNIQ.tdsamt
 FROM TDS_QRY_UNIQ  ORDER BY TDS_QRY_UNIQ.ACNAME, TDS_QRY_UNIQ.crdate, TDS_QRY_UNIQ.VNO;
             ";
 
-            DataTable getBills;
-            if (HOME.home.SQL.Contains("SQL_")) { getBills = Myf.dataFromConnStringQry(qry, sqlConn); }
-            else { getBills = Myf.dataFromConnStringQry(qry, accessConn); }
+            DataTable dataTable;
+            if (HOME.home.SQL.Contains("SQL_")) { dataTable = Myf.dataFromConnStringQry(qry, sqlConn); }
+            else { dataTable = Myf.dataFromConnStringQry(qry, accessConn); }
 
 
             string p = "";
             List<Root> Obj = new List<Root>();
             try
             {
-                foreach (DataRow reader in getBills.Rows)
+                foreach (DataRow reader in dataTable.Rows)
                 {
                     string partynamex = Myf.rEsc(reader["ACNAME"].ToString());
                     if (partynamex != p)

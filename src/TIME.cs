@@ -26,7 +26,7 @@ namespace sync
                 dataTable = Myf.dataFromConnStringQry(qry, dbC);
             }
 
-            List<object> stkL = new List<object>();
+            List<object> list = new List<object>();
 
             DateTime now = DateTime.Now;
             string TIME_FOR_UPDATE = now.ToString("dd-MM-yyyy hh:mm:ss tt");
@@ -37,20 +37,20 @@ namespace sync
             {
                 foreach (DataRow reader in dataTable.Rows)
                 {
-                    Root stk = new Root()
+                    Root root = new Root()
                     {
                         TIME = TIME_FOR_UPDATE,
                         MXVNO = Myf.rEsc(reader["MAXVNO"].ToString()),
                         timeForUpdate = TIME_FOR_UPDATE,
                         timeInMili = milliseconds
                     };
-                    stkL.Add(stk);
+                    list.Add(root);
                 }
 
                 using (StreamWriter file = File.CreateText(HOME.home.localJsonPath + "TIME.json"))
                 {
                     var serializer = new JsonSerializer();
-                    serializer.Serialize(file, stkL);
+                    serializer.Serialize(file, list);
                     file.Close();
                     HOME.home.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
                 }
