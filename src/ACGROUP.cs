@@ -21,25 +21,25 @@ namespace sync
             else { dataTable = Myf.dataFromConnStringQry(qry, accessConn); }
 
 
-            List<Object> Obj = new List<Object>();
+            List<Object> list = new List<Object>();
 
             try
             {
                 foreach (DataRow reader in dataTable.Rows)
                 {
-                    Root obj = new Root
+                    Root root = new Root
                     {
                         value = Myf.rEsc(reader["gcode"].ToString().Trim()),
                         label = Myf.rEsc(reader["NAME"].ToString()),
                         MO = Myf.rEsc(reader["MOBILE"].ToString())
                     };
 
-                    Obj.Add(obj);
+                    list.Add(root);
                 }
                 using (StreamWriter file = File.CreateText(home.localJsonPath + "ACGROUP." + "json"))
                 {
                     JsonSerializer serializer = new JsonSerializer();
-                    serializer.Serialize(file, Obj);
+                    serializer.Serialize(file, list);
                     file.Close();
                     HOME.home.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
                 }

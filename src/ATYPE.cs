@@ -21,24 +21,24 @@ namespace sync
             else { dataTable = Myf.dataFromConnStringQry(qry, accessConn); }
 
 
-            List<Object> Obj = new List<Object>();
+            List<Object> list = new List<Object>();
 
             try
             {
                 foreach (DataRow reader in dataTable.Rows)
                 {
-                    Root obj = new Root
+                    Root root = new Root
                     {
                         ATYPE = Myf.rEsc(reader["ATYPE"].ToString().Trim()),
                         NAME = Myf.rEsc(reader["NAME"].ToString())
                     };
 
-                    Obj.Add(obj);
+                    list.Add(root);
                 }
                 using (StreamWriter file = File.CreateText(home.localJsonPath + "ATYPE." + "json"))
                 {
                     JsonSerializer serializer = new JsonSerializer();
-                    serializer.Serialize(file, Obj);
+                    serializer.Serialize(file, list);
                     file.Close();
                     HOME.home.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
                 }

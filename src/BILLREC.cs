@@ -21,50 +21,50 @@ namespace sync
                + "ORDER BY CNO & RECTYPE & RECVNO, DATE, VNO";
 
             DataTable getBills = Myf.dataFromConnStringQry(qry, accessConn);
-            string p = "";
-            List<object> Obj = new List<object>();
+            string lastIde = "";
+            List<object> list = new List<object>();
 
             string sft = "1";
-            string yearX = HOME.home.year;
+            string year = HOME.home.year;
             try
             {
                 foreach (DataRow reader in getBills.Rows)
                 {
                     //Create unuque id by combining CNO RTYPE RVNO
-                    string idX = reader["CNO"].ToString() + reader["RECTYPE"].ToString() + reader["RECVNO"].ToString() + sft + yearX;
+                    string ide = reader["CNO"].ToString() + reader["RECTYPE"].ToString() + reader["RECVNO"].ToString() + sft + year;
 
-                    if (idX != p)
+                    if (ide != lastIde)
                     {
                         var bd = getdetails(reader); //Bills Object, see bottom for details
-                        var bdx = new List<BillDetail>
+                        var billDetails = new List<BillDetail>
                         {
                             bd
                         };
-                        Root obj = new Root
+                        Root root = new Root
                         {
                             CNO = Myf.rEsc(reader["CNO"].ToString()),
                             TYPE = Myf.rEsc(reader["RECTYPE"].ToString()),
                             VNO = Myf.rEsc(reader["RECVNO"].ToString()),
-                            IDE = idX,
-                            billDetails = bdx
+                            IDE = ide,
+                            billDetails = billDetails
                         };
 
-                        Obj.Add(obj);
-                        p = idX;
+                        list.Add(root);
+                        lastIde = ide;
                     }
                     else
                     {
-                        Root px = (Root)Obj.Last();
-                        var pxx = px.billDetails;
+                        Root root = (Root)list.Last();
+                        var billDetails = root.billDetails;
                         var bd = getdetails(reader); //Bills Object, see bottom for details
-                        pxx.Add(bd);
+                        billDetails.Add(bd);
                     }
 
                 }
                 using (StreamWriter file = File.CreateText(home.localJsonPath + "BILLREC." + "json"))
                 {
                     JsonSerializer serializer = new JsonSerializer();
-                    serializer.Serialize(file, Obj);
+                    serializer.Serialize(file, list);
                     file.Close();
                     HOME.home.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
                 }
@@ -127,7 +127,7 @@ namespace sync
             double txa = (ba - vt - avt);
             double gsta = (vt + avt);
             string sft = "1";
-            BillDetail obj = new BillDetail
+            BillDetail det = new BillDetail
             {
                 sft = Myf.rEsc(sft),
                 CNO = Myf.rEsc(reader["CNO"].ToString()),
@@ -152,7 +152,7 @@ namespace sync
                 PA = Myf.rEsc(reader["PENDAMT"].ToString()),
                 DOC = Myf.rEsc(ds)
             };
-            return obj;
+            return det;
         }
         public class BillDetail
         {

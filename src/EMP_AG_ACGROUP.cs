@@ -25,13 +25,13 @@ namespace sync
         }
         public static void get()
         {
-            OdbcConnection MyConnection = Myf.getAccessConnection();
-            OdbcConnection MyConnection2 = Myf.getSqlConnection();
+            OdbcConnection accessConnection = Myf.getAccessConnection();
+            OdbcConnection sqlConnection = Myf.getSqlConnection();
             //load defaul query for master access
             string query = Myf.getAgQuery("ACGROUP");
             query = query != "" ? query : "SELECT ACGROUP.COMMISSION, ACGROUP.FLASH_RMK,ACGROUP.GCODE, ACGROUP.NAME, ACGROUP.ATYPE, ACGROUP.DHARA, MASTER.NAME AS ADATIYANAME, ACGROUP.CITY1, ACGROUP.MOBILE FROM ACGROUP LEFT JOIN MASTER ON ACGROUP.ADATIYA = MASTER.CODE";
 
-            DataTable dt = HOME.home.SQL.Contains("SQL_") ? Myf.dataFromConnStringQry(query, MyConnection2) : Myf.dataFromConnStringQry(query, MyConnection);
+            DataTable dt = HOME.home.SQL.Contains("SQL_") ? Myf.dataFromConnStringQry(query, sqlConnection) : Myf.dataFromConnStringQry(query, accessConnection);
             var party = new System.Collections.Generic.List<object>();
             try
             {

@@ -17,13 +17,13 @@ namespace sync
         }
         public static void get()
         {
-            OdbcConnection MyConnection = Myf.getAccessConnection();
-            OdbcConnection MyConnection2 = Myf.getSqlConnection();
+            OdbcConnection accessConnection = Myf.getAccessConnection();
+            OdbcConnection sqlConnection = Myf.getSqlConnection();
             //load defaul query for master access
             string query = Myf.getAgQuery("ATYPE");
             query = query != "" ? query : "SELECT ATYPE,NAME FROM ATYPE";
 
-            DataTable dt = HOME.home.SQL.Contains("SQL_") ? Myf.dataFromConnStringQry(query, MyConnection2) : Myf.dataFromConnStringQry(query, MyConnection);
+            DataTable dt = HOME.home.SQL.Contains("SQL_") ? Myf.dataFromConnStringQry(query, sqlConnection) : Myf.dataFromConnStringQry(query, accessConnection);
             var atype = new System.Collections.Generic.List<object>();
             try
             {

@@ -22,20 +22,20 @@ namespace sync
 
         public static void get()
         {
-            OdbcConnection ODB = Myf.getAccessConnection();
-            OdbcConnection ODD = Myf.getSqlConnection();
-            string qry0 = Myf.getAgQuery("CITY");
-            qry0 = qry0 != "" ? qry0 : "SELECT DISTINCT CITY1 FROM MASTER";
+            OdbcConnection accessConnection = Myf.getAccessConnection();
+            OdbcConnection sqlConnection = Myf.getSqlConnection();
+            string qry = Myf.getAgQuery("CITY");
+            qry = qry != "" ? qry : "SELECT DISTINCT CITY1 FROM MASTER";
             DataTable dt;
             if (h.SQL.Contains("SQL_"))
             {
-                dt = Myf.dataFromConnStringQry(qry0, ODD);
+                dt = Myf.dataFromConnStringQry(qry, sqlConnection);
             }
             else
             { 
-                dt = Myf.dataFromConnStringQry(qry0, ODB);
+                dt = Myf.dataFromConnStringQry(qry, accessConnection);
             }
-            var LOPX = new List<object>();
+            var list = new List<object>();
 
             try
             {
@@ -45,12 +45,12 @@ namespace sync
                     {
                         CT = Myf.rEsc(dt.Rows[j]["CITY1"].ToString().Trim()),
                     };
-                    LOPX.Add(rootObj);
+                    list.Add(rootObj);
                 }
                 using (StreamWriter sw = File.CreateText(h.localJsonPath + "CITY.json"))
                 {
                     JsonSerializer serializer = new JsonSerializer();
-                    serializer.Serialize(sw, LOPX);
+                    serializer.Serialize(sw, list);
                     sw.Close();
                     h.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
                 }

@@ -55,24 +55,24 @@ namespace sync
 
         public static void get()
         {
-            OdbcConnection ODB = Myf.getAccessConnection();
-            OdbcConnection ODD = Myf.getSqlConnection();
-            string qry0 = Myf.getAgQuery("COMM");
+            OdbcConnection accessConnection = Myf.getAccessConnection();
+            OdbcConnection sqlConnection = Myf.getSqlConnection();
+            string qry = Myf.getAgQuery("COMM");
 
             DataTable dt;
             if (h.SQL.Contains("SQL_"))
             {
-                qry0 = qry0 != "" ? qry0 : "select FAS.RECRMK, MASTER.CODE AS SUPCODE,FAS.TYPE,MASTER.ATYPE AS SUPATYPE,FAS.CNO,FAS.VNO,SUPP.NAME AS CUSTOMER,COMPMST.SHORTNAME,BILLS.BILL,BILLS.Date AS BILLDATE,FAS.OTHERDATE,  FAS.Date,BILLS.BILLAMT,BILLS.CLAIMS, FAS.RECDATE ,RECPAY.ACTAMT,FAS.COMMISSION,FAS.COMMAMT,FAS.CASHAMT,FAS.TDSAMT,FAS.CHQAMT,FAS.DIFFAMT,FAS.LEDGERDIFF,FAS.CHQNO ,  [FAS].[COMMAMT] - IsNull([FAS].[CASHAMT],0)-IsNull([FAS].[CHQAMT],0)-IsNull([FAS].[TDSAMT],0)-IsNull([FAS].[DIFFAMT],0) AS COMMPENDING,    IsNull([CRAMT],0)+IsNull([DRAMT],0) AS ACTPAIDAMT  FROM MASTER INNER JOIN((((FAS LEFT JOIN MASTER AS SUPP ON FAS.REFCODE = SUPP.CODE) LEFT JOIN(SELECT CNO, RECTYPE, RECVNO, SUM(AMT) AS ADJUSTAMT FROM RECPAY GROUP BY CNO, RECTYPE, RECVNO)  AS RECDET ON(FAS.CNO = RECDET.CNO) AND(FAS.TYPE = RECDET.RECTYPE) AND(FAS.VNO = RECDET.RECVNO)) LEFT JOIN COMPMST ON FAS.CNO = COMPMST.CNO) LEFT JOIN(RECPAY LEFT JOIN BILLS ON (RECPAY.BILLVNO = BILLS.VNO) AND(RECPAY.BILLTYPE = BILLS.TYPE) AND(RECPAY.CNO = BILLS.CNO)) ON(FAS.VNO = RECPAY.RECVNO) AND(FAS.TYPE = RECPAY.RECTYPE) AND(FAS.CNO = RECPAY.CNO)) ON MASTER.CODE = FAS.CODE  WHERE(((FAS.TYPE) = 'B1' Or(FAS.TYPE) = 'C1' Or(FAS.TYPE) = 'B3' Or(FAS.TYPE) = 'B5' Or(FAS.TYPE) = 'B7' Or(FAS.TYPE) = 'B9') AND((FAS.SRNO) = 1) AND((BILLS.TYPE) = 'S1' Or(BILLS.TYPE) Is Null))  ORDER BY MASTER.CODE,SUPP.NAME,BILLS.Date ,FAS.VNO";
-                dt = Myf.dataFromConnStringQry(qry0, ODD);
+                qry = qry != "" ? qry : "select FAS.RECRMK, MASTER.CODE AS SUPCODE,FAS.TYPE,MASTER.ATYPE AS SUPATYPE,FAS.CNO,FAS.VNO,SUPP.NAME AS CUSTOMER,COMPMST.SHORTNAME,BILLS.BILL,BILLS.Date AS BILLDATE,FAS.OTHERDATE,  FAS.Date,BILLS.BILLAMT,BILLS.CLAIMS, FAS.RECDATE ,RECPAY.ACTAMT,FAS.COMMISSION,FAS.COMMAMT,FAS.CASHAMT,FAS.TDSAMT,FAS.CHQAMT,FAS.DIFFAMT,FAS.LEDGERDIFF,FAS.CHQNO ,  [FAS].[COMMAMT] - IsNull([FAS].[CASHAMT],0)-IsNull([FAS].[CHQAMT],0)-IsNull([FAS].[TDSAMT],0)-IsNull([FAS].[DIFFAMT],0) AS COMMPENDING,    IsNull([CRAMT],0)+IsNull([DRAMT],0) AS ACTPAIDAMT  FROM MASTER INNER JOIN((((FAS LEFT JOIN MASTER AS SUPP ON FAS.REFCODE = SUPP.CODE) LEFT JOIN(SELECT CNO, RECTYPE, RECVNO, SUM(AMT) AS ADJUSTAMT FROM RECPAY GROUP BY CNO, RECTYPE, RECVNO)  AS RECDET ON(FAS.CNO = RECDET.CNO) AND(FAS.TYPE = RECDET.RECTYPE) AND(FAS.VNO = RECDET.RECVNO)) LEFT JOIN COMPMST ON FAS.CNO = COMPMST.CNO) LEFT JOIN(RECPAY LEFT JOIN BILLS ON (RECPAY.BILLVNO = BILLS.VNO) AND(RECPAY.BILLTYPE = BILLS.TYPE) AND(RECPAY.CNO = BILLS.CNO)) ON(FAS.VNO = RECPAY.RECVNO) AND(FAS.TYPE = RECPAY.RECTYPE) AND(FAS.CNO = RECPAY.CNO)) ON MASTER.CODE = FAS.CODE  WHERE(((FAS.TYPE) = 'B1' Or(FAS.TYPE) = 'C1' Or(FAS.TYPE) = 'B3' Or(FAS.TYPE) = 'B5' Or(FAS.TYPE) = 'B7' Or(FAS.TYPE) = 'B9') AND((FAS.SRNO) = 1) AND((BILLS.TYPE) = 'S1' Or(BILLS.TYPE) Is Null))  ORDER BY MASTER.CODE,SUPP.NAME,BILLS.Date ,FAS.VNO";
+                dt = Myf.dataFromConnStringQry(qry, sqlConnection);
             }
             else
             {
-                qry0 = qry0 != "" ? qry0 : "select FAS.RECRMK, MASTER.CODE AS SUPCODE,FAS.TYPE,MASTER.ATYPE AS SUPATYPE,FAS.CNO,FAS.VNO,SUPP.NAME AS CUSTOMER,COMPMST.SHORTNAME,BILLS.BILL,BILLS.Date AS BILLDATE,FAS.OTHERDATE,  FAS.Date,BILLS.BILLAMT,BILLS.CLAIMS, FAS.RECDATE ,RECPAY.ACTAMT,FAS.COMMISSION,FAS.COMMAMT,FAS.CASHAMT,FAS.TDSAMT,FAS.CHQAMT,FAS.DIFFAMT,FAS.LEDGERDIFF,FAS.CHQNO ,  [FAS].[COMMAMT] - IIf(IsNull([FAS].[CASHAMT]),0,[FAS].[CASHAMT])-IIf(IsNull([FAS].[CHQAMT]),0,[FAS].[CHQAMT])-IIf(IsNull([FAS].[TDSAMT]),0,[FAS].[TDSAMT])-IIf(IsNull([FAS].[DIFFAMT]),0,[FAS].[DIFFAMT]) AS COMMPENDING,    IIf(IsNull([CRAMT]),0,[CRAMT])+IIf(IsNull([DRAMT]),0,[DRAMT]) AS ACTPAIDAMT                FROM MASTER INNER JOIN((((FAS LEFT JOIN MASTER AS SUPP ON FAS.REFCODE = SUPP.CODE) LEFT JOIN(SELECT CNO, RECTYPE, RECVNO, SUM(AMT) AS ADJUSTAMT FROM RECPAY GROUP BY CNO, RECTYPE, RECVNO)  AS RECDET ON(FAS.CNO = RECDET.CNO) AND(FAS.TYPE = RECDET.RECTYPE) AND(FAS.VNO = RECDET.RECVNO)) LEFT JOIN COMPMST ON FAS.CNO = COMPMST.CNO) LEFT JOIN(RECPAY LEFT JOIN BILLS ON (RECPAY.BILLVNO = BILLS.VNO) AND(RECPAY.BILLTYPE = BILLS.TYPE) AND(RECPAY.CNO = BILLS.CNO)) ON(FAS.VNO = RECPAY.RECVNO) AND(FAS.TYPE = RECPAY.RECTYPE) AND(FAS.CNO = RECPAY.CNO)) ON MASTER.CODE = FAS.CODE  WHERE(((FAS.TYPE) = 'B1' Or(FAS.TYPE) = 'C1' Or(FAS.TYPE) = 'B3' Or(FAS.TYPE) = 'B5' Or(FAS.TYPE) = 'B7' Or(FAS.TYPE) = 'B9') AND((FAS.SRNO) = 1) AND((BILLS.TYPE) = 'S1' Or(BILLS.TYPE) Is Null))  ORDER BY MASTER.CODE,SUPP.NAME,BILLS.Date ,FAS.VNO";
-                dt = Myf.dataFromConnStringQry(qry0, ODB);
+                qry = qry != "" ? qry : "select FAS.RECRMK, MASTER.CODE AS SUPCODE,FAS.TYPE,MASTER.ATYPE AS SUPATYPE,FAS.CNO,FAS.VNO,SUPP.NAME AS CUSTOMER,COMPMST.SHORTNAME,BILLS.BILL,BILLS.Date AS BILLDATE,FAS.OTHERDATE,  FAS.Date,BILLS.BILLAMT,BILLS.CLAIMS, FAS.RECDATE ,RECPAY.ACTAMT,FAS.COMMISSION,FAS.COMMAMT,FAS.CASHAMT,FAS.TDSAMT,FAS.CHQAMT,FAS.DIFFAMT,FAS.LEDGERDIFF,FAS.CHQNO ,  [FAS].[COMMAMT] - IIf(IsNull([FAS].[CASHAMT]),0,[FAS].[CASHAMT])-IIf(IsNull([FAS].[CHQAMT]),0,[FAS].[CHQAMT])-IIf(IsNull([FAS].[TDSAMT]),0,[FAS].[TDSAMT])-IIf(IsNull([FAS].[DIFFAMT]),0,[FAS].[DIFFAMT]) AS COMMPENDING,    IIf(IsNull([CRAMT]),0,[CRAMT])+IIf(IsNull([DRAMT]),0,[DRAMT]) AS ACTPAIDAMT                FROM MASTER INNER JOIN((((FAS LEFT JOIN MASTER AS SUPP ON FAS.REFCODE = SUPP.CODE) LEFT JOIN(SELECT CNO, RECTYPE, RECVNO, SUM(AMT) AS ADJUSTAMT FROM RECPAY GROUP BY CNO, RECTYPE, RECVNO)  AS RECDET ON(FAS.CNO = RECDET.CNO) AND(FAS.TYPE = RECDET.RECTYPE) AND(FAS.VNO = RECDET.RECVNO)) LEFT JOIN COMPMST ON FAS.CNO = COMPMST.CNO) LEFT JOIN(RECPAY LEFT JOIN BILLS ON (RECPAY.BILLVNO = BILLS.VNO) AND(RECPAY.BILLTYPE = BILLS.TYPE) AND(RECPAY.CNO = BILLS.CNO)) ON(FAS.VNO = RECPAY.RECVNO) AND(FAS.TYPE = RECPAY.RECTYPE) AND(FAS.CNO = RECPAY.CNO)) ON MASTER.CODE = FAS.CODE  WHERE(((FAS.TYPE) = 'B1' Or(FAS.TYPE) = 'C1' Or(FAS.TYPE) = 'B3' Or(FAS.TYPE) = 'B5' Or(FAS.TYPE) = 'B7' Or(FAS.TYPE) = 'B9') AND((FAS.SRNO) = 1) AND((BILLS.TYPE) = 'S1' Or(BILLS.TYPE) Is Null))  ORDER BY MASTER.CODE,SUPP.NAME,BILLS.Date ,FAS.VNO";
+                dt = Myf.dataFromConnStringQry(qry, accessConnection);
             }
             string partynamex = "";
             string FINALPARTYCODE;
-            List<Root> LOPX = new List<Root>();
+            List<Root> list = new List<Root>();
             try
             {
                 for (int j = 0; j < dt.Rows.Count; j++)
@@ -92,13 +92,13 @@ namespace sync
                             billDetails = billObjects
                         };
 
-                        LOPX.Add(rootObj);
+                        list.Add(rootObj);
                         partynamex = FINALPARTYCODE;
                     }
                     else
                     {
-                        int foundIndex = LOPX.FindIndex(role => role.COD == partynamex);
-                        Root elementFound = LOPX[foundIndex];
+                        int foundIndex = list.FindIndex(role => role.COD == partynamex);
+                        Root elementFound = list[foundIndex];
                         List<BillDetail> tempBillDetailOBj = elementFound.billDetails;
                         BillDetail bd = getdetails(dt.Rows[j]);
                         tempBillDetailOBj.Add(bd);
@@ -107,7 +107,7 @@ namespace sync
                 using (StreamWriter sw = File.CreateText(h.localJsonPath + "COMM.json"))
                 {
                     JsonSerializer serializer = new JsonSerializer();
-                    serializer.Serialize(sw, LOPX);
+                    serializer.Serialize(sw, list);
                     sw.Close();
                     h.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
                 }

@@ -48,7 +48,7 @@ namespace sync
             qry = qry != "" ? qry : "SELECT  OTHERRMK,CNO,FIRM,NAME,ADDRESS1,ADDRESS2,CITY1,ADDRESS3,ADDRESS4,STATE1,PHONE1,PHONE3,PHONE4,PHONE2,MOBILE, FAX1,EMAIL,COgrp,SHORTNAME,DIRECT,PANNO,WARD,COMPANY_GSTIN,CPINNO FROM COMPMST";
             DataTable dt = home.SQL.Contains("SQL_") ? Myf.dataFromConnStringQry(qry, cSql) : Myf.dataFromConnStringQry(qry, cAcc);
 
-            List<object> obj = new List<object>();
+            List<object> list = new List<object>();
             string sf = "1";
             string year = home.year;
             try
@@ -56,7 +56,7 @@ namespace sync
                 foreach (DataRow row in dt.Rows)
                 {
                     home.isConnOk = true;
-                    Root add = new Root()
+                    Root root = new Root()
                     {
                         year = year,
                         sft = sf,
@@ -85,12 +85,12 @@ namespace sync
                         COMPANY_GSTIN   =Myf.rEsc(row["COMPANY_GSTIN"].ToString()),
                         CPINNO = Myf.rEsc(row["CPINNO"].ToString()),
                     };
-                    obj.Add(add);
+                    list.Add(root);
                 }
                 using (StreamWriter file = File.CreateText(home.localJsonPath + "COMPMST.json"))
                 {
                     JsonSerializer serializer = new JsonSerializer();
-                    serializer.Serialize(file, obj);
+                    serializer.Serialize(file, list);
                     file.Close();
                     home.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
 

@@ -105,12 +105,12 @@ namespace sync
         }
         public static void get()
         {
-            OdbcConnection MyConnection = Myf.getAccessConnection();
-            OdbcConnection MyConnection2 = Myf.getSqlConnection();
+            OdbcConnection accessConnection = Myf.getAccessConnection();
+            OdbcConnection sqlConnection = Myf.getSqlConnection();
             //load defaul query for master access
             string query = Myf.getAgQuery("PBLS");
             query = query != "" ? query : "SELECT    BILLS.TYPE,BILLS.CODE,BILLS.CNO,BILLS.VNO,BILLS.ADAT,BILLS.BILL,BILLS.DATE,BILLS.CHALLAN,BILLS.RRNO,BILLS.RRDATE,BILLS.WEIGHT,BILLS.FREIGHT,BILLS.CASENO,BILLS.PLACE,    BILLS.TRANSPORT,BILLS.BILLAMT,BILLS.TOTMTS,BILLS.TOTPCS,BILLS.REC_AMT,BILLS.DISCOUNT,BILLS.OTHER_LESS,BILLS.RD_AMT,BILLS.claims ,BILLS.SWTS_AMT,BILLS.DDCOMM,    BILLS.ADD_AMT,BILLS.ADDAMT2,BILLS.PART ,BILLS.WT_LESS,BILLS.WT_LESSRATE,BILLS.WT_LESSAMT,BILLS.finalamt,BILLS.paid,bills.RMK,BILLS.grossamt,    BILLS.billdis ,BILLS.BCODE,BILLS.PARCELS,BILLS.PAYCHQ ,BILLS.PAYDATE ,BILLS.WT_LESSBASE ,BILLS.TDSRATE ,BILLS.TDSAMT ,BILLS.discamt ,    LESSADD1qty ,LESSADD2qty ,LESSADD3qty ,LESSADD2RATE ,LESSADD1RATE ,LESSADD3RATE,LESSADD1AMT ,LESSADD2AMT ,LESSADD3AMT,    OTHERTYPE ,LEDGERRMK ,BILLS.VATRATE ,BILLS.VATAMT ,  BILLS.ADD_VATRATE ,BILLS.ADD_VATAMT,BILLS.EWB_NO ,BILLS.STATE_CODE ,BILLS.othervno ,BILLS.otherbill ,     MASTER.CITY1,BILLS.BILLS_HSN_CODE, BILLS.PARTYSRNO, SERIES.DOC_TYPE,  MASTER.NAME AS CST, MASTER_1.NAME AS SUP, MASTER.ATYPE, SERIES.SERIES, COMPMST.SHORTNAME,    ACGROUP.NAME AS GRP, ACGROUP_1.NAME AS SUPPGRP, BILLS.ADDAMT1, BILLS.add_ins_rate, BILLS.add_ins_amt    FROM(((((BILLS INNER JOIN COMPMST ON BILLS.CNO = COMPMST.CNO) INNER JOIN MASTER ON BILLS.CODE = MASTER.CODE) INNER JOIN SERIES ON BILLS.TYPE = SERIES.SERIESCODE) LEFT JOIN MASTER AS MASTER_1 ON BILLS.ccode = MASTER_1.CODE) LEFT JOIN ACGROUP ON MASTER.GCODE = ACGROUP.GCODE) LEFT JOIN ACGROUP AS ACGROUP_1 ON MASTER_1.GCODE = ACGROUP_1.GCODE    WHERE BILLS.VNO < 100000 AND TYPE not like '%XX%'    order by MASTER.NAME, BILLS.CODE, MASTER_1.NAME,BILLS.Date,BILLS.VNO";
-            DataTable dt = HOME.home.SQL.Contains("SQL_") ? Myf.dataFromConnStringQry(query, MyConnection2) : Myf.dataFromConnStringQry(query, MyConnection);
+            DataTable dt = HOME.home.SQL.Contains("SQL_") ? Myf.dataFromConnStringQry(query, sqlConnection) : Myf.dataFromConnStringQry(query, accessConnection);
             String partynamex = "";
 
             var party = new System.Collections.Generic.List<Root>();

@@ -21,7 +21,7 @@ namespace sync
             else { dataTable = Myf.dataFromConnStringQry(qry, accessConn); }
 
 
-            List<Object> Obj = new List<Object>();
+            List<Object> list = new List<Object>();
 
             var dt = DateTime.Now;
             string timeForUpdate = dt.ToString("dd-MM-yyyy hh:mm:ss tt");
@@ -34,7 +34,7 @@ namespace sync
                 foreach (DataRow reader in dataTable.Rows)
                 {
 
-                    Root obj = new Root
+                    Root root = new Root
                     {
                         TIME = timeForUpdate,
                         MXVNO = Myf.rEsc(reader["MAXVNO"].ToString()),
@@ -42,12 +42,12 @@ namespace sync
                         timeInMili = timeInMili
                     };
 
-                    Obj.Add(obj);
+                    list.Add(root);
                 }
                 using (StreamWriter file = File.CreateText(home.localJsonPath + "TIME." + "json"))
                 {
                     JsonSerializer serializer = new JsonSerializer();
-                    serializer.Serialize(file, Obj);
+                    serializer.Serialize(file, list);
                     file.Close();
                     HOME.home.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
                 }

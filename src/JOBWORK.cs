@@ -110,11 +110,11 @@ namespace sync
         public static BillDetail getdetails(DataRow reader)
         {
             string sft = "1", year = HOME.home.year;
-            string valuess = reader["CNO"].ToString() + reader["TYPE"].ToString().ToUpper() + reader["VNO"].ToString() + reader["SRNO"].ToString() + sft + year;
+            string ide = reader["CNO"].ToString() + reader["TYPE"].ToString().ToUpper() + reader["VNO"].ToString() + reader["SRNO"].ToString() + sft + year;
 
             BillDetail billdet = new BillDetail
             {
-                IDE = valuess,
+                IDE = ide,
                 FRM = Myf.rEsc(reader["SHORTNAME"].ToString()),
                 BLL = Myf.rEsc(reader["BILL"].ToString()),
                 ql = Myf.rEsc(reader["qual"].ToString()),

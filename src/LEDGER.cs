@@ -28,17 +28,17 @@ namespace sync
             List<LEDGER.Root> updateRoot = new List<LEDGER.Root>();
             String year=HOME.home.year;
 
-            string sft = "1", valuess = "";
+            string sft = "1", ide = "";
            
             try
             {
                 foreach (DataRow reader in DT.Rows)
                 {
                     # region list
-                    valuess = reader["CNO"].ToString() + reader["TYPE"].ToString() + reader["VNO"].ToString() + sft + year;
+                    ide = reader["CNO"].ToString() + reader["TYPE"].ToString() + reader["VNO"].ToString() + sft + year;
                     var client = new LEDGER.Root
                     {
-                        IDE = valuess.ToUpper(),
+                        IDE = ide.ToUpper(),
                         CNO = Myf.rEsc(reader["CNO"].ToString()),
                         TYPE = Myf.rEsc(reader["TYPE"].ToString().ToUpper()),
                         VNO = Myf.rEsc(reader["VNO"].ToString()),

@@ -114,10 +114,10 @@ namespace sync
         public static BillDetail getdetails(DataRow reader)
         {
             string sft = "1", year = HOME.home.year;
-            string valuess = reader["CNO"].ToString() + reader["TYPE"].ToString() + reader["VNO"].ToString() + sft + year;
+            string ide = reader["CNO"].ToString() + reader["TYPE"].ToString() + reader["VNO"].ToString() + sft + year;
             MILL.BillDetail field = new MILL.BillDetail
             {
-                IDE = valuess,
+                IDE = ide,
                 DATE = Myf.dtr(reader["DDATE"].ToString()),
                 code = Myf.rEsc(reader["code"].ToString()),
                 CNO = Myf.rEsc(reader["CNO"].ToString()),

@@ -23,13 +23,13 @@ namespace sync
             if (HOME.home.SQL.Contains("SQL_")) DT = Myf.dataFromConnStringQry(qry, _fsqlConn); else DT = Myf.dataFromConnStringQry(qry, _conn);
 
             List<MST.Root> updateRoot = new List<MST.Root>();
-            int x = 0;
+            int uid = 0;
 
             try
             {
                 foreach (DataRow reader in DT.Rows)
                 {
-                    x++;
+                    uid++;
                     string atype = reader["ATYPE"].ToString();
                     string lable = Myf.rEsc(reader["NAME"].ToString()) + " , " + Myf.rEsc(reader["ADDRESS1"].ToString()) + " " + Myf.rEsc(reader["ADDRESS2"].ToString())
                     + "  , " + Myf.rEsc(reader["CITY1"].ToString()) + "  ,  " + Myf.rEsc(reader["ADATIYA"].ToString()) + "  ,  " + Myf.rEsc(reader["gstin"].ToString());
@@ -40,7 +40,7 @@ namespace sync
                     }
                     var client = new MST.Root
                     {
-                        UID = x,
+                        UID = uid,
                         label = lable,
                         value = Myf.rEsc(reader["code"].ToString()),
                         partyname = Myf.rEsc(reader["NAME"].ToString()),

@@ -26,43 +26,43 @@ FROM TDS_QRY_UNIQ  ORDER BY TDS_QRY_UNIQ.ACNAME, TDS_QRY_UNIQ.crdate, TDS_QRY_UN
             else { dataTable = Myf.dataFromConnStringQry(qry, accessConn); }
 
 
-            string p = "";
-            List<Root> Obj = new List<Root>();
+            string lastParty = "";
+            List<Root> list = new List<Root>();
             try
             {
                 foreach (DataRow reader in dataTable.Rows)
                 {
-                    string partynamex = Myf.rEsc(reader["ACNAME"].ToString());
-                    if (partynamex != p)
+                    string partyname = Myf.rEsc(reader["ACNAME"].ToString());
+                    if (partyname != lastParty)
                     {
                         var bd = getdetails(reader); //Bills Object, see bottom for details
-                        var bdx = new List<BillDetail>
+                        var billDetails = new List<BillDetail>
                         {
                             bd
                         };
-                        Root obj = new Root
+                        Root root = new Root
                         {
                             code = Myf.rEsc(reader["ACNAME"].ToString()),
-                            billDetails = bdx
+                            billDetails = billDetails
                         };
 
-                        Obj.Add(obj);
-                        p = partynamex;
+                        list.Add(root);
+                        lastParty = partyname;
                     }
                     else
                     {
-                        int ls = Obj.FindIndex(role => role.code == p);
-                        Root px = Obj[ls];
-                        var pxx = px.billDetails;
+                        int index = list.FindIndex(role => role.code == lastParty);
+                        Root root = list[index];
+                        var billDetails = root.billDetails;
                         var bd = getdetails(reader); //Bills Object, see bottom for details
-                        pxx.Add(bd);
+                        billDetails.Add(bd);
                     }
 
                 }
                 using (StreamWriter file = File.CreateText(home.localJsonPath + "TDS." + "json"))
                 {
                     JsonSerializer serializer = new JsonSerializer();
-                    serializer.Serialize(file, Obj);
+                    serializer.Serialize(file, list);
                     file.Close();
                     HOME.home.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
                 }
@@ -78,7 +78,7 @@ FROM TDS_QRY_UNIQ  ORDER BY TDS_QRY_UNIQ.ACNAME, TDS_QRY_UNIQ.crdate, TDS_QRY_UN
         /// </summary>
         public static BillDetail getdetails(DataRow reader)
         {
-            BillDetail obj = new BillDetail
+            BillDetail det = new BillDetail
             {
                 CNO = Myf.rEsc(reader["CNO"].ToString()),
                 TYPE = Myf.rEsc(reader["TYPE"].ToString()),
@@ -87,7 +87,7 @@ FROM TDS_QRY_UNIQ  ORDER BY TDS_QRY_UNIQ.ACNAME, TDS_QRY_UNIQ.crdate, TDS_QRY_UN
                 TG = Myf.rEsc(reader["tdsgross"].ToString()),
                 TA = Myf.rEsc(reader["tdsamt"].ToString())
             };
-            return obj;
+            return det;
         }
         public class BillDetail
         {
