@@ -29,15 +29,15 @@ namespace sync
                 results = dataFromConnStringQry(qury, accessConnection);
             }
 
-            String partynamex = null;
+            String lastCardNo = null;
             List<Root> main = new List<Root>();
             try
             {
                 foreach (DataRow reader in results.Rows)
                 {
-                    string nameOfParty = rEsc(reader["CARDNO"].ToString());
+                    string cardNo = rEsc(reader["CARDNO"].ToString());
 
-                    if (nameOfParty != partynamex && nameOfParty != null)
+                    if (cardNo != lastCardNo && cardNo != null)
                     {
                         BillDetail billDetail = getdetails(reader);
                         List<BillDetail> billDetails = new List<BillDetail>();
@@ -48,10 +48,10 @@ namespace sync
                             billDetails = billDetails
                         };
                         main.Add(root);
-                        partynamex = nameOfParty;
+                        lastCardNo = cardNo;
                         continue;
                     }
-                    int index = main.FindIndex(role => role.CRD == partynamex);
+                    int index = main.FindIndex(role => role.CRD == lastCardNo);
 
                     Root rt = main[index];
                     List<BillDetail> b = rt.billDetails;

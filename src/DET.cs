@@ -34,7 +34,7 @@ namespace sync
                 dataTable = Myf.dataFromConnStringQry(qry, dbC);
             }
 
-            string partynamex = "";
+            string lastIde = "";
             List<Root> locList = new List<Root>();
             String sft = "1";
             String year = HOME.home.year;
@@ -43,7 +43,7 @@ namespace sync
                 foreach (DataRow reader in dataTable.Rows)
                 {
                     string ide = reader["CNO"].ToString() + reader["TYPE"].ToString().ToUpper() + reader["VNO"].ToString() + sft + year;
-                    if (ide != partynamex)
+                    if (ide != lastIde)
                     {
 
                         BillDetail det = getdetails(reader);
@@ -59,7 +59,7 @@ namespace sync
                             billDetails = billDetails,
                         };
                         locList.Add(root);
-                        partynamex = ide;
+                        lastIde = ide;
                     }
                     else
                     {

@@ -44,7 +44,7 @@ namespace sync
             string query = Myf.getAgQuery("BILLREC");
             query = query != "" ? query : "SELECT BILLS.OTH_LESS,BILLS.ADD_OTH2,BILLS.BILLDIS,BILLS.DISCOUNT,BILLS.RD_AMT,BILLS.claims,SERIES.DOC_TYPE,BILLS.BILLAMT, RECPAY.ACTAMT AS AMT, RECPAY.RECTYPE, RECPAY.RECVNO, RECPAY.BILLTYPE, RECPAY.BILLVNO, RECPAY.SRNO, FAS.CNO, FAS.TYPE, FAS.VNO, BILLS.BILL FROM(FAS INNER JOIN(BILLS INNER JOIN RECPAY ON(BILLS.VNO = RECPAY.BILLVNO) AND(BILLS.TYPE = RECPAY.BILLTYPE) AND(BILLS.CNO = RECPAY.CNO)) ON(FAS.SRNO = RECPAY.SRNO) AND(FAS.VNO = RECPAY.RECVNO) AND(FAS.TYPE = RECPAY.RECTYPE) AND(FAS.CNO = RECPAY.CNO)) INNER JOIN SERIES ON BILLS.TYPE = SERIES.SERIESCODE WHERE(((RECPAY.SRNO) = 2)) order by FAS.CNO,FAS.TYPE,FAS.VNO";
             DataTable dt = HOME.home.SQL.Contains("SQL_") ? Myf.dataFromConnStringQry(query, sqlConnection) : Myf.dataFromConnStringQry(query, accessConnection);
-            String partynamex = "";
+            String lastIde = "";
 
             var party = new System.Collections.Generic.List<object>();
 
@@ -54,7 +54,7 @@ namespace sync
                 foreach (DataRow row in dt.Rows)
                 {
                     var IDE = row["CNO"].ToString() + row["TYPE"].ToString() + row["VNO"].ToString() + sft + HOME.home.year;
-                    if (IDE != partynamex)
+                    if (IDE != lastIde)
                     {
                         BillDetail details = getdetails(row);
 
@@ -71,7 +71,7 @@ namespace sync
                             billDetails = detailsList,
                         };
                         party.Add(root);
-                        partynamex = IDE;
+                        lastIde = IDE;
                     }
                     else
                     {

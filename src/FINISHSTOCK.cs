@@ -24,7 +24,7 @@ namespace sync
 
             DataTable dataTable = Myf.dataFromConnStringQry(qry, dbC);
 
-            string partynamex = null;
+            string lastQualName = null;
             List<Root> locList = new List<Root>();
 
             try
@@ -33,7 +33,7 @@ namespace sync
                 foreach (DataRow areader in dataTable.Rows)
                 {
                     string QUALNAME = Myf.rEsc(areader["QUALNAME"].ToString());
-                    if (QUALNAME != partynamex)
+                    if (QUALNAME != lastQualName)
                     {
                         BillDetail det = getdetails(areader);
                         List<BillDetail> billDetails = new List<BillDetail>();
@@ -47,11 +47,11 @@ namespace sync
                             billDetails = billDetails,
                         };
                         locList.Add(root);
-                        partynamex = QUALNAME;
+                        lastQualName = QUALNAME;
                     }
                     else
                     {
-                        int index = locList.FindIndex(role => role.qcode == partynamex);
+                        int index = locList.FindIndex(role => role.qcode == lastQualName);
                         Root root = locList[index];
                         List<BillDetail> billDetails = root.billDetails;
                         BillDetail det = getdetails(areader);

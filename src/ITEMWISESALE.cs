@@ -20,29 +20,29 @@ namespace sync
             string qury = getQuery("ITEMWISESALE");
             qury = qury != "" ? qury : "SELECT qcode,CNO,TYPE,VNO,Date,BILL,SHORTNAME,ATYPE,code,ACT_HASTE,PAID,ACTPCS,ACTMTS,ACTAMT,PACK,RATE,CUT,UNIT,BROKER,BILLAMT,DETAILS,LESSFOLD FROM TBILLDET WHERE VNO < 100000 and(TYPE like '%S%') AND(TYPE NOT like '%O%') AND(SERIES like '%SALE%') AND(SERIES NOT like '%RETURN%')AND(SERIES NOT like '%DB%') order by qcode,Date,VNO";
             DataTable results = dataFromConnStringQry(qury, accessConnection);
-            String partynamex = null;
+            String lastQualCode = null;
             List<Root> main = new List<Root>();
             try
             {
                 foreach (DataRow reader in results.Rows)
                 {
-                    string nameOfParty = rEsc(reader["qcode"].ToString());
+                    string qualCode = rEsc(reader["qcode"].ToString());
 
-                    if (nameOfParty != partynamex)
+                    if (qualCode != lastQualCode)
                     {
                         BillDetail billDetail = getdetails(reader);
                         List<BillDetail> billDetails = new List<BillDetail>();
                         billDetails.Add(billDetail);
                         Root root = new Root
                         {
-                            qcode = nameOfParty,
+                            qcode = qualCode,
                             billDetails = billDetails
                         };
                         main.Add(root);
-                        partynamex = nameOfParty;
+                        lastQualCode = qualCode;
                         continue;
                     }
-                    int index = main.FindIndex(role => role.qcode == partynamex);
+                    int index = main.FindIndex(role => role.qcode == lastQualCode);
 
                     Root rt = main[index];
                     List<BillDetail> b = rt.billDetails;
