@@ -91,7 +91,7 @@ namespace sync
             double avt = Myf.doubleC(Myf.rEsc(reader["ADD_VATAMT"].ToString()));
             double ta = Myf.doubleC(Myf.rEsc(reader["TDSAMT"].ToString()));
             double rga = Myf.doubleC(reader["claims"].ToString());
-            double ba = Myf.doubleC(reader["BILLAMT"].ToString()); // lx called Bill Amount
+            double ba = Myf.doubleC(reader["BILLAMT"].ToString()); // Bill Amount
             double fa = Myf.doubleC(reader["finalamt"].ToString()); //Final Amt
             string ds = reader["DOC_TYPE"].ToString(); // ds called doc_type
             double fa2 = fa - ta;
