@@ -30,20 +30,20 @@ namespace sync
             try
             {
 
-                foreach (DataRow areader in dataTable.Rows)
+                foreach (DataRow reader in dataTable.Rows)
                 {
-                    string QUALNAME = Myf.rEsc(areader["QUALNAME"].ToString());
+                    string QUALNAME = Myf.rEsc(reader["QUALNAME"].ToString());
                     if (QUALNAME != lastQualName)
                     {
-                        BillDetail det = getdetails(areader);
+                        BillDetail det = getdetails(reader);
                         List<BillDetail> billDetails = new List<BillDetail>();
                         billDetails.Add(det);
 
                         Root root = new Root
                         {
-                            qcode = Myf.rEsc(areader["QUALNAME"].ToString()),
-                            CT = Myf.rEsc(areader["CLOTHTYPE"].ToString()),
-                             MS = Myf.rEsc(areader["MAINSCREEN"].ToString()),
+                            qcode = Myf.rEsc(reader["QUALNAME"].ToString()),
+                            CT = Myf.rEsc(reader["CLOTHTYPE"].ToString()),
+                             MS = Myf.rEsc(reader["MAINSCREEN"].ToString()),
                             billDetails = billDetails,
                         };
                         locList.Add(root);
@@ -54,7 +54,7 @@ namespace sync
                         int index = locList.FindIndex(role => role.qcode == lastQualName);
                         Root root = locList[index];
                         List<BillDetail> billDetails = root.billDetails;
-                        BillDetail det = getdetails(areader);
+                        BillDetail det = getdetails(reader);
                         billDetails.Add(det);
                     }
                 }
