@@ -16,29 +16,29 @@ namespace sync
             string qry = Myf.getQuery("ATYPE");
             qry = (qry != "") ? qry : @"SELECT ATYPE,NAME FROM ATYPE";
 
-            DataTable getJson;
-            if (HOME.home.SQL.Contains("SQL_")) { getJson = Myf.dataFromConnStringQry(qry, sqlConn); }
-            else { getJson = Myf.dataFromConnStringQry(qry, accessConn); }
+            DataTable dataTable;
+            if (HOME.home.SQL.Contains("SQL_")) { dataTable = Myf.dataFromConnStringQry(qry, sqlConn); }
+            else { dataTable = Myf.dataFromConnStringQry(qry, accessConn); }
 
 
-            List<Object> Obj = new List<Object>();
+            List<Object> list = new List<Object>();
 
             try
             {
-                foreach (DataRow reader in getJson.Rows)
+                foreach (DataRow reader in dataTable.Rows)
                 {
-                    Root obj = new Root
+                    Root root = new Root
                     {
                         ATYPE = Myf.rEsc(reader["ATYPE"].ToString().Trim()),
                         NAME = Myf.rEsc(reader["NAME"].ToString())
                     };
 
-                    Obj.Add(obj);
+                    list.Add(root);
                 }
                 using (StreamWriter file = File.CreateText(home.localJsonPath + "ATYPE." + "json"))
                 {
                     JsonSerializer serializer = new JsonSerializer();
-                    serializer.Serialize(file, Obj);
+                    serializer.Serialize(file, list);
                     file.Close();
                     HOME.home.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
                 }

@@ -21,53 +21,50 @@ namespace sync
                + "ORDER BY CNO & RECTYPE & RECVNO, DATE, VNO";
 
             DataTable getBills = Myf.dataFromConnStringQry(qry, accessConn);
-            string p = "";
-            List<object> Obj = new List<object>();
+            string lastIde = "";
+            List<object> list = new List<object>();
 
-            string srno = "1";
-            string yearX = HOME.home.year;
+            string sft = "1";
+            string year = HOME.home.year;
             try
             {
                 foreach (DataRow reader in getBills.Rows)
                 {
                     //Create unuque id by combining CNO RTYPE RVNO
-                    string idX = reader["CNO"].ToString() + reader["RECTYPE"].ToString() + reader["RECVNO"].ToString() + srno + yearX;
+                    string ide = reader["CNO"].ToString() + reader["RECTYPE"].ToString() + reader["RECVNO"].ToString() + sft + year;
 
-                    if (idX != p)
+                    if (ide != lastIde)
                     {
                         var bd = getdetails(reader); //Bills Object, see bottom for details
-                        var bdx = new List<BillDetail>
+                        var billDetails = new List<BillDetail>
                         {
                             bd
                         };
-                        Root obj = new Root
+                        Root root = new Root
                         {
                             CNO = Myf.rEsc(reader["CNO"].ToString()),
                             TYPE = Myf.rEsc(reader["RECTYPE"].ToString()),
                             VNO = Myf.rEsc(reader["RECVNO"].ToString()),
-                            IDE = idX,
-                            billDetails = bdx
+                            IDE = ide,
+                            billDetails = billDetails
                         };
 
-                        Obj.Add(obj);
-                        p = idX;
+                        list.Add(root);
+                        lastIde = ide;
                     }
                     else
                     {
-                        int l = Obj.Count();
-                        Root px = (Root)Obj.Last();
-                        var pxx = px.billDetails;
+                        Root root = (Root)list.Last();
+                        var billDetails = root.billDetails;
                         var bd = getdetails(reader); //Bills Object, see bottom for details
-                        pxx.Add(bd);
-                        px.billDetails = pxx;
-                        Obj[l - 1] = px;
+                        billDetails.Add(bd);
                     }
 
                 }
                 using (StreamWriter file = File.CreateText(home.localJsonPath + "BILLREC." + "json"))
                 {
                     JsonSerializer serializer = new JsonSerializer();
-                    serializer.Serialize(file, Obj);
+                    serializer.Serialize(file, list);
                     file.Close();
                     HOME.home.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
                 }
@@ -94,7 +91,7 @@ namespace sync
             double avt = Myf.doubleC(Myf.rEsc(reader["ADD_VATAMT"].ToString()));
             double ta = Myf.doubleC(Myf.rEsc(reader["TDSAMT"].ToString()));
             double rga = Myf.doubleC(reader["claims"].ToString());
-            double ba = Myf.doubleC(reader["BILLAMT"].ToString()); // lx called Bill Amount
+            double ba = Myf.doubleC(reader["BILLAMT"].ToString()); // Bill Amount
             double fa = Myf.doubleC(reader["finalamt"].ToString()); //Final Amt
             string ds = reader["DOC_TYPE"].ToString(); // ds called doc_type
             double fa2 = fa - ta;
@@ -130,15 +127,15 @@ namespace sync
             double txa = (ba - vt - avt);
             double gsta = (vt + avt);
             string sft = "1";
-            BillDetail obj = new BillDetail
+            BillDetail det = new BillDetail
             {
                 sft = Myf.rEsc(sft),
                 CNO = Myf.rEsc(reader["CNO"].ToString()),
-                TYPE = Myf.rEsc(ty.ToString()),
+                TYPE = Myf.rEsc(ty),
                 VNO = Myf.rEsc(reader["VNO"].ToString()),
                 BL = Myf.rEsc(reader["BILL"].ToString()),
                 DT = Myf.dtr(reader["DATE"].ToString()),
-                GA = Myf.rEsc(ga.ToString()),
+                GA = Myf.rEsc(ga),
                 L1R = Myf.rEsc(reader["LESSADD1RATE"].ToString()),
                 L1A = Myf.rEsc(reader["LESSADD1AMT"].ToString()),
                 TXA = Myf.rEsc(txa.ToString()),
@@ -153,9 +150,9 @@ namespace sync
                 FA = Myf.rEsc(fa2.ToString()),
                 AMT = Myf.rEsc(reader["ACTUALAMT"].ToString()),
                 PA = Myf.rEsc(reader["PENDAMT"].ToString()),
-                DOC = Myf.rEsc(ds.ToString())
+                DOC = Myf.rEsc(ds)
             };
-            return obj;
+            return det;
         }
         public class BillDetail
         {

@@ -48,7 +48,6 @@ namespace sync
 
             String partynamex = "";
             List<Root> main = new List<Root>();
-            string year = HOME.home.year;
             try
             {
                 foreach (DataRow reader in results.Rows)
@@ -69,15 +68,12 @@ namespace sync
                         partynamex = nameOfParty;
                         continue;
                     }
-                    int maxx = main.Count();
                     int index = main.FindIndex(role => role.code == partynamex);
 
                     Root rt = main[index];
                     List<BillDetail> b = rt.billDetails;
                     BillDetail billDetail2 = getdetails(reader);
                     b.Add(billDetail2);
-                    rt.billDetails = b;
-                    main[index] = rt;
                 }
                 using (StreamWriter file = File.CreateText(home.localJsonPath + "BLS.json"))
                 {
@@ -99,7 +95,6 @@ namespace sync
             string FCNO = "1";
             string year = HOME.home.year;
             string id = reader["CNO"].ToString()+ reader["TYPE"].ToString()+ reader["VNO"].ToString()+ FCNO + year ;
-            string partycode = reader["code"].ToString();
             double tds = doubleC(reader["TDSAMT"].ToString());
 
             double bamt = doubleC(reader["BILLAMT"].ToString());

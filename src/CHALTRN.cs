@@ -29,16 +29,15 @@ namespace sync
                 results = dataFromConnStringQry(qury, accessConnection);
             }
 
-            String partynamex = null;
+            String lastCardNo = null;
             List<Root> main = new List<Root>();
-            string year = HOME.home.year;
             try
             {
                 foreach (DataRow reader in results.Rows)
                 {
-                    string nameOfParty = rEsc(reader["CARDNO"].ToString());
+                    string cardNo = rEsc(reader["CARDNO"].ToString());
 
-                    if (nameOfParty != partynamex && nameOfParty != null)
+                    if (cardNo != lastCardNo && cardNo != null)
                     {
                         BillDetail billDetail = getdetails(reader);
                         List<BillDetail> billDetails = new List<BillDetail>();
@@ -49,19 +48,16 @@ namespace sync
                             billDetails = billDetails
                         };
                         main.Add(root);
-                        partynamex = nameOfParty;
+                        lastCardNo = cardNo;
                         continue;
                     }
-                    int maxx = main.Count();
-                    int index = main.FindIndex(role => role.CRD == partynamex);
+                    int index = main.FindIndex(role => role.CRD == lastCardNo);
 
                     Root rt = main[index];
                     List<BillDetail> b = rt.billDetails;
                     BillDetail billDetail2 = getdetails(reader);
                    
                     b.Add(billDetail2);
-                    rt.billDetails = b;
-                    main[index] = rt;
                 }
                 using (StreamWriter file = File.CreateText(home.localJsonPath + "CHALTRN.json"))
                 {
@@ -80,8 +76,6 @@ namespace sync
 
         public static BillDetail getdetails(DataRow reader)
         {
-
-            string year = HOME.home.year;
 
             return new BillDetail
             {

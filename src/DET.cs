@@ -34,7 +34,7 @@ namespace sync
                 dataTable = Myf.dataFromConnStringQry(qry, dbC);
             }
 
-            string partynamex = "";
+            string lastIde = "";
             List<Root> locList = new List<Root>();
             String sft = "1";
             String year = HOME.home.year;
@@ -42,9 +42,8 @@ namespace sync
             {
                 foreach (DataRow reader in dataTable.Rows)
                 {
-                    string GCD = sft + year;
-                    string ide = reader["CNO"].ToString() + reader["TYPE"].ToString().ToUpper() + reader["VNO"].ToString() + GCD;
-                    if (ide != partynamex)
+                    string ide = reader["CNO"].ToString() + reader["TYPE"].ToString().ToUpper() + reader["VNO"].ToString() + sft + year;
+                    if (ide != lastIde)
                     {
 
                         BillDetail det = getdetails(reader);
@@ -60,17 +59,14 @@ namespace sync
                             billDetails = billDetails,
                         };
                         locList.Add(root);
-                        partynamex = ide;
+                        lastIde = ide;
                     }
                     else
                     {
-                        int tot = locList.Count();
                         Root root = locList.Last();
                         List<BillDetail> billDetails = root.billDetails;
                         BillDetail det = getdetails(reader);
                         billDetails.Add(det);
-                        root.billDetails = billDetails;
-                        locList[tot - 1] = root;
                     }
                 }
                 

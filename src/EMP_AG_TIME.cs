@@ -16,12 +16,12 @@ namespace sync
             string qry = Myf.getQuery("TIME");
             qry = (qry != "") ? qry : @"SELECT MAX(VNO) as MAXVNO FROM BILLS WHERE VNO<100000 AND TYPE LIKE '%S%'";
 
-            DataTable getJson;
-            if (HOME.home.SQL.Contains("SQL_")) { getJson = Myf.dataFromConnStringQry(qry, sqlConn); }
-            else { getJson = Myf.dataFromConnStringQry(qry, accessConn); }
+            DataTable dataTable;
+            if (HOME.home.SQL.Contains("SQL_")) { dataTable = Myf.dataFromConnStringQry(qry, sqlConn); }
+            else { dataTable = Myf.dataFromConnStringQry(qry, accessConn); }
 
 
-            List<Object> Obj = new List<Object>();
+            List<Object> list = new List<Object>();
 
             var dt = DateTime.Now;
             string timeForUpdate = dt.ToString("dd-MM-yyyy hh:mm:ss tt");
@@ -31,10 +31,10 @@ namespace sync
             home.TIME_FOR_UPDATE_IN_MILI = timeInMili;
             try
             {
-                foreach (DataRow reader in getJson.Rows)
+                foreach (DataRow reader in dataTable.Rows)
                 {
 
-                    Root obj = new Root
+                    Root root = new Root
                     {
                         TIME = timeForUpdate,
                         MXVNO = Myf.rEsc(reader["MAXVNO"].ToString()),
@@ -42,12 +42,12 @@ namespace sync
                         timeInMili = timeInMili
                     };
 
-                    Obj.Add(obj);
+                    list.Add(root);
                 }
                 using (StreamWriter file = File.CreateText(home.localJsonPath + "TIME." + "json"))
                 {
                     JsonSerializer serializer = new JsonSerializer();
-                    serializer.Serialize(file, Obj);
+                    serializer.Serialize(file, list);
                     file.Close();
                     HOME.home.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
                 }

@@ -24,40 +24,38 @@ namespace sync
 
             DataTable dataTable = Myf.dataFromConnStringQry(qry, dbC);
 
-            string partynamex = null;
+            string lastQualName = null;
             List<Root> locList = new List<Root>();
 
             try
             {
 
-                foreach (DataRow areader in dataTable.Rows)
+                foreach (DataRow reader in dataTable.Rows)
                 {
-                    string QUALNAME = Myf.rEsc(areader["QUALNAME"].ToString());
-                    if (QUALNAME != partynamex)
+                    string QUALNAME = Myf.rEsc(reader["QUALNAME"].ToString());
+                    if (QUALNAME != lastQualName)
                     {
-                        BillDetail det = getdetails(areader);
+                        BillDetail det = getdetails(reader);
                         List<BillDetail> billDetails = new List<BillDetail>();
                         billDetails.Add(det);
 
                         Root root = new Root
                         {
-                            qcode = Myf.rEsc(areader["QUALNAME"].ToString()),
-                            CT = Myf.rEsc(areader["CLOTHTYPE"].ToString()),
-                             MS = Myf.rEsc(areader["MAINSCREEN"].ToString()),
+                            qcode = Myf.rEsc(reader["QUALNAME"].ToString()),
+                            CT = Myf.rEsc(reader["CLOTHTYPE"].ToString()),
+                             MS = Myf.rEsc(reader["MAINSCREEN"].ToString()),
                             billDetails = billDetails,
                         };
                         locList.Add(root);
-                        partynamex = QUALNAME;
+                        lastQualName = QUALNAME;
                     }
                     else
                     {
-                        int df = locList.FindIndex(role => role.qcode == partynamex);
-                        Root root = locList[df];
+                        int index = locList.FindIndex(role => role.qcode == lastQualName);
+                        Root root = locList[index];
                         List<BillDetail> billDetails = root.billDetails;
-                        BillDetail det = getdetails(areader);
+                        BillDetail det = getdetails(reader);
                         billDetails.Add(det);
-                        root.billDetails = billDetails;
-                        locList[df] = root;
                     }
                 }
                 using (StreamWriter file = File.CreateText(HOME.home.localJsonPath + "FINISHSTOCK.json"))
