@@ -18,11 +18,6 @@ namespace sync
         {
             try
             {
-                string FILE_PATH = "web_app/" + HOME.home.FILE_NAME;
-
-                DataTable table = new DataTable();
-                string dbPath = FILE_PATH + "/BLS.DBF";
-
                 OdbcConnection con = getDbfConnection();
                 DataTable table1 = Myf.dataFromConnStringQry("Select * from BLS", con);
 

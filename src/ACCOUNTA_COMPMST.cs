@@ -13,9 +13,6 @@ namespace sync
         public static void get()
         {
             try { 
-            string folderpath = "web_app/" + HOME.home.FILE_NAME;
-            DataTable dt = new DataTable();
-            string qry = folderpath + "/COMPMST.DBF";
             string selectq = "select CODE,NAME,FULL_NAME,ADD1,ADD2,FMCITY,ADD3,ADD4,ST_CODE,PHONE_NO,MOBILE,GSTNO,FMPINCODE,MUDDAT,CAP_CODE,F_DATE from COMPMST";
             OdbcConnection conn = ACCOUNTA.accounta_myf.getDbfConnection();
             DataTable tablefrdb = Myf.dataFromConnStringQry(selectq, conn);

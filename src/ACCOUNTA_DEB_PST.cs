@@ -13,9 +13,6 @@ namespace sync
         public static void get()
         {
             try { 
-            string folderpath = "web_app/" + HOME.home.FILE_NAME;
-            DataTable dt = new DataTable();
-            string qry = folderpath + "/DEB_PST.DBF";
             string selectq = "select PTCODE,CITY,DRAMT,CRAMT,LINE_CODE from DEB_PST";
             OdbcConnection conn = ACCOUNTA.accounta_myf.getDbfConnection();
             DataTable tablefrdb = Myf.dataFromConnStringQry(selectq, conn);

@@ -12,9 +12,6 @@ namespace sync
     {
         public static void get()
         {
-            string folderpath = "web_app/" + HOME.home.FILE_NAME;
-            DataTable dt = new DataTable();
-            string qry = folderpath + "/DET.DBF";
             string selectq = "Select COMP_CODE,DOCU_NO,ITCODE,GRCODE,COMPANY,ITNM,SELF_NO,QTY,RATE,AMT,GSTPS,CD,TAXABLEVLU,IGST,SGST,CGST,UN,DES,THAN from DET";
             OdbcConnection conn = ACCOUNTA.accounta_myf.getDbfConnection();
             DataTable tablefrdb = Myf.dataFromConnStringQry(selectq, conn);

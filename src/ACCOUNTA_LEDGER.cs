@@ -16,11 +16,6 @@ namespace sync
         {
             try
             {
-                string FILE_PATH = "web_app/" + HOME.home.FILE_NAME;
-
-                DataTable table = new DataTable();
-                string dbPath = FILE_PATH + "/LEDGER.DBF";
-
                 OdbcConnection con = getDbfConnection();
                 DataTable table1 = Myf.dataFromConnStringQry("select CACODE,COMP_CODE,CDATE,CHNO,CNRR1,DEBIT,CREDIT,CAMT,SELECT,CMARK1,PBILLNO from LEDGER", con);
 

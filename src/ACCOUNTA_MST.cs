@@ -13,9 +13,6 @@ namespace sync
         public static void get()
         {
             try { 
-            string folderpath = "web_app/" + HOME.home.FILE_NAME;
-            DataTable dt = new DataTable();
-            string qry = folderpath + "/MST.DBF";
             string selectq = "select PTNM,PTCODE,CITY,AGENT,GROUP_CD,PTADD1,PTADD2,ST_CODE,PHONE1,PHONE2,EMAIL,WAPP,MOBILE1,TRANSPORT,PINCODE,PANNO,IFSCCODE,GSTNO,AADHAR,DISTANCE,UNDER,LINE_CODE from MST";
             OdbcConnection conn = ACCOUNTA.accounta_myf.getDbfConnection();
             DataTable tablefrdb = Myf.dataFromConnStringQry(selectq, conn);

@@ -13,9 +13,6 @@ namespace sync
         public static void get()
         {
             try {
-                string folderpath = "web_app/" + HOME.home.FILE_NAME;
-                DataTable dt = new DataTable();
-                string qry = folderpath + "/OS_LEDGER.DBF";
                 string selectq = "select CACODE,COMP_CODE,CDATE,CHNO,CNRR1,DEBIT,CREDIT,CAMT,SELECT,CMARK1,PBILLNO from OS_LEDGER";
                 OdbcConnection conn = ACCOUNTA.accounta_myf.getDbfConnection();
                 DataTable tablefrdb = Myf.dataFromConnStringQry(selectq, conn);

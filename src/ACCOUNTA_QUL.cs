@@ -13,9 +13,6 @@ namespace sync
         public static void get()
         {
             try { 
-            string folderpath = "web_app/" + HOME.home.FILE_NAME;
-            DataTable dt = new DataTable();
-            string qry = folderpath + "/QUL.DBF";
             string selectq = "select  ITCODE,ITNM,COMPANY,GODOWN2,TRANSIT2,TQTY,A,B,C,FIX_SL,UNIT,FIX_PR,GRCODE,HSNCODE from QUL";
             OdbcConnection conn = ACCOUNTA.accounta_myf.getDbfConnection();
             DataTable tablefrdb = Myf.dataFromConnStringQry(selectq, conn);
