@@ -26,7 +26,6 @@ namespace sync
                 List<Root> ss = new List<Root>();
 
 
-                string currentYer = HOME.home.year;
                 foreach (DataRow dr in table1.Rows)
                 {
                     string partyname = Myf.rEsc(dr["CUST_CD"].ToString());
@@ -52,8 +51,6 @@ namespace sync
                     }
                     else
                     {
-
-                        int count = ss.Count();
 
                         int ind = ss.FindIndex(role => (role.CD == partynamex));
                         var c = ss.ElementAt(ind);
@@ -94,7 +91,6 @@ namespace sync
 
         public static BillDetail getdetails(DataRow reader)
         {
-            string currentYer = HOME.home.year;
 
             var PTNM = Myf.rEsc(reader["PTNM"].ToString());
 

@@ -19,7 +19,6 @@ namespace sync
             DataTable tablefrdb = Myf.dataFromConnStringQry(selectq, conn);
             string partynamex = "";
             List<Root> rootl = new List<Root>();
-            string year = HOME.home.year;
             foreach (DataRow reader in tablefrdb.Rows)
             {
                 string partyname = Myf.rEsc(reader["PTCODE"].ToString());
@@ -39,7 +38,6 @@ namespace sync
                     }
                     else
                     {
-                        int count = rootl.Count;
                         int index = rootl.FindIndex(role => role.CD == partynamex);
                         Root lastn = rootl[index];
                         var items = lastn.billDetails;
@@ -81,7 +79,6 @@ namespace sync
         }
         public static BillDetail getdetails(DataRow reader)
         {
-            string year = HOME.home.year;
 
             var bD = new BillDetail
             {

@@ -18,7 +18,6 @@ namespace sync
             DataTable tablefrdb = Myf.dataFromConnStringQry(selectq, conn);
             string partynamex = "";
             List<Root> rootl = new List<Root>();
-            string year = HOME.home.year;
             foreach (DataRow reader in tablefrdb.Rows)
             {
                 string partyname = Myf.rEsc(reader["PTCODE"].ToString());
@@ -38,7 +37,6 @@ namespace sync
                     }
                     else
                     {
-                        int count = rootl.Count;
                         int index = rootl.FindIndex(role => role.CD == partynamex);
                         Root lastn = rootl[index];
                         var items = lastn.billDetails;
@@ -80,7 +78,6 @@ namespace sync
         }
         public static BillDetail getdetails(DataRow reader)
         {
-            string year = HOME.home.year;
 
             var bD = new BillDetail
             {

@@ -17,7 +17,6 @@ namespace sync
             DataTable tablefrdb = Myf.dataFromConnStringQry(selectq, conn);
             string billnumberx = "";
             List<Root> rootl = new List<Root>();
-            string year = HOME.home.year;
             foreach (DataRow reader in tablefrdb.Rows)
             {
                 string billnumber = Myf.rEsc(reader["DOCU_NO"].ToString()) + Myf.rEsc(reader["COMP_CODE"].ToString());
@@ -40,7 +39,6 @@ namespace sync
                 }
                 else
                 {
-                    int count = rootl.Count;
                     Root lastn = rootl[index];
                     var items = lastn.billDetails;
                     var details = getdetails(reader);
@@ -94,7 +92,6 @@ namespace sync
         }
         public static BillDetail getdetails(DataRow reader)
         {
-            string year = HOME.home.year;
 
             var bD = new BillDetail
             {

@@ -23,7 +23,6 @@ namespace sync
 
                 List<Root> ss = new List<Root>();
 
-                string currentYer = HOME.home.year;
                 foreach (DataRow dr in table1.Rows)
                 {
                     string partyname = Myf.rEsc(dr["CACODE"].ToString());
@@ -45,8 +44,6 @@ namespace sync
                     }
                     else
                     {
-
-                        int count = ss.Count();
 
                         int ind = ss.FindIndex(role => (role.CD == partyname));
                         var c = ss.ElementAt(ind);
@@ -87,7 +84,6 @@ namespace sync
 
         public static BillDetail getdetails(DataRow reader)
         {
-            string currentYer = HOME.home.year;
             BillDetail billDetail = new BillDetail
             {
 

@@ -34,7 +34,6 @@ namespace sync
             List<Root> ss = new List<Root>();
 
 
-            string currentYer = HOME.home.year;
             foreach (DataRow dr in table.Rows)
             {
                 string partyname = Myf.rEsc(dr["CACODE"].ToString());
@@ -56,8 +55,6 @@ namespace sync
                 }
                 else
                 {
-
-                    int count = ss.Count();
 
                     int ind = ss.FindIndex(role => (role.CD == partyname));
                     var c = ss.ElementAt(ind);
@@ -91,7 +88,6 @@ namespace sync
 
         public static BillDetail getdetails(DataRow reader)
         {
-            string currentYer = HOME.home.year;
             BillDetail billDetail = new BillDetail
             {
 

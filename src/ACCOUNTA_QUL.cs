@@ -17,7 +17,6 @@ namespace sync
             OdbcConnection conn = ACCOUNTA.accounta_myf.getDbfConnection();
             DataTable tablefrdb = Myf.dataFromConnStringQry(selectq, conn);
             List<Root> rootl = new List<Root>();
-            string year = HOME.home.year;
             foreach (DataRow reader in tablefrdb.Rows)
             {
                 Root rt = new Root()
