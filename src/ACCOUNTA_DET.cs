@@ -15,7 +15,6 @@ namespace sync
             string selectq = "Select COMP_CODE,DOCU_NO,ITCODE,GRCODE,COMPANY,ITNM,SELF_NO,QTY,RATE,AMT,GSTPS,CD,TAXABLEVLU,IGST,SGST,CGST,UN,DES,THAN from DET";
             OdbcConnection conn = ACCOUNTA.accounta_myf.getDbfConnection();
             DataTable tablefrdb = Myf.dataFromConnStringQry(selectq, conn);
-            string billnumberx = "";
             List<Root> rootl = new List<Root>();
             foreach (DataRow reader in tablefrdb.Rows)
             {
@@ -35,7 +34,6 @@ namespace sync
                     };
 
                     rootl.Add(rt);
-                    billnumberx = billnumber;
                 }
                 else
                 {

@@ -19,8 +19,6 @@ namespace sync
                 OdbcConnection con = getDbfConnection();
                 DataTable table1 = Myf.dataFromConnStringQry("select CACODE,COMP_CODE,CDATE,CHNO,CNRR1,DEBIT,CREDIT,CAMT,SELECT,CMARK1,PBILLNO from LEDGER", con);
 
-                string partynamex = "";
-
                 List<Root> ss = new List<Root>();
 
                 foreach (DataRow dr in table1.Rows)
@@ -40,7 +38,6 @@ namespace sync
                             billDetails = billDetails
                         };
                         ss.Add(e1);
-                        partynamex = partyname;
                     }
                     else
                     {

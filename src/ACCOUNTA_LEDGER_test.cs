@@ -29,8 +29,6 @@ namespace sync
                 connection.Close();
             }
 
-            string partynamex = "";
-
             List<Root> ss = new List<Root>();
 
 
@@ -51,7 +49,6 @@ namespace sync
                         billDetails = billDetails
                     };
                     ss.Add(e1);
-                    partynamex = partyname;
                 }
                 else
                 {

@@ -16,7 +16,6 @@ namespace sync
                 string selectq = "select CACODE,COMP_CODE,CDATE,CHNO,CNRR1,DEBIT,CREDIT,CAMT,SELECT,CMARK1,PBILLNO from OS_LEDGER";
                 OdbcConnection conn = ACCOUNTA.accounta_myf.getDbfConnection();
                 DataTable tablefrdb = Myf.dataFromConnStringQry(selectq, conn);
-                string partynamex = "";
                 List<Root> rootl = new List<Root>();
                 foreach (DataRow reader in tablefrdb.Rows)
                 {
@@ -33,7 +32,6 @@ namespace sync
                             billDetails = itm
                         };
                         rootl.Add(rt);
-                        partynamex = partyname;
                     }
                     else
                     {
