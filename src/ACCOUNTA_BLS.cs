@@ -61,8 +61,6 @@ namespace sync
 
                         List<BillDetail> lst = c.billDetails;
                         lst.Add(getdata);
-                        c.billDetails = lst;
-                        ss[ind] = c;
                     }
 
 

@@ -43,8 +43,6 @@ namespace sync
                         var items = lastn.billDetails;
                         var details = getdetails(reader);
                         items.Add(details);
-                        lastn.billDetails = items;
-                        rootl[index] = lastn;
                     }
                 }
 

@@ -42,8 +42,6 @@ namespace sync
                         var items = lastn.billDetails;
                         var details = getdetails(reader);
                         items.Add(details);
-                        lastn.billDetails = items;
-                        rootl[index] = lastn;
                     }
                 }
 

@@ -62,8 +62,6 @@ namespace sync
 
                     List<BillDetail> lst = c.billDetails;
                     lst.Add(getdata);
-                    c.billDetails = lst;
-                    ss[ind] = c;
                 }
 
 
