@@ -19,25 +19,25 @@ namespace sync
             try
             {
                 OdbcConnection con = getDbfConnection();
-                DataTable table1 = Myf.dataFromConnStringQry("Select * from BLS", con);
+                DataTable tablefrdb = Myf.dataFromConnStringQry("Select * from BLS", con);
 
                 string partynamex = "";
 
-                List<Root> ss = new List<Root>();
+                List<Root> rootl = new List<Root>();
 
 
-                foreach (DataRow dr in table1.Rows)
+                foreach (DataRow dr in tablefrdb.Rows)
                 {
                     string partyname = Myf.rEsc(dr["CUST_CD"].ToString());
                     if (partyname != partynamex)
                     {
-                        BillDetail getdata = getdetails(dr);
+                        BillDetail details = getdetails(dr);
 
                         List<BillDetail> billDetails = new List<BillDetail>();
-                        billDetails.Add(getdata);
+                        billDetails.Add(details);
 
 
-                        Root e1 = new Root
+                        Root rt = new Root
                         {
                             CD = partyname,
                             CU = Myf.rEsc(dr["CUST_CD"].ToString()),
@@ -46,21 +46,21 @@ namespace sync
 
                             billDetails = billDetails
                         };
-                        ss.Add(e1);
+                        rootl.Add(rt);
                         partynamex = partyname;
                     }
                     else
                     {
 
-                        int ind = ss.FindIndex(role => (role.CD == partynamex));
-                        var c = ss.ElementAt(ind);
+                        int ind = rootl.FindIndex(role => (role.CD == partynamex));
+                        var root = rootl.ElementAt(ind);
 
-                        BillDetail getdata = getdetails(dr);
+                        BillDetail details = getdetails(dr);
 
 
 
-                        List<BillDetail> lst = c.billDetails;
-                        lst.Add(getdata);
+                        List<BillDetail> lst = root.billDetails;
+                        lst.Add(details);
                     }
 
 
@@ -73,7 +73,7 @@ namespace sync
                     JsonSerializer sr = new JsonSerializer();
                     //serialize object directly into file stream
 
-                    sr.Serialize(file, ss);
+                    sr.Serialize(file, rootl);
                     file.Close();
                     HOME.home.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
                 }

@@ -37,8 +37,8 @@ namespace sync
                 }
                 else
                 {
-                    Root lastn = rootl[index];
-                    var items = lastn.billDetails;
+                    Root root = rootl[index];
+                    var items = root.billDetails;
                     var details = getdetails(reader);
                     items.Add(details);
                 }

@@ -17,40 +17,40 @@ namespace sync
             try
             {
                 OdbcConnection con = getDbfConnection();
-                DataTable table1 = Myf.dataFromConnStringQry("select CACODE,COMP_CODE,CDATE,CHNO,CNRR1,DEBIT,CREDIT,CAMT,SELECT,CMARK1,PBILLNO from LEDGER", con);
+                DataTable tablefrdb = Myf.dataFromConnStringQry("select CACODE,COMP_CODE,CDATE,CHNO,CNRR1,DEBIT,CREDIT,CAMT,SELECT,CMARK1,PBILLNO from LEDGER", con);
 
-                List<Root> ss = new List<Root>();
+                List<Root> rootl = new List<Root>();
 
-                foreach (DataRow dr in table1.Rows)
+                foreach (DataRow dr in tablefrdb.Rows)
                 {
                     string partyname = Myf.rEsc(dr["CACODE"].ToString());
-                    if (!ss.Exists(role => role.CD == partyname))
+                    if (!rootl.Exists(role => role.CD == partyname))
                     {
-                        BillDetail getdata = getdetails(dr);
+                        BillDetail details = getdetails(dr);
 
                         List<BillDetail> billDetails = new List<BillDetail>();
-                        billDetails.Add(getdata);
+                        billDetails.Add(details);
 
 
-                        Root e1 = new Root
+                        Root rt = new Root
                         {
                             CD = partyname,
                             billDetails = billDetails
                         };
-                        ss.Add(e1);
+                        rootl.Add(rt);
                     }
                     else
                     {
 
-                        int ind = ss.FindIndex(role => (role.CD == partyname));
-                        var c = ss.ElementAt(ind);
+                        int ind = rootl.FindIndex(role => (role.CD == partyname));
+                        var root = rootl.ElementAt(ind);
 
-                        BillDetail getdata = getdetails(dr);
+                        BillDetail details = getdetails(dr);
 
 
 
-                        List<BillDetail> lst = c.billDetails;
-                        lst.Add(getdata);
+                        List<BillDetail> lst = root.billDetails;
+                        lst.Add(details);
                     }
 
 
@@ -63,7 +63,7 @@ namespace sync
                     JsonSerializer sr = new JsonSerializer();
                     //serialize object directly into file stream
 
-                    sr.Serialize(file, ss);
+                    sr.Serialize(file, rootl);
                     file.Close();
                     HOME.home.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
                 }

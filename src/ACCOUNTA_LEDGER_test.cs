@@ -29,39 +29,39 @@ namespace sync
                 connection.Close();
             }
 
-            List<Root> ss = new List<Root>();
+            List<Root> rootl = new List<Root>();
 
 
             foreach (DataRow dr in table.Rows)
             {
                 string partyname = Myf.rEsc(dr["CACODE"].ToString());
-                if (!ss.Exists(role => role.CD == partyname))
+                if (!rootl.Exists(role => role.CD == partyname))
                 {
-                    BillDetail getdata = getdetails(dr);
+                    BillDetail details = getdetails(dr);
 
                     List<BillDetail> billDetails = new List<BillDetail>();
-                    billDetails.Add(getdata);
+                    billDetails.Add(details);
 
 
-                    Root e1 = new Root
+                    Root rt = new Root
                     {
                         CD = partyname,
                         billDetails = billDetails
                     };
-                    ss.Add(e1);
+                    rootl.Add(rt);
                 }
                 else
                 {
 
-                    int ind = ss.FindIndex(role => (role.CD == partyname));
-                    var c = ss.ElementAt(ind);
+                    int ind = rootl.FindIndex(role => (role.CD == partyname));
+                    var root = rootl.ElementAt(ind);
 
-                    BillDetail getdata = getdetails(dr);
+                    BillDetail details = getdetails(dr);
 
 
 
-                    List<BillDetail> lst = c.billDetails;
-                    lst.Add(getdata);
+                    List<BillDetail> lst = root.billDetails;
+                    lst.Add(details);
                 }
 
 
@@ -74,7 +74,7 @@ namespace sync
                 Newtonsoft.Json.JsonSerializer sr = new Newtonsoft.Json.JsonSerializer();
                 //serialize object directly into file stream
 
-                sr.Serialize(file, ss);
+                sr.Serialize(file, rootl);
                 file.Close();
                 HOME.home.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
             }

@@ -36,8 +36,8 @@ namespace sync
                     else
                     {
                         int index = rootl.FindIndex(role => role.CD == partyname);
-                        Root lastn = rootl[index];
-                        var items = lastn.billDetails;
+                        Root root = rootl[index];
+                        var items = root.billDetails;
                         var details = getdetails(reader);
                         items.Add(details);
                     }

@@ -11,23 +11,23 @@ namespace sync
     {
         public static void get()
         {
-            List<Object> ss = new List<Object>();
+            List<Object> rootl = new List<Object>();
             DateTime dateTime = DateTime.Now;
             var TIME = dateTime.ToString("dd-MM-yyyy hh:mm:ss tt");
             HOME.home.TIME_FOR_UPDATE = TIME;
-            var M = Myf.GetUnixTimstamp(dateTime).ToString();
-            HOME.home.TIME_FOR_UPDATE_IN_MILI = M;
+            var milliseconds = Myf.GetUnixTimstamp(dateTime).ToString();
+            HOME.home.TIME_FOR_UPDATE_IN_MILI = milliseconds;
 
             try
             {
 
-                Root n = new Root
+                Root rt = new Root
                 {
                     TIME = TIME,
                     timeForUpdate = TIME,
-                    timeInMili = M,
+                    timeInMili = milliseconds,
                 };
-                ss.Add(n);
+                rootl.Add(rt);
 
 
                 string FILE_NAME = HOME.home.localJsonPath + "TIME.json";
@@ -36,7 +36,7 @@ namespace sync
                     JsonSerializer sr = new JsonSerializer();
                     //serialize object directly into file stream
 
-                    sr.Serialize(file, ss);
+                    sr.Serialize(file, rootl);
                     file.Close();
                     HOME.home.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
                 }
