@@ -89,14 +89,9 @@ namespace sync
 
         public static BillDetail getdetails(DataRow reader)
         {
-
-            var PTNM = Myf.rEsc(reader["PTNM"].ToString());
-
-
-
             BillDetail billDetail = new BillDetail
             {
-                PT = PTNM,
+                PT = Myf.rEsc(reader["PTNM"].ToString()),
                 CNO = Myf.rEsc(reader["COMP_CODE"].ToString()),
                 DC = Myf.rEsc(reader["DOCU_NO"].ToString()),  // DOCU_NO
                 BL = Myf.rEsc(reader["CASH_CR"].ToString()), //CASH_CR
