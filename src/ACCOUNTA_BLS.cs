@@ -18,32 +18,26 @@ namespace sync
         {
             try
             {
-                string FILE_PATH = "web_app/" + HOME.home.FILE_NAME;
-
-                DataTable table = new DataTable();
-                string dbPath = FILE_PATH + "/BLS.DBF";
-
                 OdbcConnection con = getDbfConnection();
-                DataTable table1 = Myf.dataFromConnStringQry("Select * from BLS", con);
+                DataTable tablefrdb = Myf.dataFromConnStringQry("Select * from BLS", con);
 
                 string partynamex = "";
 
-                List<Root> ss = new List<Root>();
+                List<Root> rootl = new List<Root>();
 
 
-                string currentYer = HOME.home.year;
-                foreach (DataRow dr in table1.Rows)
+                foreach (DataRow dr in tablefrdb.Rows)
                 {
                     string partyname = Myf.rEsc(dr["CUST_CD"].ToString());
                     if (partyname != partynamex)
                     {
-                        BillDetail getdata = getdetails(dr);
+                        BillDetail details = getdetails(dr);
 
                         List<BillDetail> billDetails = new List<BillDetail>();
-                        billDetails.Add(getdata);
+                        billDetails.Add(details);
 
 
-                        Root e1 = new Root
+                        Root rt = new Root
                         {
                             CD = partyname,
                             CU = Myf.rEsc(dr["CUST_CD"].ToString()),
@@ -52,25 +46,21 @@ namespace sync
 
                             billDetails = billDetails
                         };
-                        ss.Add(e1);
+                        rootl.Add(rt);
                         partynamex = partyname;
                     }
                     else
                     {
 
-                        int count = ss.Count();
+                        int ind = rootl.FindIndex(role => (role.CD == partynamex));
+                        var root = rootl.ElementAt(ind);
 
-                        int ind = ss.FindIndex(role => (role.CD == partynamex));
-                        var c = ss.ElementAt(ind);
-
-                        BillDetail getdata = getdetails(dr);
+                        BillDetail details = getdetails(dr);
 
 
 
-                        List<BillDetail> lst = c.billDetails;
-                        lst.Add(getdata);
-                        c.billDetails = lst;
-                        ss[ind] = c;
+                        List<BillDetail> lst = root.billDetails;
+                        lst.Add(details);
                     }
 
 
@@ -83,7 +73,7 @@ namespace sync
                     JsonSerializer sr = new JsonSerializer();
                     //serialize object directly into file stream
 
-                    sr.Serialize(file, ss);
+                    sr.Serialize(file, rootl);
                     file.Close();
                     HOME.home.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
                 }
@@ -99,15 +89,9 @@ namespace sync
 
         public static BillDetail getdetails(DataRow reader)
         {
-            string currentYer = HOME.home.year;
-
-            var PTNM = Myf.rEsc(reader["PTNM"].ToString());
-
-
-
             BillDetail billDetail = new BillDetail
             {
-                PT = PTNM,
+                PT = Myf.rEsc(reader["PTNM"].ToString()),
                 CNO = Myf.rEsc(reader["COMP_CODE"].ToString()),
                 DC = Myf.rEsc(reader["DOCU_NO"].ToString()),  // DOCU_NO
                 BL = Myf.rEsc(reader["CASH_CR"].ToString()), //CASH_CR

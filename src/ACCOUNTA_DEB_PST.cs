@@ -13,15 +13,11 @@ namespace sync
         public static void get()
         {
             try { 
-            string folderpath = "web_app/" + HOME.home.FILE_NAME;
-            DataTable dt = new DataTable();
-            string qry = folderpath + "/DEB_PST.DBF";
             string selectq = "select PTCODE,CITY,DRAMT,CRAMT,LINE_CODE from DEB_PST";
             OdbcConnection conn = ACCOUNTA.accounta_myf.getDbfConnection();
             DataTable tablefrdb = Myf.dataFromConnStringQry(selectq, conn);
             string partynamex = "";
             List<Root> rootl = new List<Root>();
-            string year = HOME.home.year;
             foreach (DataRow reader in tablefrdb.Rows)
             {
                 string partyname = Myf.rEsc(reader["PTCODE"].ToString());
@@ -41,14 +37,11 @@ namespace sync
                     }
                     else
                     {
-                        int count = rootl.Count;
                         int index = rootl.FindIndex(role => role.CD == partynamex);
                         Root lastn = rootl[index];
                         var items = lastn.billDetails;
                         var details = getdetails(reader);
                         items.Add(details);
-                        lastn.billDetails = items;
-                        rootl[index] = lastn;
                     }
                 }
 
@@ -83,7 +76,6 @@ namespace sync
         }
         public static BillDetail getdetails(DataRow reader)
         {
-            string year = HOME.home.year;
 
             var bD = new BillDetail
             {

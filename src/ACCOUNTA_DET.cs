@@ -12,15 +12,10 @@ namespace sync
     {
         public static void get()
         {
-            string folderpath = "web_app/" + HOME.home.FILE_NAME;
-            DataTable dt = new DataTable();
-            string qry = folderpath + "/DET.DBF";
             string selectq = "Select COMP_CODE,DOCU_NO,ITCODE,GRCODE,COMPANY,ITNM,SELF_NO,QTY,RATE,AMT,GSTPS,CD,TAXABLEVLU,IGST,SGST,CGST,UN,DES,THAN from DET";
             OdbcConnection conn = ACCOUNTA.accounta_myf.getDbfConnection();
             DataTable tablefrdb = Myf.dataFromConnStringQry(selectq, conn);
-            string billnumberx = "";
             List<Root> rootl = new List<Root>();
-            string year = HOME.home.year;
             foreach (DataRow reader in tablefrdb.Rows)
             {
                 string billnumber = Myf.rEsc(reader["DOCU_NO"].ToString()) + Myf.rEsc(reader["COMP_CODE"].ToString());
@@ -39,17 +34,13 @@ namespace sync
                     };
 
                     rootl.Add(rt);
-                    billnumberx = billnumber;
                 }
                 else
                 {
-                    int count = rootl.Count;
-                    Root lastn = rootl[index];
-                    var items = lastn.billDetails;
+                    Root root = rootl[index];
+                    var items = root.billDetails;
                     var details = getdetails(reader);
                     items.Add(details);
-                    lastn.billDetails = items;
-                    rootl[index] = lastn;
                 }
                 
 
@@ -97,7 +88,6 @@ namespace sync
         }
         public static BillDetail getdetails(DataRow reader)
         {
-            string year = HOME.home.year;
 
             var bD = new BillDetail
             {

@@ -16,54 +16,41 @@ namespace sync
         {
             try
             {
-                string FILE_PATH = "web_app/" + HOME.home.FILE_NAME;
-
-                DataTable table = new DataTable();
-                string dbPath = FILE_PATH + "/LEDGER.DBF";
-
                 OdbcConnection con = getDbfConnection();
-                DataTable table1 = Myf.dataFromConnStringQry("select CACODE,COMP_CODE,CDATE,CHNO,CNRR1,DEBIT,CREDIT,CAMT,SELECT,CMARK1,PBILLNO from LEDGER", con);
+                DataTable tablefrdb = Myf.dataFromConnStringQry("select CACODE,COMP_CODE,CDATE,CHNO,CNRR1,DEBIT,CREDIT,CAMT,SELECT,CMARK1,PBILLNO from LEDGER", con);
 
-                string partynamex = "";
+                List<Root> rootl = new List<Root>();
 
-                List<Root> ss = new List<Root>();
-
-                string currentYer = HOME.home.year;
-                foreach (DataRow dr in table1.Rows)
+                foreach (DataRow dr in tablefrdb.Rows)
                 {
                     string partyname = Myf.rEsc(dr["CACODE"].ToString());
-                    if (!ss.Exists(role => role.CD == partyname))
+                    if (!rootl.Exists(role => role.CD == partyname))
                     {
-                        BillDetail getdata = getdetails(dr);
+                        BillDetail details = getdetails(dr);
 
                         List<BillDetail> billDetails = new List<BillDetail>();
-                        billDetails.Add(getdata);
+                        billDetails.Add(details);
 
 
-                        Root e1 = new Root
+                        Root rt = new Root
                         {
                             CD = partyname,
                             billDetails = billDetails
                         };
-                        ss.Add(e1);
-                        partynamex = partyname;
+                        rootl.Add(rt);
                     }
                     else
                     {
 
-                        int count = ss.Count();
+                        int ind = rootl.FindIndex(role => (role.CD == partyname));
+                        var root = rootl.ElementAt(ind);
 
-                        int ind = ss.FindIndex(role => (role.CD == partyname));
-                        var c = ss.ElementAt(ind);
-
-                        BillDetail getdata = getdetails(dr);
+                        BillDetail details = getdetails(dr);
 
 
 
-                        List<BillDetail> lst = c.billDetails;
-                        lst.Add(getdata);
-                        c.billDetails = lst;
-                        ss[ind] = c;
+                        List<BillDetail> lst = root.billDetails;
+                        lst.Add(details);
                     }
 
 
@@ -76,7 +63,7 @@ namespace sync
                     JsonSerializer sr = new JsonSerializer();
                     //serialize object directly into file stream
 
-                    sr.Serialize(file, ss);
+                    sr.Serialize(file, rootl);
                     file.Close();
                     HOME.home.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
                 }
@@ -92,7 +79,6 @@ namespace sync
 
         public static BillDetail getdetails(DataRow reader)
         {
-            string currentYer = HOME.home.year;
             BillDetail billDetail = new BillDetail
             {
 

@@ -29,47 +29,39 @@ namespace sync
                 connection.Close();
             }
 
-            string partynamex = "";
-
-            List<Root> ss = new List<Root>();
+            List<Root> rootl = new List<Root>();
 
 
-            string currentYer = HOME.home.year;
             foreach (DataRow dr in table.Rows)
             {
                 string partyname = Myf.rEsc(dr["CACODE"].ToString());
-                if (!ss.Exists(role => role.CD == partyname))
+                if (!rootl.Exists(role => role.CD == partyname))
                 {
-                    BillDetail getdata = getdetails(dr);
+                    BillDetail details = getdetails(dr);
 
                     List<BillDetail> billDetails = new List<BillDetail>();
-                    billDetails.Add(getdata);
+                    billDetails.Add(details);
 
 
-                    Root e1 = new Root
+                    Root rt = new Root
                     {
                         CD = partyname,
                         billDetails = billDetails
                     };
-                    ss.Add(e1);
-                    partynamex = partyname;
+                    rootl.Add(rt);
                 }
                 else
                 {
 
-                    int count = ss.Count();
+                    int ind = rootl.FindIndex(role => (role.CD == partyname));
+                    var root = rootl.ElementAt(ind);
 
-                    int ind = ss.FindIndex(role => (role.CD == partyname));
-                    var c = ss.ElementAt(ind);
-
-                    BillDetail getdata = getdetails(dr);
+                    BillDetail details = getdetails(dr);
 
 
 
-                    List<BillDetail> lst = c.billDetails;
-                    lst.Add(getdata);
-                    c.billDetails = lst;
-                    ss[ind] = c;
+                    List<BillDetail> lst = root.billDetails;
+                    lst.Add(details);
                 }
 
 
@@ -82,7 +74,7 @@ namespace sync
                 Newtonsoft.Json.JsonSerializer sr = new Newtonsoft.Json.JsonSerializer();
                 //serialize object directly into file stream
 
-                sr.Serialize(file, ss);
+                sr.Serialize(file, rootl);
                 file.Close();
                 HOME.home.persentProgress.Invoke(new UpdateUi(Myf.UiDoSome));
             }
@@ -91,7 +83,6 @@ namespace sync
 
         public static BillDetail getdetails(DataRow reader)
         {
-            string currentYer = HOME.home.year;
             BillDetail billDetail = new BillDetail
             {
 

@@ -13,15 +13,10 @@ namespace sync
         public static void get()
         {
             try {
-                string folderpath = "web_app/" + HOME.home.FILE_NAME;
-                DataTable dt = new DataTable();
-                string qry = folderpath + "/OS_LEDGER.DBF";
                 string selectq = "select CACODE,COMP_CODE,CDATE,CHNO,CNRR1,DEBIT,CREDIT,CAMT,SELECT,CMARK1,PBILLNO from OS_LEDGER";
                 OdbcConnection conn = ACCOUNTA.accounta_myf.getDbfConnection();
                 DataTable tablefrdb = Myf.dataFromConnStringQry(selectq, conn);
-                string partynamex = "";
                 List<Root> rootl = new List<Root>();
-                string year = HOME.home.year;
                 foreach (DataRow reader in tablefrdb.Rows)
                 {
 
@@ -37,18 +32,14 @@ namespace sync
                             billDetails = itm
                         };
                         rootl.Add(rt);
-                        partynamex = partyname;
                     }
                     else
                     {
-                        int count = rootl.Count;
                         int index = rootl.FindIndex(role => role.CD == partyname);
-                        Root lastn = rootl[index];
-                        var items = lastn.billDetails;
+                        Root root = rootl[index];
+                        var items = root.billDetails;
                         var details = getdetails(reader);
                         items.Add(details);
-                        lastn.billDetails = items;
-                        rootl[index] = lastn;
                     }
                 }
 
@@ -91,7 +82,6 @@ namespace sync
         public static BillDetail getdetails(DataRow reader)
         {
 
-            string year = HOME.home.year;
             var bD = new BillDetail
             {
                 CNO = Myf.rEsc(reader["COMP_CODE"].ToString()),
