@@ -15,9 +15,9 @@ using Xunit;
 namespace tests
 {
     /// <summary>
-    /// Login, login verify, Firebase setup and sync, database backup and updates (jobs 2, 3, 15, 16,
-    /// 23, 24), against the API stand-in that the sample's Auser\apiUrl.txt names (its data folder is
-    /// Installation.ApiData) and the Firebase stand-in's folder beside the exe.
+    /// Login, login verify, Firebase setup and sync, database backup and updates, against the API
+    /// stand-in that the sample's Auser\apiUrl.txt names (its data folder is Installation.ApiData)
+    /// and the Firebase stand-in's folder beside the exe.
     /// </summary>
     [Collection("program")]
     public class ApiJobsTests : IDisposable
@@ -41,7 +41,7 @@ namespace tests
             Api(url);
         }
 
-        // Login (job 2). The test host has no entry assembly, so Application.Restart throws
+        // Login. The test host has no entry assembly, so Application.Restart throws
         // NotSupportedException instead of restarting it: the restart call is seen in the error log.
         [Fact]
         public void LoginWritesTheAccountsSettingsThenRestarts()
@@ -64,7 +64,7 @@ namespace tests
             Assert.Equal(SampleUser, File.ReadAllText(exe + "user.json"));
         }
 
-        // Login verify (job 3): the stand-in always refuses; neither that nor a silent API touches user.json.
+        // Login verify: the stand-in always refuses; neither that nor a silent API touches user.json.
         [Fact]
         public void LoginVerifyRefusedOrUnansweredLeavesUserJson()
         {
@@ -76,7 +76,7 @@ namespace tests
             Assert.Equal(SampleUser, File.ReadAllText(exe + "user.json"));
         }
 
-        // FIREBASE CONNECTION SETUP (job 15): SAVE and a blank field answer with a MessageBox.
+        // FIREBASE CONNECTION SETUP: SAVE and a blank field answer with a MessageBox.
         [Fact]
         public void FirebaseSetupShowsTheSavedConfigAndSavesItOnTheAccount()
         {
@@ -93,7 +93,7 @@ namespace tests
             Assert.Equal("Please fill all Details", Installation.MessageBoxSays(() => Installation.Click(form, "BTN_SAVE")));
         }
 
-        // FIREBASE SYNC (job 16).
+        // FIREBASE SYNC.
         [Fact]
         public void FirebaseSyncUploadsTheZipAndRecordsItsUrl()
         {
@@ -119,7 +119,7 @@ namespace tests
             File.WriteAllText(exe + "ZIP/CURRENT_YEAR.zip", "next pass");
         }
 
-        // Database backup (job 23): the backup timer's tick finds the newest .RAR of a watched folder;
+        // Database backup: the backup timer's tick finds the newest .RAR of a watched folder;
         // a watched folder that is gone does not stop the others.
         [Fact]
         public void NewBackupIsUploadedRecordedAndRemembered()
@@ -139,7 +139,7 @@ namespace tests
             Assert.Equal(new FileInfo(folder + "DAY1.RAR").LastWriteTime.ToString(), File.ReadAllText(history).Trim());
         }
 
-        // Updates (job 24).
+        // Updates.
         [Fact]
         public void SoftwaresUpdateUnpacksTheUpdaterBesideTheExe()
         {
