@@ -157,9 +157,9 @@ namespace sync.HOME
             user = gettingUserJson();
             if (user.GSTIN == null)
             {
-                login by = new login();
-                by.Show();
-                by.BringToFront();
+                login frm = new login();
+                frm.Show();
+                frm.BringToFront();
                 // Hides this form and returns before any timer or thread starts, so nothing syncs
                 // until a login happens.
                 this.Hide();
@@ -234,20 +234,20 @@ namespace sync.HOME
                 autoUpdateTimer.Start();
                 // The first auto update runs immediately on its own thread; later runs come from
                 // autoUpdateTimer_Tick.
-                Thread th3 = new Thread(delegate ()
+                Thread autoUpdateThread = new Thread(delegate ()
                 {
                     autoUpdate.start();
                 });
-                th3.Start();
+                autoUpdateThread.Start();
             }
 
             // Runs oldToNewFunction.start on every load, on a separate thread so the form keeps
             // loading.
-            Thread th4 = new Thread(delegate ()
+            Thread oldToNewThread = new Thread(delegate ()
             {
                 oldToNewFunction.start();
             });
-            th4.Start();
+            oldToNewThread.Start();
 
             string EXE = Myf.Base64Decode(user.ExE);
 
@@ -276,8 +276,8 @@ namespace sync.HOME
             }
             setInterval();
 
-            Thread th2 = new Thread(LOGIN_VERIFY.loginVerify);
-            th2.Start();
+            Thread verifyThread = new Thread(LOGIN_VERIFY.loginVerify);
+            verifyThread.Start();
         }
         private void setInterval()
         {
@@ -597,8 +597,7 @@ namespace sync.HOME
                     // The program is started from its own folder, because relative paths resolve
                     // against the working directory.
                     ProcessStartInfo startInfo = new ProcessStartInfo();
-                    var exeDir = Path.GetDirectoryName(exeFilePath);
-                    startInfo.WorkingDirectory = exeDir;
+                    startInfo.WorkingDirectory = Path.GetDirectoryName(exeFilePath);
                     startInfo.FileName = exeFilePath;
                     Process.Start(startInfo);
                     headLbl.Text = "Please wait background file in process";
@@ -636,8 +635,7 @@ namespace sync.HOME
             }
             catch (Exception ex)
             {
-                string genText = autoCheck + Environment.NewLine;
-                File.WriteAllText(exePath + "\\Auser\\accountaAutoCheckInterVal.txt", genText);
+                File.WriteAllText(exePath + "\\Auser\\accountaAutoCheckInterVal.txt", autoCheck + Environment.NewLine);
                 Myf.writeError(ex.ToString());
             }
             // A pass started again before the file was ready replaces the earlier pass's poll.
@@ -819,11 +817,11 @@ namespace sync.HOME
         /// </summary>
         private void autoUpdateTimer_Tick(object sender, EventArgs e)
         {
-            Thread th3 = new Thread(delegate ()
+            Thread th = new Thread(delegate ()
             {
                 autoUpdate.start();
             });
-            th3.Start();
+            th.Start();
             autoUpdateTimer.Start();
         }
 
@@ -850,11 +848,11 @@ namespace sync.HOME
 
         private void fIREBASESYNCToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Thread th3 = new Thread(delegate ()
+            Thread th = new Thread(delegate ()
             {
                 firebaseUpload.startUpload();
             });
-            th3.Start();
+            th.Start();
         }
 
         private void vToolStripMenuItem_Click(object sender, EventArgs e)
