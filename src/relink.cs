@@ -30,10 +30,9 @@ namespace sync
 
         public static void performLinkTableMangerOperationForSQL(string mdbPath)
         {
-            string path = mdbPath;
           
             Microsoft.Office.Interop.Access.Dao.DBEngine dbe = new Microsoft.Office.Interop.Access.Dao.DBEngine();
-            Microsoft.Office.Interop.Access.Dao.Database db = dbe.OpenDatabase(path, Type.Missing, Type.Missing, Type.Missing);
+            Microsoft.Office.Interop.Access.Dao.Database db = dbe.OpenDatabase(mdbPath, Type.Missing, Type.Missing, Type.Missing);
            Microsoft.Office.Interop.Access.Dao.TableDefs tabs = db.TableDefs;
             string DBCONN = connStringSql();
             foreach (Microsoft.Office.Interop.Access.Dao.TableDef tab in tabs)
@@ -41,7 +40,6 @@ namespace sync
                 try
                 {
                   
-                    string tabName = tab.Name;
                     tab.Connect = DBCONN;
            
                     tab.RefreshLink();
@@ -58,9 +56,8 @@ namespace sync
 
         public static void deleteAllAccessLinkedTable(string mdbPath)
         {
-            string path = mdbPath;
             Microsoft.Office.Interop.Access.Dao.DBEngine dbe = new Microsoft.Office.Interop.Access.Dao.DBEngine();
-            Microsoft.Office.Interop.Access.Dao.Database db = dbe.OpenDatabase(path, Type.Missing, Type.Missing, Type.Missing);
+            Microsoft.Office.Interop.Access.Dao.Database db = dbe.OpenDatabase(mdbPath, Type.Missing, Type.Missing, Type.Missing);
             Microsoft.Office.Interop.Access.Dao.TableDefs tabs = db.TableDefs;
 
             string DBCONN = connStringSql();
@@ -85,9 +82,8 @@ namespace sync
         }
         public static void performLinkTableMangerOperationForAccess(string mdbPath,string FILE_NAME)
         {
-            string path = mdbPath;
             Microsoft.Office.Interop.Access.Dao.DBEngine dbe = new Microsoft.Office.Interop.Access.Dao.DBEngine();
-            Microsoft.Office.Interop.Access.Dao.Database db = dbe.OpenDatabase(path, Type.Missing, Type.Missing, Type.Missing);
+            Microsoft.Office.Interop.Access.Dao.Database db = dbe.OpenDatabase(mdbPath, Type.Missing, Type.Missing, Type.Missing);
             Microsoft.Office.Interop.Access.Dao.TableDefs tabs = db.TableDefs;
             string DBCONN = HOME.home.exePath + "DB\\"+FILE_NAME+"\\backup.mdb";
             foreach (Microsoft.Office.Interop.Access.Dao.TableDef tab in tabs)
@@ -95,7 +91,6 @@ namespace sync
                 try
                 {
                     
-                    string tabName = tab.Name;
                     tab.Connect = ";DATABASE=" + DBCONN;
                     tab.RefreshLink();
                 }
@@ -133,16 +128,15 @@ namespace sync
 
 
 
-                    data array = Newtonsoft.Json.JsonConvert.DeserializeObject<data>(getContent);
+                    data connData = Newtonsoft.Json.JsonConvert.DeserializeObject<data>(getContent);
 
 
-                    string databaseNameStr = getDatabaseName(array.databaseName);
+                    string databaseName = getDatabaseName(connData.databaseName);
 
-                    string serverName = array.serverName;
-                    string databaseName = databaseNameStr;
-                    string userName = array.userName;
-                    string Password = array.Password;
-                    string authenticationType = array.authenticationType;
+                    string serverName = connData.serverName;
+                    string userName = connData.userName;
+                    string Password = connData.Password;
+                    string authenticationType = connData.authenticationType;
                     sqlDBConn = "DRIVER={SQL Server};" + "SERVER=" + serverName + ";PORT=1433;" + "DATABASE=" + databaseName + ";" + "Uid=" + userName + ";" + "Pwd=" + Password + ";Trusted_Connection=" + authenticationType;
                 }
             }
@@ -155,8 +149,7 @@ namespace sync
             string dbName = databaseName;
             if (HOME.home.software_name.Contains("EMPIRE"))
             {
-                int la = databaseName.Length;
-                dbName = databaseName.Substring(0, la - 4) + HOME.home.year;
+                dbName = databaseName.Substring(0, databaseName.Length - 4) + HOME.home.year;
 
             }
             return dbName;
@@ -223,7 +216,7 @@ namespace sync
         public static void copyMdbOrSqlConnDatabasePath(string mdbPath,string FILE_NAME)
         {
             string mainBackupPath = HOME.home.exePath+"DB/"+ FILE_NAME + "/backup.mdb";
-            string promptPath = HOME.home.exePath + "Auser\\accessConn.txt";
+            string accessConnPath = HOME.home.exePath + "Auser\\accessConn.txt";
             deleteAfterDaysBackUpFile(HOME.home.exePath + "\\BACKUP_SAFE_LOCAL");
             copyCurrentFileToAsBackupFile(mainBackupPath);
             try
@@ -240,11 +233,11 @@ namespace sync
                     File.Delete(mainBackupPath);
                 }
                 string pathToCopyConnName = "";
-                if (File.Exists(promptPath))
+                if (File.Exists(accessConnPath))
                 {
 
 
-                    pathToCopyConnName = File.ReadAllText(promptPath);
+                    pathToCopyConnName = File.ReadAllText(accessConnPath);
                     string CURRENT_YEAR = Myf.getYear("CURRENT_YEAR");//getting this value from access connection file
                     string newYearTosearchBackupPath = Myf.getYear(FILE_NAME);
                     ///getting result after replacing the yr in the connString path name
@@ -252,10 +245,10 @@ namespace sync
 
                     if (File.Exists(pathToCopyConnName))
                     {
-                        string path1 = HOME.home.exePath + "DB/" + FILE_NAME+"/";
-                        if (!Directory.Exists(path1))
+                        string backupFolder = HOME.home.exePath + "DB/" + FILE_NAME+"/";
+                        if (!Directory.Exists(backupFolder))
                         {
-                            Directory.CreateDirectory(path1);
+                            Directory.CreateDirectory(backupFolder);
                         }
 
                         File.Copy(pathToCopyConnName, mainBackupPath);
