@@ -168,17 +168,17 @@ namespace sync
             string fbPassword = this.txt_Password.Text;
             
             var auth = new FirebaseAuthProvider(new FirebaseConfig(this.txt_fbToken.Text));
-            FirebaseAuthLink financesAuth;
+            FirebaseAuthLink authLink;
             try
             {
-                financesAuth = await auth.SignInWithEmailAndPasswordAsync(fbEmail, fbPassword);
+                authLink = await auth.SignInWithEmailAndPasswordAsync(fbEmail, fbPassword);
             }
             catch (Exception)
             {
                 MessageBox.Show("Error in connection please check");
                 return;
             }
-            if (financesAuth.FirebaseToken != null)
+            if (authLink.FirebaseToken != null)
             {
                 MessageBox.Show("Connected successfully");
                 saveJson();

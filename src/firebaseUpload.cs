@@ -66,7 +66,7 @@ namespace sync
 
                 HOME.home.persentProgress.Invoke(new UpdateUi(uploading));
 
-                var cancellationToken = new CancellationTokenSource();
+                var cancellationSource = new CancellationTokenSource();
                 string extra_path = HOME.home.extraPath;
                 extra_path = (extra_path == null || extra_path == "") ? "1" : extra_path;
 
@@ -82,7 +82,7 @@ namespace sync
                         Child(HOME.home.CLDB).
                         Child(extra_path).
                         Child(HOME.home.CLNT+HOME.home.FILE_NAME+".zip").
-                        PutAsync(stream, cancellationToken.Token);
+                        PutAsync(stream, cancellationSource.Token);
 
 
                 task.Progress.ProgressChanged += (s, e) =>

@@ -17,7 +17,7 @@ namespace sync
 
             try
             {
-                string port = Myf.GetLocalIPAddress() + ":" + HOME.home.user.port;
+                string ipPort = Myf.GetLocalIPAddress() + ":" + HOME.home.user.port;
                 string extra_path = HOME.home.extraPath;
                 extra_path = (extra_path == null || extra_path == "") ? "1" : extra_path;
 
@@ -30,7 +30,7 @@ namespace sync
                         { HOME.home.FILE_NAME+"_CREATETIME_MILLI", HOME.home.TIME_FOR_UPDATE_IN_MILI },
                         { HOME.home.FILE_NAME+"_CREATETIME", HOME.home.TIME_FOR_UPDATE },
                         { "ID", extra_path },
-                        { "privateNetworkIp", port}
+                        { "privateNetworkIp", ipPort}
                 };
 
 
@@ -57,22 +57,22 @@ namespace sync
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
             try
             {
-                string port = Myf.GetLocalIPAddress() + ":" + HOME.home.user.port;
+                string ipPort = Myf.GetLocalIPAddress() + ":" + HOME.home.user.port;
                 string extra_path = HOME.home.extraPath;
                 extra_path = (extra_path == null || extra_path == "") ? "1" : extra_path;
 
                 string link = UrlData.firebaseUpdateUrl;
-                var myVar = new
+                var body = new
                 {
                     CLNT = HOME.home.CLNT,
                     FILE_NAME = HOME.home.FILE_NAME,
                     URL = HOME.home.firebaseUrl,
                     CREATETIME_MILLI = HOME.home.TIME_FOR_UPDATE_IN_MILI,
                     CREATETIME = HOME.home.TIME_FOR_UPDATE,
-                    privateNetworkIp = port,
+                    privateNetworkIp = ipPort,
                     ID = extra_path
                 };
-                string json = JsonConvert.SerializeObject(myVar);
+                string json = JsonConvert.SerializeObject(body);
 
                 Myf.writeError(json);
 
@@ -105,20 +105,16 @@ namespace sync
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
             try
             {
-                string port = Myf.GetLocalIPAddress() + ":" + HOME.home.user.port;
-                string extra_path = HOME.home.extraPath;
-                extra_path = (extra_path == null || extra_path == "") ? "1" : extra_path;
-
+                string ipPort = Myf.GetLocalIPAddress() + ":" + HOME.home.user.port;
 
                 string link = UrlData.firebaseDatabaseUpdateUrl;
 
 
 
-                DateTime theTime = DateTime.Now;
-                string currentDateTime = theTime.ToString("dd-MM-yyyy hh:mm:ss tt");
+                string currentDateTime = DateTime.Now.ToString("dd-MM-yyyy hh:mm:ss tt");
 
 
-                var myVar = new
+                var body = new
                 {
                     NAME = fileName,
                     folder = folderName,
@@ -127,7 +123,7 @@ namespace sync
                     URL = firebaseUrl,
                     time = currentDateTime
                 };
-                string json = JsonConvert.SerializeObject(myVar);
+                string json = JsonConvert.SerializeObject(body);
                 Myf.writeError(json);
 
                 var content = new StringContent(json, Encoding.UTF8, "application/json");
@@ -153,11 +149,7 @@ namespace sync
 
         public static void updateBackUpobjtest(string folderName, string firebaseUrl, string fileName)
         {
-            string extra_path = HOME.home.extraPath;
-            extra_path = (extra_path == null || extra_path == "") ? "1" : extra_path;
-
-            DateTime theTime = DateTime.Now;
-            string currentDateTime = theTime.ToString("dd-MM-yyyy hh:mm:ss tt");
+            string currentDateTime = DateTime.Now.ToString("dd-MM-yyyy hh:mm:ss tt");
 
             var firestatusref = HOME.home.fbdatabase.Collection("supuser")
            .Document(HOME.home.CLNT).Collection("autoBackUpDataBase").Document(folderName).Collection("backup").Document(currentDateTime);
@@ -172,8 +164,8 @@ namespace sync
 
             try
             {
-                var snapshotTask = firestatusref.SetAsync(data);
-                snapshotTask.Wait();
+                var setTask = firestatusref.SetAsync(data);
+                setTask.Wait();
             }
             catch (Exception ex)
             {
