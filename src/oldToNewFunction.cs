@@ -72,34 +72,34 @@ namespace sync
             try
             {
                 file=new StreamReader(userpath);
-                string log;
+                string line;
                 int lineNumber = 0;
                 string serverName="";
                 string databaseName="";
                 string userName="";
                 string Password="";
                 string authenticationType="";
-                while ((log = file.ReadLine()) != null)
+                while ((line = file.ReadLine()) != null)
                 {
                     lineNumber++;
                     switch (lineNumber)
                     {
                         case 2:
-                            serverName=log.Trim();
+                            serverName=line.Trim();
                             break;
                         case 3:
-                            databaseName=log;
+                            databaseName=line;
                             databaseName = databaseName.Remove(databaseName.Length-4);
                             databaseName += home.year;
                             break;
                         case 4:
-                            userName=log.Trim();
+                            userName=line.Trim();
                             break;
                         case 5:
-                            Password=log.Trim();
+                            Password=line.Trim();
                             break;
                         case 6:
-                            authenticationType=log.Trim();
+                            authenticationType=line.Trim();
                             break;
                             
                     }
@@ -148,10 +148,8 @@ namespace sync
         {
             try
             {
-                string file_from_data = from;
-                string file_to_save = to;
-                string allData = File.ReadAllText(file_from_data);
-                File.WriteAllText(file_to_save, allData);
+                string allData = File.ReadAllText(from);
+                File.WriteAllText(to, allData);
             }
             catch (Exception)
             {
