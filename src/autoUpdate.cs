@@ -11,12 +11,11 @@ namespace sync
         public static void start()
         {
             WebClient webClient = new WebClient();
-            WebClient webClient2 = new WebClient();
 
-            webClient2.DownloadProgressChanged += (_sender, _e) =>
+            webClient.DownloadProgressChanged += (_sender, _e) =>
             {
-                double bytesIn = double.Parse(_e.BytesReceived.ToString());
-                double totalBytes = double.Parse(_e.TotalBytesToReceive.ToString());
+                double bytesIn = _e.BytesReceived;
+                double totalBytes = _e.TotalBytesToReceive;
                 double percentage = bytesIn / totalBytes;
 
 
@@ -39,7 +38,7 @@ namespace sync
 
 
                 File.Delete(local_app_folder + '/' + file_name);
-                webClient2.DownloadFile(up_link, local_app_folder + '/' + file_name);
+                webClient.DownloadFile(up_link, local_app_folder + '/' + file_name);
 
 
                 string source_path = local_app_folder + '/' + file_name;
@@ -68,7 +67,6 @@ namespace sync
             finally
             {
                 webClient.Dispose();
-                webClient2.Dispose();
             }
         }
         private static void deleteFilesBeforeUpdate()
