@@ -32,8 +32,7 @@ namespace sync
             }
             catch (Exception)
             {
-                string text = r_extension + Environment.NewLine;
-                File.WriteAllText(exePath + "\\Auser\\extension.txt", text);
+                File.WriteAllText(exePath + "\\Auser\\extension.txt", r_extension + Environment.NewLine);
 
             }
             string[] AllExt = File.ReadAllLines(exePath + "\\Auser\\extension.txt");
@@ -142,8 +141,7 @@ namespace sync
 
         public static void saveNewFileHistory(string Text, string databasePath)
         {
-            string text = Text + Environment.NewLine;
-            File.WriteAllText(databasePath + "\\History\\BackUpHistory.txt", text);
+            File.WriteAllText(databasePath + "\\History\\BackUpHistory.txt", Text + Environment.NewLine);
 
         }
     }

@@ -26,9 +26,9 @@ namespace sync.AUTO_DATABASE_BACKUP
         /// </summary>
         private void backupPathSet_Load(object sender, EventArgs e)
         {
-            string extensions = home.exePath + "Auser\\extension.txt";
+            string extensionFile = home.exePath + "Auser\\extension.txt";
             txt_paths.Text = Myf.readSetting("Auser\\autoDataBaseBackUpPath.txt");
-            txt_extensions.Text = File.Exists(extensions) ? Myf.readFile(extensions) : "RAR";
+            txt_extensions.Text = File.Exists(extensionFile) ? Myf.readFile(extensionFile) : "RAR";
         }
 
         private void BTN_SAVE_Click(object sender, EventArgs e)
